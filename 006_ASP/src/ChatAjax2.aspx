@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="ChatAjax2.aspx.cs" Inherits="livechat2_chatajax2" %>
+
+<!DOCTYPE html>
+
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+<title></title>
+</head>
+<body>
+	<form id="form1" runat="server">
+		<div>
+		</div>
+	</form>
+</body>
+</html>

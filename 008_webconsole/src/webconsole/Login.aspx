@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="applogin1.aspx.cs" Inherits="webconsole_login_aspx" %>
+
+<!DOCTYPE html>
+
+<html xmlns="http://www.w3.org/1999/xhtml">
+<head runat="server">
+	<meta http-equiv="Content-Type" content="text/html; charset=utf-8" />
+	<title></title>
+</head>
+<body>
+
+	<form runat="server" onsubmit="return false"></form>
+
+	
+
+
+</body>
+
+</html>

@@ -1,0 +1,13 @@
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+using System.Web.Security;
+using System.Web.SessionState;
+
+using SydeLioSubsite;
+
+public partial class chatapi : ChatApiPage
+{
+}

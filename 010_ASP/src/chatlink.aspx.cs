@@ -1,0 +1,5 @@
+using SydeLio;
+
+public partial class chatlink : ChatApiPage
+{
+}
