@@ -69,11 +69,11 @@ namespace ASP
                 return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
             }
         }
-        protected global::global_asax ApplicationInstance
+        protected global::ASP.global_asax ApplicationInstance
         {
             get
             {
-                return ((global::global_asax)(this.Context.ApplicationInstance));
+                return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
             }
         }
 

@@ -108,9 +108,9 @@ public class dashboard_config_modesettings_ascx : global::SydeLioController {
         }
     }
 
-    protected global::global_asax ApplicationInstance {
+    protected global::ASP.global_asax ApplicationInstance {
         get {
-            return ((global::global_asax)(this.Context.ApplicationInstance));
+            return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
         }
     }
 

@@ -106,9 +106,9 @@ public class dashboard_parallel_loading_ascx : global::SydeLioController {
         }
     }
 
-    protected global::global_asax ApplicationInstance {
+    protected global::ASP.global_asax ApplicationInstance {
         get {
-            return ((global::global_asax)(this.Context.ApplicationInstance));
+            return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
         }
     }
 

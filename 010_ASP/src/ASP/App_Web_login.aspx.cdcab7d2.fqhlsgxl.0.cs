@@ -109,10 +109,10 @@ namespace ASP {
         /// <summary>
         /// ApplicationInstance property.
         /// </summary>
-        protected global::global_asax ApplicationInstance {
+        protected global::ASP.global_asax ApplicationInstance {
             get {
                 // The cast assumes the running application object is global_asax.
-                return ((global::global_asax)(this.Context.ApplicationInstance));
+                return ((global::ASP.global_asax)(this.Context.ApplicationInstance));
             }
         }
 

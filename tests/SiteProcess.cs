@@ -1,0 +1,86 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+/// <summary>
+/// Starts the assembled site (a fresh copy of out/site in a temporary folder) as the README's start
+/// command does, on a free port, and stops it when the tests are done.
+/// </summary>
+public class SiteProcess : IDisposable
+{
+    public static readonly string Root = FindRoot();
+    public readonly int Port = FreePort();
+    public readonly string SiteDir = Path.Combine(Path.GetTempPath(), "backend-test-site-" + Guid.NewGuid().ToString("N"));
+    readonly Process _process;
+
+    public SiteProcess()
+    {
+        CopyDir(Path.Combine(Root, "out", "site"), SiteDir);
+        var psi = new ProcessStartInfo("bash", "\"" + Path.Combine(Root, "start.sh") + "\"") { UseShellExecute = false };
+        psi.EnvironmentVariables["PORT"] = Port.ToString();
+        psi.EnvironmentVariables["SITE"] = SiteDir;
+        _process = Process.Start(psi);
+        for (int i = 0; i < 300; i++)
+        {
+            using (var response = Get("/update/SydeLio-Validate.aspx"))
+                if (response != null && response.StatusCode == HttpStatusCode.OK) return;
+            Thread.Sleep(200);
+        }
+        throw new TimeoutException("the site did not start");
+    }
+
+    public string Url(string path) { return "http://127.0.0.1:" + Port + path; }
+
+    public HttpWebResponse Get(string path)
+    {
+        var request = (HttpWebRequest)WebRequest.Create(Url(path));
+        request.AllowAutoRedirect = false;
+        request.Timeout = 120000;
+        try { return (HttpWebResponse)request.GetResponse(); }
+        catch (WebException e) when (e.Response != null) { return (HttpWebResponse)e.Response; }
+        catch (WebException) { return null; }
+    }
+
+    public static string Text(HttpWebResponse response)
+    {
+        using (response)
+        using (var reader = new StreamReader(response.GetResponseStream()))
+            return reader.ReadToEnd();
+    }
+
+    public void Dispose()
+    {
+        Process.Start("kill", "-TERM " + _process.Id).WaitForExit();
+        _process.WaitForExit(10000);
+        try { Directory.Delete(SiteDir, true); } catch (IOException) { }
+    }
+
+    static string FindRoot()
+    {
+        string dir = Path.GetDirectoryName(typeof(SiteProcess).Assembly.Location);
+        while (!File.Exists(Path.Combine(dir, "BackEnd.slnx")))
+            dir = Path.GetDirectoryName(dir);
+        return dir;
+    }
+
+    static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    static void CopyDir(string from, string to)
+    {
+        foreach (string dir in Directory.GetDirectories(from, "*", SearchOption.AllDirectories))
+            Directory.CreateDirectory(dir.Replace(from, to));
+        Directory.CreateDirectory(to);
+        foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            File.Copy(file, file.Replace(from, to));
+    }
+}
