@@ -1,11 +1,14 @@
 #!/usr/bin/env bash
 # Starts the web site from out/site (built by `dotnet build BackEnd.slnx`): the SQL Server stand-in,
 # fastcgi-mono-server4 and nginx in front of it, all on 127.0.0.1. Ctrl-C stops them all.
-# Settings: PORT (web, default 8080), SITE (site folder, default out/site).
+# Settings: PORT (web, default 8080), SITE (site folder, default out/site), SQLPORT (the SQL Server
+# stand-in, default 1433), DATA (its databases, default out/data).
 set -euo pipefail
 root=$(cd "$(dirname "$0")" && pwd)
 PORT=${PORT:-8080}
 SITE=$(cd "${SITE:-$root/out/site}" && pwd)
+SQLPORT=${SQLPORT:-1433}
+DATA=${DATA:-$root/out/data}
 run=$(mktemp -d /tmp/backend-site.XXXXXX)
 pids=()
 stop() { kill "${pids[@]}" 2>/dev/null || true; wait 2>/dev/null || true; rm -rf "$run"; }
@@ -13,6 +16,15 @@ trap stop EXIT
 trap 'exit 0' INT TERM
 
 export MONO_IOMAP=all
+# No restart when web.config changes: that would end the installer's request unanswered. The
+# application class (web/global_asax.cs) reads a changed web.config afresh instead.
+export MONO_MANAGED_WATCHER=disabled
+mono "$root/stubs/SqlServer/bin/Debug/SqlServer.exe" --port "$SQLPORT" --data "$DATA" >"$run/sql.out" 2>&1 &
+pids+=($!)
+until grep -q listening "$run/sql.out"; do
+  kill -0 "${pids[0]}" 2>/dev/null || { cat "$run/sql.out"; exit 1; }
+  sleep 0.2
+done
 fastcgi-mono-server4 /applications=/:"$SITE" /socket=unix:"$run/fcgi.sock" /logfile="$run/fcgi.log" \
   /printlog=true >"$run/fcgi.out" 2>&1 &
 pids+=($!)
@@ -49,5 +61,5 @@ http {
 CONF
 nginx -c "$run/nginx.conf" -e "$run/nginx/error.log" &
 pids+=($!)
-echo "site: http://127.0.0.1:$PORT/ (from $SITE)"
+echo "site: http://127.0.0.1:$PORT/ (from $SITE); database: server=127.0.0.1,$SQLPORT;database=SYDELIO;uid=sa;pwd=sydelio"
 wait

@@ -4,24 +4,30 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using OpenQA.Selenium.Chrome;
 
 /// <summary>
-/// Starts the assembled site (a fresh copy of out/site in a temporary folder) as the README's start
-/// command does, on a free port, and stops it when the tests are done.
+/// Starts the assembled site (a fresh copy of out/site in a temporary folder, with the uninstalled
+/// web.config) and the SQL Server stand-in as the README's start command does, on free ports, and stops
+/// them when the tests are done.
 /// </summary>
 public class SiteProcess : IDisposable
 {
     public static readonly string Root = FindRoot();
     public readonly int Port = FreePort();
+    public readonly int SqlPort = FreePort();
     public readonly string SiteDir = Path.Combine(Path.GetTempPath(), "backend-test-site-" + Guid.NewGuid().ToString("N"));
     readonly Process _process;
 
     public SiteProcess()
     {
         CopyDir(Path.Combine(Root, "out", "site"), SiteDir);
+        File.Copy(Path.Combine(Root, "web", "web.config"), Path.Combine(SiteDir, "web.config"), true);
         var psi = new ProcessStartInfo("bash", "\"" + Path.Combine(Root, "start.sh") + "\"") { UseShellExecute = false };
         psi.EnvironmentVariables["PORT"] = Port.ToString();
         psi.EnvironmentVariables["SITE"] = SiteDir;
+        psi.EnvironmentVariables["SQLPORT"] = SqlPort.ToString();
+        psi.EnvironmentVariables["DATA"] = Path.Combine(SiteDir, "App_Data", "sqlserver");
         _process = Process.Start(psi);
         for (int i = 0; i < 300; i++)
         {
@@ -31,6 +37,8 @@ public class SiteProcess : IDisposable
         }
         throw new TimeoutException("the site did not start");
     }
+
+    public string ConnectionString { get { return "server=127.0.0.1," + SqlPort + ";database=SYDELIO;uid=sa;pwd=sydelio"; } }
 
     public string Url(string path) { return "http://127.0.0.1:" + Port + path; }
 
@@ -42,6 +50,27 @@ public class SiteProcess : IDisposable
         try { return (HttpWebResponse)request.GetResponse(); }
         catch (WebException e) when (e.Response != null) { return (HttpWebResponse)e.Response; }
         catch (WebException) { return null; }
+    }
+
+    /// <summary>Headless Chromium (Debian's chromium and chromium-driver), driven by Selenium.</summary>
+    public static ChromeDriver Browser()
+    {
+        var options = new ChromeOptions { BinaryLocation = "/usr/bin/chromium" };
+        options.AddArguments("--headless", "--no-sandbox", "--disable-gpu", "--no-first-run", "--disable-background-networking");
+        return new ChromeDriver(ChromeDriverService.CreateDefaultService("/usr/bin", "chromedriver"), options);
+    }
+
+    /// <summary>Posts a SydeLioAjax call as the page's script does; gives the JSON reply.</summary>
+    public string Ajax(string path, string target, string method, string jsonArgs)
+    {
+        using (var client = new WebClient())
+        {
+            var form = new System.Collections.Specialized.NameValueCollection
+            {
+                { "__SydeLioAjaxTarget", target }, { "__SydeLioAjaxMethod", method }, { "__SydeLioAjaxArgs", jsonArgs }
+            };
+            return System.Text.Encoding.UTF8.GetString(client.UploadValues(Url(path), form));
+        }
     }
 
     public static string Text(HttpWebResponse response)

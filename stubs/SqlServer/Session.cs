@@ -104,9 +104,11 @@ namespace SqlServerStandIn
             try
             {
                 string file = Path.Combine(Program.DataFolder, database.ToLowerInvariant() + ".db");
-                db = new SqliteConnection("Data Source=" + file);
+                // Journal Mode in the connection string: Open sets it on every connection, and setting
+                // another mode than the database's waits for every other connection to close.
+                db = new SqliteConnection("Data Source=" + file + ";Journal Mode=Wal");
                 db.Open();
-                Exec("PRAGMA journal_mode=WAL; PRAGMA busy_timeout=30000;");
+                Exec("PRAGMA busy_timeout=30000;");
             }
             catch (Exception e)
             {
