@@ -1,0 +1,26 @@
+using System.Web;
+
+/// <summary>
+/// The customer (the site) that the dashboard account belongs to. An installed site serves one
+/// customer: Customer.Instance.
+/// </summary>
+public class Customer
+{
+    public static Customer Instance { get; } = new Customer();
+
+    /// <summary>The site's id (HCCID in embed codes and visitor URLs); one site, id 1.</summary>
+    public int CustomerId { get; set; } = 1;
+
+    /// <summary>The site's root URL, the base of its chat pages; absolute with the request's host.</summary>
+    public string GetSubsiteRoot(bool absolute)
+    {
+        string root = HttpRuntime.AppDomainAppVirtualPath.TrimEnd('/') + "/";
+        if (!absolute || HttpContext.Current == null) return root;
+        return HttpContext.Current.Request.Url.GetLeftPart(System.UriPartial.Authority) + root;
+    }
+
+    public string GetSubsiteRoot()
+    {
+        return GetSubsiteRoot(false);
+    }
+}
