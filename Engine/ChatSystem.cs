@@ -19,6 +19,12 @@ namespace SydeLio
     /// <summary>The chat side of a site.</summary>
     public class ChatPortal
     {
+        /// <summary>A setting of the site (SupportSetting), or null when it is not set.</summary>
+        public string GetProperty(string name)
+        {
+            using (var connection = SydeLioSubsite.Database.Open())
+                return SydeLioSubsite.Database.Command(connection, "SELECT Value FROM SupportSetting WHERE Name=@Name", "@Name", name).ExecuteScalar() as string;
+        }
     }
 }
 

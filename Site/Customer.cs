@@ -11,12 +11,10 @@ public class Customer
     /// <summary>The site's id (HCCID in embed codes and visitor URLs); one site, id 1.</summary>
     public int CustomerId { get; set; } = 1;
 
-    /// <summary>The site's root URL, the base of its chat pages; absolute with the request's host.</summary>
+    /// <summary>The site's root URL without a closing slash ("" at the server's root); absolute with the request's host.</summary>
     public string GetSubsiteRoot(bool absolute)
     {
-        string root = HttpRuntime.AppDomainAppVirtualPath.TrimEnd('/') + "/";
-        if (!absolute || HttpContext.Current == null) return root;
-        return HttpContext.Current.Request.Url.GetLeftPart(System.UriPartial.Authority) + root;
+        return absolute ? Utility.GetAbsoluteUrlBase(HttpContext.Current) : HttpRuntime.AppDomainAppVirtualPath.TrimEnd('/');
     }
 
     public string GetSubsiteRoot()

@@ -13,7 +13,7 @@ public static class MainsiteUtility
     public static void LoginAs(string loginName, string password, out string errMsg)
     {
         SydeLioAgent agent = SubsiteUtility.GetCurrentPortal().GetAgentWithCache(loginName, true);
-        if (agent == null || agent.Password != password)
+        if (agent == null || agent.Disabled || agent.Password != password)
         {
             errMsg = "Invalid login name or password.";
             return;

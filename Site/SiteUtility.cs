@@ -1,7 +1,10 @@
+using System.IO;
+using System.Reflection;
 using System.Web;
 using System.Web.Security;
+using SydeLioSubsite;
 
-/// <summary>Dashboard helpers: the signed-in account.</summary>
+/// <summary>Dashboard helpers: the signed-in account, the site's settings, its customization files.</summary>
 public static class SiteUtility
 {
     /// <summary>
@@ -10,8 +13,7 @@ public static class SiteUtility
     /// </summary>
     public static Account GetCurrentAccount(bool redirect)
     {
-        string username = MainsiteUtility.GetCurrentUsername(HttpContext.Current);
-        SydeLioAgent agent = username == null ? null : SubsiteUtility.GetCurrentPortal().GetAgentWithCache(username, false);
+        SydeLioAgent agent = SubsiteUtility.GetCurrentAgent();
         if (agent != null && agent.IsAdmin)
             return new Account { Customer = Customer.Instance };
         if (redirect)
@@ -32,5 +34,44 @@ public static class SiteUtility
     {
         if (FormsAuthentication.RequireSSL && !context.Request.IsSecureConnection)
             context.Response.Redirect("https://" + context.Request.Url.Host + context.Request.RawUrl, true);
+    }
+
+    /// <summary>
+    /// Fills the public string fields of a settings object (a control's ConfigParam) from the site's
+    /// settings of the same names; a field with no setting stays as it is.
+    /// </summary>
+    public static void LoadConfig(object config)
+    {
+        foreach (FieldInfo field in config.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            if (field.FieldType != typeof(string)) continue;
+            string value = SydeLioSystem.Instance.GetCurrentPortal().GetProperty(field.Name);
+            if (value != null) field.SetValue(config, value);
+        }
+    }
+
+    /// <summary>Saves the public string fields of a settings object as the site's settings; null removes one.</summary>
+    public static void SaveConfig(object config)
+    {
+        foreach (FieldInfo field in config.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            if (field.FieldType != typeof(string)) continue;
+            Database.Execute("DELETE FROM SupportSetting WHERE Name=@Name; INSERT INTO SupportSetting (Name, Value) SELECT @Name, @Value WHERE @Value IS NOT NULL",
+                "@Name", field.Name, "@Value", field.GetValue(config));
+        }
+    }
+
+    /// <summary>Stores an uploaded file in the customer's customization folder under this name.</summary>
+    public static void UploadCustomizationFile(string name, Stream stream)
+    {
+        var data = new MemoryStream();
+        stream.CopyTo(data);
+        new SubsiteService().SaveFile("-", name, data.ToArray());
+    }
+
+    /// <summary>An uploaded customization file takes the place of another (e.g. X.uploading.png becomes X.png).</summary>
+    public static void CommitCustomizationFile(string from, string to)
+    {
+        new SubsiteService().CommitCustomizationFile("-", from, to);
     }
 }

@@ -1,6 +1,14 @@
 /// <summary>Helpers of the agent side (sign-in, web console).</summary>
 public static class SubsiteUtility
 {
+    /// <summary>The signed-in agent (administrator or not), or null.</summary>
+    public static SydeLioAgent GetCurrentAgent()
+    {
+        string username = MainsiteUtility.GetCurrentUsername(System.Web.HttpContext.Current);
+        SydeLioAgent agent = username == null ? null : GetCurrentPortal().GetAgentWithCache(username, false);
+        return agent == null || agent.Disabled ? null : agent;
+    }
+
     public static SydeLioPortal GetCurrentPortal()
     {
         return (SydeLioPortal)SydeLioSystem.Instance.GetCurrentPortal();

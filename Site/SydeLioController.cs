@@ -18,6 +18,6 @@ public class SydeLioController : LorriVexFrameworks.MVC.Controller
     public void Alert(string message)
     {
         Page.ClientScript.RegisterStartupScript(typeof(SydeLioController), "alert" + Guid.NewGuid(),
-            "alert(" + SiteUtil.ConvertJson(message) + ");", true);
+            "alert(" + SydeLio.ChatWebUtility.EncodeJScriptString(message) + ");", true);
     }
 }

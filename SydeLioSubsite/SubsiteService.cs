@@ -16,7 +16,7 @@ namespace SydeLioSubsite
     /// </summary>
     public class SubsiteService
     {
-        const string SelectAgents = "SELECT UserId, LoginName, NickName, Password, Email, IsAdmin FROM SampleUsers";
+        const string SelectAgents = "SELECT UserId, LoginName, NickName, Password, Email, IsAdmin, Disabled FROM SampleUsers";
 
         /// <summary>Every agent, the deleted ones ("deleted_" login names) included.</summary>
         public SydeLioAgent[] LoadAgents(string authinfo)
@@ -41,8 +41,8 @@ namespace SydeLioSubsite
         static SydeLioAgent[] QueryAgents(string sql, params object[] namesAndValues)
         {
             List<SydeLioAgent> agents = new List<SydeLioAgent>();
-            using (SqlConnection connection = Open())
-            using (SqlDataReader reader = Command(connection, sql, namesAndValues).ExecuteReader())
+            using (SqlConnection connection = Database.Open())
+            using (SqlDataReader reader = Database.Command(connection, sql, namesAndValues).ExecuteReader())
             {
                 while (reader.Read())
                 {
@@ -53,6 +53,7 @@ namespace SydeLioSubsite
                     agent.Password = reader["Password"] as string;
                     agent.Email = reader["Email"] as string;
                     agent.IsAdmin = (bool)reader["IsAdmin"];
+                    agent.Disabled = (bool)reader["Disabled"];
                     agents.Add(agent);
                 }
             }
@@ -64,8 +65,8 @@ namespace SydeLioSubsite
         {
             List<string> nameList = new List<string>();
             List<string> valueList = new List<string>();
-            using (SqlConnection connection = Open())
-            using (SqlDataReader reader = Command(connection, "SELECT Name, Value FROM SupportAgent WHERE UserId=@UserId AND IsPublic=1", "@UserId", userId).ExecuteReader())
+            using (SqlConnection connection = Database.Open())
+            using (SqlDataReader reader = Database.Command(connection, "SELECT Name, Value FROM SupportAgent WHERE UserId=@UserId AND IsPublic=1", "@UserId", userId).ExecuteReader())
             {
                 while (reader.Read())
                 {
@@ -81,11 +82,11 @@ namespace SydeLioSubsite
         /// <summary>Sets the named public properties; the agent's other properties stay.</summary>
         public void SetAgentPublicProperties(string authinfo, int userId, string[] names, string[] values)
         {
-            using (SqlConnection connection = Open())
+            using (SqlConnection connection = Database.Open())
             {
                 for (int i = 0; i < names.Length; i++)
                 {
-                    Command(connection, "DELETE FROM SupportAgent WHERE UserId=@UserId AND IsPublic=1 AND Name=@Name; "
+                    Database.Command(connection, "DELETE FROM SupportAgent WHERE UserId=@UserId AND IsPublic=1 AND Name=@Name; "
                         + "INSERT INTO SupportAgent (UserId, IsPublic, Name, Value) VALUES (@UserId, 1, @Name, @Value)",
                         "@UserId", userId, "@Name", names[i], "@Value", values[i]).ExecuteNonQuery();
                 }
@@ -96,9 +97,9 @@ namespace SydeLioSubsite
         {
             List<SupportDepartment> departments = new List<SupportDepartment>();
             Dictionary<int, List<SupportDepartmentAgent>> agents = new Dictionary<int, List<SupportDepartmentAgent>>();
-            using (SqlConnection connection = Open())
+            using (SqlConnection connection = Database.Open())
             {
-                using (SqlDataReader reader = Command(connection, "SELECT DepartmentId, Name, Description FROM SupportDepartment ORDER BY DepartmentId").ExecuteReader())
+                using (SqlDataReader reader = Database.Command(connection, "SELECT DepartmentId, Name, Description FROM SupportDepartment ORDER BY DepartmentId").ExecuteReader())
                 {
                     while (reader.Read())
                     {
@@ -110,7 +111,7 @@ namespace SydeLioSubsite
                         agents[department.DepartmentId] = new List<SupportDepartmentAgent>();
                     }
                 }
-                using (SqlDataReader reader = Command(connection, "SELECT DepartmentId, UserId FROM SupportDepartmentAgent ORDER BY UserId").ExecuteReader())
+                using (SqlDataReader reader = Database.Command(connection, "SELECT DepartmentId, UserId FROM SupportDepartmentAgent ORDER BY UserId").ExecuteReader())
                 {
                     while (reader.Read())
                     {
@@ -134,32 +135,32 @@ namespace SydeLioSubsite
 
         public void AddDepartment(string authinfo, string name)
         {
-            Execute("INSERT INTO SupportDepartment (Name) VALUES (@Name)", "@Name", name);
+            Database.Execute("INSERT INTO SupportDepartment (Name) VALUES (@Name)", "@Name", name);
         }
 
         public void DeleteDepartment(string authinfo, int id)
         {
-            Execute("DELETE FROM SupportDepartmentAgent WHERE DepartmentId=@DepartmentId; DELETE FROM SupportDepartment WHERE DepartmentId=@DepartmentId", "@DepartmentId", id);
+            Database.Execute("DELETE FROM SupportDepartmentAgent WHERE DepartmentId=@DepartmentId; DELETE FROM SupportDepartment WHERE DepartmentId=@DepartmentId", "@DepartmentId", id);
         }
 
         public void RenameDepartment(string authinfo, int id, string name)
         {
-            Execute("UPDATE SupportDepartment SET Name=@Name WHERE DepartmentId=@DepartmentId", "@DepartmentId", id, "@Name", name);
+            Database.Execute("UPDATE SupportDepartment SET Name=@Name WHERE DepartmentId=@DepartmentId", "@DepartmentId", id, "@Name", name);
         }
 
         public void UpdateDepartment(string authinfo, int id, string description)
         {
-            Execute("UPDATE SupportDepartment SET Description=@Description WHERE DepartmentId=@DepartmentId", "@DepartmentId", id, "@Description", description);
+            Database.Execute("UPDATE SupportDepartment SET Description=@Description WHERE DepartmentId=@DepartmentId", "@DepartmentId", id, "@Description", description);
         }
 
         public void AddDepartmentAgent(string authinfo, int depId, int userId)
         {
-            Execute("INSERT INTO SupportDepartmentAgent (DepartmentId, UserId) VALUES (@DepartmentId, @UserId)", "@DepartmentId", depId, "@UserId", userId);
+            Database.Execute("INSERT INTO SupportDepartmentAgent (DepartmentId, UserId) VALUES (@DepartmentId, @UserId)", "@DepartmentId", depId, "@UserId", userId);
         }
 
         public void RemoveDepartmentAgent(string authinfo, int depId, int userId)
         {
-            Execute("DELETE FROM SupportDepartmentAgent WHERE DepartmentId=@DepartmentId AND UserId=@UserId", "@DepartmentId", depId, "@UserId", userId);
+            Database.Execute("DELETE FROM SupportDepartmentAgent WHERE DepartmentId=@DepartmentId AND UserId=@UserId", "@DepartmentId", depId, "@UserId", userId);
         }
 
         /// <summary>
@@ -169,8 +170,8 @@ namespace SydeLioSubsite
         public string[] LoadChartChats(string authinfo, DateTime from, DateTime to)
         {
             int[] counts = new int[(to.Date - from.Date).Days + 1];
-            using (SqlConnection connection = Open())
-            using (SqlDataReader reader = Command(connection, "SELECT BeginTime FROM SupportSession WHERE BeginTime>=@From AND BeginTime<@To",
+            using (SqlConnection connection = Database.Open())
+            using (SqlDataReader reader = Database.Command(connection, "SELECT BeginTime FROM SupportSession WHERE BeginTime>=@From AND BeginTime<@To",
                 "@From", from.Date, "@To", to.Date.AddDays(1)).ExecuteReader())
             {
                 while (reader.Read())
@@ -184,6 +185,27 @@ namespace SydeLioSubsite
                 days[i] = from.Date.AddDays(i).ToString("yyyy/MM/dd", CultureInfo.InvariantCulture) + "," + counts[i];
             }
             return days;
+        }
+
+        /// <summary>Chats per hour of a day, one "hour,count" string for each of its 24 hours, by SupportSession.BeginTime.</summary>
+        public string[] LoadChartHoursChats(string authinfo, DateTime date)
+        {
+            int[] counts = new int[24];
+            using (SqlConnection connection = Database.Open())
+            using (SqlDataReader reader = Database.Command(connection, "SELECT BeginTime FROM SupportSession WHERE BeginTime>=@From AND BeginTime<@To",
+                "@From", date.Date, "@To", date.Date.AddDays(1)).ExecuteReader())
+            {
+                while (reader.Read())
+                {
+                    counts[((DateTime)reader["BeginTime"]).Hour]++;
+                }
+            }
+            string[] hours = new string[24];
+            for (int i = 0; i < 24; i++)
+            {
+                hours[i] = i + "," + counts[i];
+            }
+            return hours;
         }
 
         public ServerStatus LoadServerStatus(string authinfo)
@@ -231,33 +253,6 @@ namespace SydeLioSubsite
         static string CustomerFile(string name)
         {
             return HttpContext.Current.Server.MapPath("~/Customization/Customer/" + Customer.Instance.CustomerId + "/" + name);
-        }
-
-        static SqlConnection Open()
-        {
-            SqlConnection connection = new SqlConnection(ConfigurationManager.AppSettings["ConnectionString"]);
-            connection.Open();
-            return connection;
-        }
-
-        /// <summary>A command with the given parameters: name, value, name, value ...; null is sent as NULL.</summary>
-        static SqlCommand Command(SqlConnection connection, string sql, params object[] namesAndValues)
-        {
-            SqlCommand command = connection.CreateCommand();
-            command.CommandText = sql;
-            for (int i = 0; i < namesAndValues.Length; i += 2)
-            {
-                command.Parameters.AddWithValue((string)namesAndValues[i], namesAndValues[i + 1] ?? DBNull.Value);
-            }
-            return command;
-        }
-
-        static void Execute(string sql, params object[] namesAndValues)
-        {
-            using (SqlConnection connection = Open())
-            {
-                Command(connection, sql, namesAndValues).ExecuteNonQuery();
-            }
         }
     }
 }

@@ -16,4 +16,7 @@ public class SydeLioAgent
     public string Email { get; set; }
 
     public bool IsAdmin { get; set; }
+
+    /// <summary>A disabled agent can't sign in.</summary>
+    public bool Disabled { get; set; }
 }

@@ -42,10 +42,11 @@ public class SiteProcess : IDisposable
 
     public string Url(string path) { return "http://127.0.0.1:" + Port + path; }
 
-    public HttpWebResponse Get(string path)
+    public HttpWebResponse Get(string path, CookieContainer cookies = null)
     {
         var request = (HttpWebRequest)WebRequest.Create(Url(path));
         request.AllowAutoRedirect = false;
+        request.CookieContainer = cookies;
         request.Timeout = 120000;
         try { return (HttpWebResponse)request.GetResponse(); }
         catch (WebException e) when (e.Response != null) { return (HttpWebResponse)e.Response; }
@@ -61,16 +62,37 @@ public class SiteProcess : IDisposable
     }
 
     /// <summary>Posts a SydeLioAjax call as the page's script does; gives the JSON reply.</summary>
-    public string Ajax(string path, string target, string method, string jsonArgs)
+    public string Ajax(string path, string target, string method, string jsonArgs, CookieContainer cookies = null)
     {
-        using (var client = new WebClient())
-        {
-            var form = new System.Collections.Specialized.NameValueCollection
-            {
-                { "__SydeLioAjaxTarget", target }, { "__SydeLioAjaxMethod", method }, { "__SydeLioAjaxArgs", jsonArgs }
-            };
-            return System.Text.Encoding.UTF8.GetString(client.UploadValues(Url(path), form));
-        }
+        return Post(path, "__SydeLioAjaxTarget=" + Uri.EscapeDataString(target) + "&__SydeLioAjaxMethod=" + method
+            + "&__SydeLioAjaxArgs=" + Uri.EscapeDataString(jsonArgs), cookies);
+    }
+
+    /// <summary>Calls a method of the dashboard's CustomerService as its script proxy does; gives the JSON reply.</summary>
+    public string CustomerService(CookieContainer cookies, string method, string jsonArgs)
+    {
+        return Post("/dashboard/Dashboard.ashx?var=CustomerService", "method=" + method + "&args=" + Uri.EscapeDataString(jsonArgs), cookies);
+    }
+
+    /// <summary>Signs in through the sign-in page's LoginAs; gives the cookies of the session.</summary>
+    public CookieContainer SignIn(string login, string password)
+    {
+        var cookies = new CookieContainer();
+        string reply = Ajax("/Login.aspx", "", "LoginAs", "[\"" + login + "\",\"" + password + "\"]", cookies);
+        if (!reply.Contains("\"Error\":null")) throw new InvalidOperationException(reply);
+        return cookies;
+    }
+
+    string Post(string path, string form, CookieContainer cookies)
+    {
+        var request = (HttpWebRequest)WebRequest.Create(Url(path));
+        request.Method = "POST";
+        request.AllowAutoRedirect = false;
+        request.CookieContainer = cookies ?? new CookieContainer();
+        request.ContentType = "application/x-www-form-urlencoded";
+        using (var writer = new StreamWriter(request.GetRequestStream()))
+            writer.Write(form);
+        return Text((HttpWebResponse)request.GetResponse());
     }
 
     public static string Text(HttpWebResponse response)
@@ -111,5 +133,15 @@ public class SiteProcess : IDisposable
         Directory.CreateDirectory(to);
         foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
             File.Copy(file, file.Replace(from, to));
+    }
+}
+
+/// <summary>The site, installed through its installer (admin "admin", password "secret").</summary>
+public class InstalledSite : SiteProcess
+{
+    public InstalledSite()
+    {
+        string reply = Ajax("/install/init.aspx", "", "InitConfig", "[\"" + ConnectionString + "\",\"admin\",\"secret\"]");
+        if (reply != "{\"ReturnValue\":\"OK\",\"Error\":null}") throw new InvalidOperationException(reply);
     }
 }

@@ -573,7 +573,7 @@ namespace ASP {
             #line 55 "/dashboard/Home.aspx"
             // _errmsg is set only by the click handlers, so the alert can appear only after a
             // postback. The value is written as a script literal.
-            __w.Write(global::SiteUtil.ConvertJson(_errmsg));
+            __w.Write(global::SydeLio.ChatWebUtility.EncodeJScriptString(_errmsg));
             
             #line default
             #line hidden

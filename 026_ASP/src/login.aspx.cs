@@ -95,8 +95,8 @@ public class login : System.Web.UI.Page
         Controls[0].RenderControl(writer);
         writer.Write("\r\n<body>\r\n\r\n\t");
         Controls[1].RenderControl(writer);
-        // ReturnUrl is passed through ConvertJson before being written out after the form; it may
+        // ReturnUrl is passed through EncodeJScriptString before being written out after the form; it may
         // be null when absent.
-        Response.Write("returl=" + SiteUtil.ConvertJson(Request.QueryString["ReturnUrl"]));
+        Response.Write("returl=" + SydeLio.ChatWebUtility.EncodeJScriptString(Request.QueryString["ReturnUrl"]));
     }
 }

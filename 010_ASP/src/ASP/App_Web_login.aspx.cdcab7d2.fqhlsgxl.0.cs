@@ -628,9 +628,9 @@ this.WriteUTF8ResourceString(__w, 1760, 4241, true);
             parameters6[4] = false;
             __PageInspector_BeginRenderTracing(parameters6);
 
-// Goes to Response rather than __w. ReturnUrl passes through SiteUtil.ConvertJson before it
+// Goes to Response rather than __w. ReturnUrl passes through ChatWebUtility.EncodeJScriptString before it
 // reaches the page script; when the query has no ReturnUrl, QueryString gives null.
-Response.Write("returl=" + SiteUtil.ConvertJson(Request.QueryString["ReturnUrl"]));
+Response.Write("returl=" + SydeLio.ChatWebUtility.EncodeJScriptString(Request.QueryString["ReturnUrl"]));
 
 ;
             object[] parameters7 = new object[1];
