@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Net.Http;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Support.UI;
@@ -113,5 +115,30 @@ public class DashboardTests : IClassFixture<InstalledSite>
         Assert.Equal("False", (string)config["LS_ShowAllCustomers"]);
         Assert.Equal(JTokenType.Null, config["SmartShowDepartments"].Type);
         Assert.Equal("(offline)", (string)config["WaitingShowOfflineText"]);
+    }
+
+    [Fact]
+    public void AgentPhotoIsUploadedAndCommitted()
+    {
+        var admin = _site.SignIn("admin", "secret");
+        int id = (int)Call(admin, "CreateAgent", "[\"erin\",\"pw\",\"Erin\",false,\"\"]")["UserId"];
+        string page = SiteProcess.Text(_site.Get("/dashboard/agents.ascx", admin));
+        string input = Regex.Match(page, "name=\"([^\"]*uploadphoto)\"").Groups[1].Value;
+        var photo = new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 1, 2, 3 };
+        using (var client = new HttpClient(new HttpClientHandler { CookieContainer = admin }))
+        {
+            var form = new MultipartFormDataContent
+            {
+                { new StringContent("*"), "__SydeLioAjaxTarget" },
+                { new StringContent("SavePhotoForAgent"), "__SydeLioAjaxMethod" },
+                { new StringContent("[" + id + "]"), "__SydeLioAjaxArgs" },
+                { new ByteArrayContent(photo), input, "me.png" }
+            };
+            string reply = client.PostAsync(_site.Url("/dashboard/agents.ascx"), form).Result.Content.ReadAsStringAsync().Result;
+            Assert.Equal("{\"ReturnValue\":null,\"Error\":null}", reply);
+            Call(admin, "CommitPhotoForAgent", "[" + id + "]");
+            Assert.Equal(photo, client.GetByteArrayAsync(_site.Url("/Customization/Customer/1/AgentPhoto_" + id + ".png")).Result);
+        }
+        Assert.NotNull((string)Call(admin, "LoadAgentPublicProperties", "[" + id + "]")["PhotoUploadVersion"]);
     }
 }
