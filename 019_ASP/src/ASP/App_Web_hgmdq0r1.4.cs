@@ -187,7 +187,7 @@ namespace ASP {
     }
 }
 namespace ASP {
-    using CuteSoftFrameworks.MVC;
+    using LorriVexFrameworks.MVC;
     
     
     [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
