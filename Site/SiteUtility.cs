@@ -29,6 +29,12 @@ public static class SiteUtility
         return GetCurrentAccount(false);
     }
 
+    /// <summary>The site's absolute root URL without a closing slash, as embed codes name it (e.g. http://host:8080).</summary>
+    public static string MakeUrlBase()
+    {
+        return Utility.GetAbsoluteUrlBase(HttpContext.Current);
+    }
+
     /// <summary>Sends a plain-HTTP request to HTTPS when forms authentication requires SSL.</summary>
     public static void TryRedirectSSL(HttpContext context)
     {

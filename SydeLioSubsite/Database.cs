@@ -1,5 +1,6 @@
 using System;
 using System.Configuration;
+using System.Data;
 using System.Data.SqlClient;
 
 namespace SydeLioSubsite
@@ -35,6 +36,18 @@ namespace SydeLioSubsite
             {
                 Command(connection, sql, namesAndValues).ExecuteNonQuery();
             }
+        }
+
+        /// <summary>The rows a query gives.</summary>
+        internal static DataTable Table(string sql, params object[] namesAndValues)
+        {
+            DataTable table = new DataTable();
+            using (SqlConnection connection = Open())
+            using (SqlDataReader reader = Command(connection, sql, namesAndValues).ExecuteReader())
+            {
+                table.Load(reader);
+            }
+            return table;
         }
     }
 }

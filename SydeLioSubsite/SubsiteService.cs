@@ -14,7 +14,7 @@ namespace SydeLioSubsite
     /// ignores it. The database is the one of appSettings "ConnectionString", read at each call
     /// since the installer writes it while the site runs.
     /// </summary>
-    public class SubsiteService
+    public partial class SubsiteService
     {
         const string SelectAgents = "SELECT UserId, LoginName, NickName, Password, Email, IsAdmin, Disabled FROM SampleUsers";
 

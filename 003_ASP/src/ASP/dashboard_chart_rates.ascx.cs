@@ -5,6 +5,7 @@ using System.Web.UI.WebControls;
 using SydeLioSubsite;
 using System.Collections.Generic;
 using SydeLio;
+using ChatUtility = SydeLio.ChatWebUtility;
 using System.Web.SessionState;
 
 namespace ASP
