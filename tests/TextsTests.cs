@@ -108,4 +108,17 @@ public class TextsTests : IClassFixture<InstalledSite>
         Assert.DoesNotContain("UI_HELLO", english);
         Assert.Contains("[\"fr-fr\",\"UI_HELLO\",\"Bonjour toi\"]", SiteProcess.Text(_site.Get("/globalstringtable.aspx")));
     }
+
+    [Fact]
+    public void LanguagePagesSaveTheCultureAndTheTextsOfEveryLanguage()
+    {
+        var admin = _site.SignIn("admin", "secret");
+        Assert.Contains("successfully saved", _site.Ajax("/dashboard/config_language.ascx", "*", "SaveConfig", "[{\"CustomCulture\":\" de-de \",\"TextDirection\":\"\"}]", admin));
+        var language = JObject.Parse(_site.Ajax("/dashboard/config_language.ascx", "*", "LoadConfig", "[]", admin))["ReturnValue"];
+        Assert.Equal("de-de", (string)language["CustomCulture"]);
+        Assert.Contains("successfully saved", _site.Ajax("/dashboard/config_localinline.ascx", "*", "SaveConfig",
+            "[{\"LangItems\":[{\"Culture\":\"de-de\",\"Name\":\"UI_BYE\",\"Value\":\"Tschuess\"}]}]", admin));
+        var items = JObject.Parse(_site.Ajax("/dashboard/config_localinline.ascx", "*", "LoadConfig", "[]", admin))["ReturnValue"]["LangItems"];
+        Assert.Contains(items, i => (string)i["Culture"] == "de-de" && (string)i["Name"] == "UI_BYE" && (string)i["Value"] == "Tschuess");
+    }
 }
