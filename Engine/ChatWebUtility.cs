@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 namespace SydeLio
 {
     /// <summary>Web helpers of the chat pages.</summary>
-    public static class ChatWebUtility
+    public static partial class ChatWebUtility
     {
         /// <summary>A string as a JavaScript string literal, quotes included, safe inside a script block (null as null).</summary>
         public static string EncodeJScriptString(string value)

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Web;
 
 /// <summary>The installed site's portal: its agents.</summary>
-public class SydeLioPortal : SydeLio.ChatPortal
+public partial class SydeLioPortal : SydeLio.ChatPortal
 {
     /// <summary>
     /// The agent with this login name (not case-sensitive, as SQL Server compares), or null; looked up

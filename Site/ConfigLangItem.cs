@@ -3,7 +3,7 @@ using System.Data;
 using SydeLioSubsite;
 
 /// <summary>One text of the site in one language: a SupportLangItem row.</summary>
-public class ConfigLangItem
+public partial class ConfigLangItem
 {
     public string Culture;
     public string Name;

@@ -1,23 +1,16 @@
 namespace ASP {
-    using Microsoft.VisualStudio.Web.PageInspector.Runtime;
-    using Microsoft.VisualStudio.Web.PageInspector.Runtime.Tracing;
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
     using System.Text.RegularExpressions;
     using System.Web;
     using System.Web.Caching;
-    using System.Web.DynamicData;
     using System.Web.Handlers;
     using System.Web.Hosting;
-    using System.Web.Query.Dynamic;
     using System.Web.Security;
-    using System.Web.Services;
     using System.Web.SessionState;
-    using System.Web.Skins;
     using System.Web.UI;
     using System.Web.UI.HtmlControls;
-    using System.Web.UI.MobileControls;
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
 
