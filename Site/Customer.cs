@@ -21,4 +21,27 @@ public class Customer
     {
         return GetSubsiteRoot(false);
     }
+
+    /// <summary>The live-chat version the chat window pages name in their script (setting LCVersion); null when not set.</summary>
+    public string LCVersion
+    {
+        get { return SydeLio.ChatSystem.Instance.GetCurrentPortal().GetProperty("LCVersion"); }
+    }
+
+    /// <summary>The address offline messages are mailed to (setting FeedbackEmail), written as it is set.</summary>
+    public string FeedbackEmail
+    {
+        get { return SydeLio.ChatSystem.Instance.GetCurrentPortal().GetProperty("FeedbackEmail"); }
+        set { SiteUtility.SaveConfig(new CustomerSettings { FeedbackEmail = value }); }
+    }
+
+    /// <summary>The customer's settings are stored as they are set: nothing is left to write.</summary>
+    public void Save()
+    {
+    }
+
+    class CustomerSettings
+    {
+        public string FeedbackEmail;
+    }
 }
