@@ -58,6 +58,12 @@ public static class MainsiteUtility
         }
     }
 
+    /// <summary>The licence dialog's licence text (/mlclicense.aspx): the subscription, as the licence service answers.</summary>
+    public static string GetLicenseDialogHTML(HttpContext context)
+    {
+        return GetSubscriptionHTML(context);
+    }
+
     /// <summary>The signed-in login name, or null.</summary>
     public static string GetCurrentUsername(HttpContext context)
     {

@@ -9,7 +9,7 @@ using System.Web;
 using SydeLio;
 
 /// <summary>Helpers shared by the pages.</summary>
-public static class Utility
+public static partial class Utility
 {
     /// <summary>The site's absolute root URL without a closing slash, e.g. http://host:8080.</summary>
     public static string GetAbsoluteUrlBase(HttpContext context)
@@ -20,7 +20,7 @@ public static class Utility
     /// <summary>
     /// Mails a template (~/App_Data/MailTemplates/&lt;name&gt;.txt: a "Subject:" line, a blank line, the body)
     /// to an address with the site's SMTP settings. {Name} and {Name.Member} in the template stand for
-    /// the values of args.
+    /// the values of args; see Fill.
     /// </summary>
     public static void SendMailTemplate(ChatPortal portal, string email, string templateName, string key, Dictionary<string, object> args)
     {
@@ -34,18 +34,7 @@ public static class Utility
         client.Credentials = new NetworkCredential(string.IsNullOrEmpty(username) ? address : username, portal.GetProperty("SS_SmtpMailPassword"));
 
         string text = File.ReadAllText(HttpContext.Current.Server.MapPath("~/App_Data/MailTemplates/" + templateName + ".txt"));
-        text = Regex.Replace(text, @"\{(\w+)((?:\.\w+)*)\}", m =>
-        {
-            object value;
-            if (!args.TryGetValue(m.Groups[1].Value, out value)) return m.Value;
-            foreach (string member in m.Groups[2].Value.Split(new[] { '.' }, System.StringSplitOptions.RemoveEmptyEntries))
-            {
-                if (value == null) break;
-                PropertyInfo property = value.GetType().GetProperty(member);
-                value = property != null ? property.GetValue(value) : value.GetType().GetField(member).GetValue(value);
-            }
-            return System.Convert.ToString(value);
-        });
+        text = Fill(text, args);
         int split = text.IndexOf("\n\n");
         MailMessage message = new MailMessage(new MailAddress(address, portal.GetProperty("SS_SenderNickName") ?? address, Encoding.UTF8), new MailAddress(email));
         message.Subject = text.Substring(0, split).Substring("Subject:".Length).Trim();

@@ -67,26 +67,8 @@ namespace SydeLioSubsite
         public DataTable LoadSessionsDt(string authinfo, DateTime start, DateTime end, string agent, string department, string customer, string email,
             string ipAddress, string culture, int pageSize, int pageIndex, ref int totalCount)
         {
-            List<string> wheres = new List<string> { "BeginTime>=@Start", "BeginTime<=@End" };
-            List<object> args = new List<object> { "@Start", start, "@End", end };
-            string[] columns = { "AgentUserId", "DepartmentId", "DisplayName", "Email", "IPAddress", "Culture" };
-            string[] values = { agent, department, customer, email, ipAddress, culture };
-            for (int i = 0; i < columns.Length; i++)
-            {
-                if (string.IsNullOrEmpty(values[i])) continue;
-                bool exact = i < 2; // agent and department
-                wheres.Add(columns[i] + (exact ? "=@" : " LIKE @") + columns[i]);
-                args.Add("@" + columns[i]);
-                args.Add(exact ? values[i] : "%" + values[i] + "%");
-            }
-            DataTable table = Database.Table("SELECT SessionId, AgentUserId, DisplayName, ActiveTime, IPAddress, Email, AgentRating, Comment AS FeedbackMessage FROM SupportSession WHERE "
-                + string.Join(" AND ", wheres) + " ORDER BY BeginTime DESC", args.ToArray());
-            totalCount = table.Rows.Count;
-            for (int i = table.Rows.Count - 1; i >= 0; i--)
-            {
-                if (i < pageIndex * pageSize || i >= (pageIndex + 1) * pageSize) table.Rows.RemoveAt(i);
-            }
-            return table;
+            return SessionsPage("SessionId, AgentUserId, DisplayName, ActiveTime, IPAddress, Email, AgentRating, Comment AS FeedbackMessage",
+                start, end, agent, department, customer, email, ipAddress, culture, pageSize, pageIndex, ref totalCount);
         }
 
         /// <summary>The comment the visitor left on a chat, or null.</summary>

@@ -17,9 +17,9 @@ public class ReportsTests : IClassFixture<InstalledSite>
     readonly CookieContainer _admin;
     public ReportsTests(InstalledSite site) { _site = site; _admin = site.SignIn("admin", "secret"); }
 
-    object Sql(string sql, params object[] args)
+    internal static object Sql(SiteProcess site, string sql, params object[] args)
     {
-        using (var connection = new SqlConnection(_site.ConnectionString))
+        using (var connection = new SqlConnection(site.ConnectionString))
         {
             connection.Open();
             var command = new SqlCommand(sql, connection);
@@ -30,7 +30,7 @@ public class ReportsTests : IClassFixture<InstalledSite>
 
     void AddChat(DateTime begin, string agent = "", int rating = 0, string comment = "")
     {
-        Sql("INSERT INTO SupportSession (BeginTime, ActiveTime, AgentUserId, AgentRating, Comment, DisplayName) VALUES (@p0, @p0, @p1, @p2, @p3, 'Visitor')",
+        Sql(_site, "INSERT INTO SupportSession (BeginTime, ActiveTime, AgentUserId, AgentRating, Comment, DisplayName) VALUES (@p0, @p0, @p1, @p2, @p3, 'Visitor')",
             begin, agent, rating, comment);
     }
 
@@ -117,15 +117,15 @@ public class ReportsTests : IClassFixture<InstalledSite>
     public void MissedChatsAreFoundExportedAndDeleted()
     {
         foreach (string name in new[] { "Missy One", "Missy Two" })
-            Sql("INSERT INTO SupportMissChat (BeginTime, CustomerId, DisplayName, Email) VALUES (@p0, 'Guest:1', @p1, 'missy@example.com')", new DateTime(2021, 7, 1, 10, 0, 0), name);
+            Sql(_site, "INSERT INTO SupportMissChat (BeginTime, CustomerId, DisplayName, Email) VALUES (@p0, 'Guest:1', @p1, 'missy@example.com')", new DateTime(2021, 7, 1, 10, 0, 0), name);
         string page = SiteProcess.Text(_site.Get("/dashboard/missed-chats.ascx", _admin));
         string[] day = { "TB_Start", "2021-07-01", "TB_End", "2021-07-01" };
 
-        string found = SiteProcess.Text(PostBack(page, "ButtonSearch", day));
+        string found = SiteProcess.Text(PostBack(_site, _admin, "/dashboard/missed-chats.ascx", page, "ButtonSearch", day));
         Assert.Contains("Missy One", found);
         Assert.Contains("Missy Two", found);
 
-        using (var export = PostBack(page, "ButtonExport", day))
+        using (var export = PostBack(_site, _admin, "/dashboard/missed-chats.ascx", page, "ButtonExport", day))
         {
             Assert.Contains("sessionlist.csv", export.Headers["Content-disposition"]);
             var csv = new StreamReader(export.GetResponseStream()).ReadToEnd();
@@ -133,12 +133,12 @@ public class ReportsTests : IClassFixture<InstalledSite>
             Assert.Contains(",Missy Two,missy@example.com,", csv);
         }
 
-        Assert.DoesNotContain("Missy", SiteProcess.Text(PostBack(found, "ButtonDelete", day)));
-        Assert.Equal(0L, Convert.ToInt64(Sql("SELECT COUNT(*) FROM SupportMissChat")));
+        Assert.DoesNotContain("Missy", SiteProcess.Text(PostBack(_site, _admin, "/dashboard/missed-chats.ascx", found, "ButtonDelete", day)));
+        Assert.Equal(0L, Convert.ToInt64(Sql(_site, "SELECT COUNT(*) FROM SupportMissChat")));
     }
 
     /// <summary>Posts a page's form back as a click of its button does, with the named fields' values.</summary>
-    HttpWebResponse PostBack(string html, string button, params string[] fields)
+    internal static HttpWebResponse PostBack(SiteProcess site, CookieContainer cookies, string path, string html, string button, params string[] fields)
     {
         var form = new List<string>();
         foreach (Match hidden in Regex.Matches(html, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
@@ -148,9 +148,9 @@ public class ReportsTests : IClassFixture<InstalledSite>
         for (int i = 0; i < fields.Length; i += 2)
             form.Add(name(fields[i]) + "=" + Uri.EscapeDataString(fields[i + 1]));
 
-        var request = (HttpWebRequest)WebRequest.Create(_site.Url("/dashboard/missed-chats.ascx"));
+        var request = (HttpWebRequest)WebRequest.Create(site.Url(path));
         request.Method = "POST";
-        request.CookieContainer = _admin;
+        request.CookieContainer = cookies;
         request.ContentType = "application/x-www-form-urlencoded";
         using (var writer = new StreamWriter(request.GetRequestStream()))
             writer.Write(string.Join("&", form));

@@ -73,7 +73,7 @@ public class SettingsTests : IClassFixture<InstalledSite>
     }
 
     /// <summary>The mail with its base64 parts decoded.</summary>
-    static string Decoded(string mail)
+    internal static string Decoded(string mail)
     {
         var text = new StringBuilder(mail);
         foreach (string part in mail.Split(new[] { "\r\n\r\n" }, StringSplitOptions.None))
@@ -86,7 +86,7 @@ public class SettingsTests : IClassFixture<InstalledSite>
     /// A tiny SMTP receiver on 127.0.0.1: answers 220, 250, 354 and 221, and keeps each mail's
     /// envelope (MAIL and RCPT lines) and DATA.
     /// </summary>
-    sealed class SmtpSink : IDisposable
+    internal sealed class SmtpSink : IDisposable
     {
         readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
         public readonly BlockingCollection<string> Messages = new BlockingCollection<string>();
