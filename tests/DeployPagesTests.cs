@@ -1,0 +1,20 @@
+using System.Net;
+using Xunit;
+
+/// <summary>Job 8's other code pages: parallel loading and the agent console.</summary>
+public class DeployPagesTests : IClassFixture<InstalledSite>
+{
+    readonly InstalledSite _site;
+    public DeployPagesTests(InstalledSite site) { _site = site; }
+
+    [Fact]
+    public void CodePagesShowTheSitesChatCode()
+    {
+        var admin = _site.SignIn("admin", "secret");
+        string code = WebUtility.HtmlEncode("<script type=\"text/javascript\" src=\"" + _site.Url("/chatbutton.aspx?hccid=1") + "\"></script>");
+        string parallel = SiteProcess.Text(_site.Get("/dashboard/parallel-loading.ascx", admin));
+        Assert.Contains(code, parallel);
+        Assert.Contains("<b>admin</b>", parallel);
+        Assert.Contains(code, SiteProcess.Text(_site.Get("/dashboard/deployconsole.ascx", admin)));
+    }
+}
