@@ -9,6 +9,14 @@ public static class SubsiteUtility
         return agent == null || agent.Disabled ? null : agent;
     }
 
+    /// <summary>Ends the request with 403 unless an agent is signed in.</summary>
+    public static void DemandAgentPermission(System.Web.HttpContext context)
+    {
+        if (GetCurrentAgent() != null) return;
+        context.Response.StatusCode = 403;
+        context.Response.End();
+    }
+
     public static SydeLioPortal GetCurrentPortal()
     {
         return (SydeLioPortal)SydeLioSystem.Instance.GetCurrentPortal();
