@@ -121,4 +121,17 @@ public class TextsTests : IClassFixture<InstalledSite>
         var items = JObject.Parse(_site.Ajax("/dashboard/config_localinline.ascx", "*", "LoadConfig", "[]", admin))["ReturnValue"]["LangItems"];
         Assert.Contains(items, i => (string)i["Culture"] == "de-de" && (string)i["Name"] == "UI_BYE" && (string)i["Value"] == "Tschuess");
     }
+
+    [Fact]
+    public void LocalizationPageSavesAndLoadsTheTextsOfALanguage()
+    {
+        var admin = _site.SignIn("admin", "secret");
+        string page = SiteProcess.Text(_site.Get("/dashboard/config_localization.ascx", admin));
+        Assert.Contains("id=\"culture\"", page);
+        Assert.Contains("var siteid=\"1\";", page);
+        Assert.Contains("successfully saved", _site.Ajax("/dashboard/config_localization.ascx", "*", "SaveConfig",
+            "[{\"LangItems\":[{\"Culture\":\"it-it\",\"Name\":\"UI_CIAO\",\"Value\":\"Ciao\"}]}]", admin));
+        var items = JObject.Parse(_site.Ajax("/dashboard/config_localization.ascx", "*", "LoadConfig", "[]", admin))["ReturnValue"]["LangItems"];
+        Assert.Contains(items, i => (string)i["Culture"] == "it-it" && (string)i["Name"] == "UI_CIAO" && (string)i["Value"] == "Ciao");
+    }
 }
