@@ -648,7 +648,7 @@ namespace ASP {
         public dashboard_chatapi_textlink_demo_ascx() {
             ((global::System.Web.UI.TemplateControl)(this)).AppRelativeVirtualPath = "~/dashboard/chatapi_textlink_demo.ascx";
             if ((global::ASP.dashboard_chatapi_textlink_demo_ascx.@__initialized == false)) {
-                global::ASP.dashboard_chatapi_textlink_demo_ascx.@__stringResource = ((global::System.Web.UI.TemplateControl)(this)).ReadStringResource();
+                global::ASP.dashboard_chatapi_textlink_demo_ascx.@__stringResource = ReadStringResource(typeof(global::ASP.dashboard_chatapi_textlink_demo_ascx));
                 global::ASP.dashboard_chatapi_textlink_demo_ascx.@__initialized = true;
             }
         }
@@ -799,7 +799,7 @@ namespace ASP {
         public dashboard_testpage_ascx() {
             ((global::System.Web.UI.TemplateControl)(this)).AppRelativeVirtualPath = "~/dashboard/testpage.ascx";
             if ((global::ASP.dashboard_testpage_ascx.@__initialized == false)) {
-                global::ASP.dashboard_testpage_ascx.@__stringResource = ((global::System.Web.UI.TemplateControl)(this)).ReadStringResource();
+                global::ASP.dashboard_testpage_ascx.@__stringResource = ReadStringResource(typeof(global::ASP.dashboard_testpage_ascx));
                 global::ASP.dashboard_testpage_ascx.@__initialized = true;
             }
         }

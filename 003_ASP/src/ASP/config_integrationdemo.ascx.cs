@@ -40,7 +40,7 @@ public class dashboard_config_integrationdemo_ascx : SydeLioController
 		this.AppRelativeVirtualPath = "~/dashboard/config_integrationdemo.ascx";
 		if ((__initialized == false))
 		{
-			__stringResource = this.ReadStringResource();
+			__stringResource = ReadStringResource(typeof(dashboard_config_integrationdemo_ascx));
 			__initialized = true;
 		}
 	}

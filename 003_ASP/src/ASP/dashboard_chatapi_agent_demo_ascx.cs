@@ -67,7 +67,7 @@ namespace ASP {
         public dashboard_chatapi_agent_demo_ascx() {
             this.AppRelativeVirtualPath = "~/dashboard/chatapi_agent_demo.ascx";
             if ((global::ASP.dashboard_chatapi_agent_demo_ascx.__initialized == false)) {
-                global::ASP.dashboard_chatapi_agent_demo_ascx.__stringResource = this.ReadStringResource();
+                global::ASP.dashboard_chatapi_agent_demo_ascx.__stringResource = ReadStringResource(typeof(global::ASP.dashboard_chatapi_agent_demo_ascx));
                 global::ASP.dashboard_chatapi_agent_demo_ascx.__initialized = true;
             }
         }

@@ -1,0 +1,6 @@
+<%@ Control Language="C#" ClassName="chatapi_agent_demo_view" Inherits="ASP.dashboard_chatapi_agent_demo_ascx" %>
+<div class="panel">
+	<h2>Agent list demo</h2>
+	<p>Your page lists the agents of your site and lets the visitor start a chat with one of them. Put the chat API code of your site into the page:</p>
+	<textarea id="code" readonly="readonly" rows="4" cols="100"><%= Server.HtmlEncode("<script type=\"text/javascript\" src=\"" + UrlBase + "/chatapi.aspx?hccid=" + HCCID + "\"></script>") %></textarea>
+</div>
