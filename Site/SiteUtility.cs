@@ -48,11 +48,17 @@ public static class SiteUtility
     /// </summary>
     public static void LoadConfig(object config)
     {
+        var settings = new System.Collections.Generic.Dictionary<string, string>(System.StringComparer.OrdinalIgnoreCase);
+        using (var connection = Database.Open())
+        using (var reader = Database.Command(connection, "SELECT Name, Value FROM SupportSetting").ExecuteReader())
+        {
+            while (reader.Read()) settings[(string)reader["Name"]] = reader["Value"] as string;
+        }
         foreach (FieldInfo field in config.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
-            if (field.FieldType != typeof(string)) continue;
-            string value = SydeLioSystem.Instance.GetCurrentPortal().GetProperty(field.Name);
-            if (value != null) field.SetValue(config, value);
+            string value;
+            if (field.FieldType == typeof(string) && settings.TryGetValue(field.Name, out value) && value != null)
+                field.SetValue(config, value);
         }
     }
 
