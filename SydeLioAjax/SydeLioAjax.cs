@@ -29,28 +29,16 @@ namespace SydeLio
         const string ArgsField = "__SydeLioAjaxArgs";
         static readonly object ItemsKey = new object();
 
-        const string ClientScript = @"
+        /// <summary>The page script: SydeLioAjaxService.js (its Call sends the request and reads the reply) and SydeLioAjax.</summary>
+        static readonly string ClientScript = new System.IO.StreamReader(typeof(SydeLioAjax).Assembly
+            .GetManifestResourceStream("SydeLioAjaxService.js")).ReadToEnd() + @"
 function SydeLioAjax(target, method, callback) {
-    var args = Array.prototype.slice.call(arguments, 3);
     var data = document.forms[0] ? new FormData(document.forms[0]) : new FormData();
     ['__VIEWSTATE', '__VIEWSTATEGENERATOR', '__EVENTVALIDATION', '__EVENTTARGET', '__EVENTARGUMENT'].forEach(function (n) { data.delete(n); });
     data.append('" + TargetField + @"', target);
     data.append('" + MethodField + @"', method);
-    data.append('" + ArgsField + @"', JSON.stringify(args));
-    var xhr = new XMLHttpRequest();
-    xhr.open('POST', location.href, true);
-    xhr.onreadystatechange = function () {
-        if (xhr.readyState != 4) return;
-        var call;
-        try { call = JSON.parse(xhr.responseText); }
-        catch (x) { call = { ReturnValue: null, Error: { message: xhr.status + ' ' + xhr.statusText } }; }
-        if (call.Error) {
-            var message = call.Error.message;
-            call.Error = { message: message, toString: function () { return message; } };
-        }
-        if (callback) callback(call);
-    };
-    xhr.send(data);
+    data.append('" + ArgsField + @"', JSON.stringify(Array.prototype.slice.call(arguments, 3)));
+    SydeLioAjaxService.Call(location.href, data, callback || function () { });
 }
 ";
 

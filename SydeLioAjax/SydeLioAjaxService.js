@@ -1,24 +1,30 @@
 // Client of SydeLioAjaxServiceHandler: <handler>.ashx?var=Name defines the global object Name with,
 // per method, a synchronous Name(args...) that returns the value or throws {message}, and an
 // asynchronous NameAsync(args..., callback) whose callback receives {ReturnValue, Error}.
+// SydeLioAjax.Register sends this script with the pages too: their SydeLioAjax calls go through Call.
 var SydeLioAjaxService = {
     Create: function (url, methods) {
         var service = {};
         methods.forEach(function (name) {
             service[name] = function () {
-                var call = SydeLioAjaxService.Call(url, name, Array.prototype.slice.call(arguments), null);
+                var call = SydeLioAjaxService.Call(url, SydeLioAjaxService.Form(name, Array.prototype.slice.call(arguments)), null);
                 if (call.Error) throw call.Error;
                 return call.ReturnValue;
             };
             service[name + "Async"] = function () {
                 var args = Array.prototype.slice.call(arguments);
                 var callback = args.pop();
-                SydeLioAjaxService.Call(url, name, args, callback);
+                SydeLioAjaxService.Call(url, SydeLioAjaxService.Form(name, args), callback);
             };
         });
         return service;
     },
-    Call: function (url, method, args, callback) {
+    Form: function (method, args) {
+        return "method=" + encodeURIComponent(method) + "&args=" + encodeURIComponent(JSON.stringify(args));
+    },
+    // Posts data (a form's text or FormData) to url; the reply {ReturnValue, Error} goes to the
+    // callback, or without one the call waits and returns it.
+    Call: function (url, data, callback) {
         var xhr = new XMLHttpRequest(), call;
         function done() {
             try { call = JSON.parse(xhr.responseText); }
@@ -30,9 +36,9 @@ var SydeLioAjaxService = {
             if (callback) callback(call);
         }
         xhr.open("POST", url, !!callback);
-        xhr.setRequestHeader("Content-Type", "application/x-www-form-urlencoded");
+        if (typeof data == "string") xhr.setRequestHeader("Content-Type", "application/x-www-form-urlencoded");
         if (callback) xhr.onreadystatechange = function () { if (xhr.readyState == 4) done(); };
-        xhr.send("method=" + encodeURIComponent(method) + "&args=" + encodeURIComponent(JSON.stringify(args)));
+        xhr.send(data);
         if (!callback) done();
         return call;
     }
