@@ -5,7 +5,6 @@ using System.Net.Http;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
-using OpenQA.Selenium.Support.UI;
 using Xunit;
 
 /// <summary>
@@ -167,12 +166,7 @@ public class ChatWindowTests : IClassFixture<InstalledSite>
     {
         using (var browser = SiteProcess.Browser())
         {
-            var wait = new WebDriverWait(browser, TimeSpan.FromSeconds(60));
-            browser.Navigate().GoToUrl(_site.Url("/Login.aspx?ReturnUrl=%2fdashboard%2fconfig_embedlayout.ascx"));
-            browser.FindElement(By.Id("inp_loginname")).SendKeys("admin");
-            browser.FindElement(By.Id("inp_password")).SendKeys("secret");
-            browser.FindElement(By.Id("btn_login")).Click();
-            wait.Until(b => b.Url.EndsWith("/dashboard/config_embedlayout.ascx"));
+            var wait = TextsTests.SignedInAt(browser, _site, "/dashboard/config_embedlayout.ascx");
             wait.Until(b => b.FindElement(By.Id("InPageTemplate")).GetAttribute("value") == "5");
             var offset = browser.FindElement(By.Id("InPageOffsetY"));
             offset.Clear();

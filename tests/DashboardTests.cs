@@ -55,17 +55,13 @@ public class DashboardTests : IClassFixture<InstalledSite>
     {
         using (var browser = SiteProcess.Browser())
         {
-            browser.Navigate().GoToUrl(_site.Url("/Login.aspx?ReturnUrl=%2fdashboard%2fagents.ascx"));
-            browser.FindElement(By.Id("inp_loginname")).SendKeys("admin");
-            browser.FindElement(By.Id("inp_password")).SendKeys("secret");
-            browser.FindElement(By.Id("btn_login")).Click();
-            Wait(browser).Until(b => b.Url.EndsWith("/dashboard/agents.ascx"));
-            Wait(browser).Until(b => b.FindElements(By.CssSelector("#agents_list tbody tr")).Count > 0);
+            var wait = TextsTests.SignedInAt(browser, _site, "/dashboard/agents.ascx", 30);
+            wait.Until(b => b.FindElements(By.CssSelector("#agents_list tbody tr")).Count > 0);
             browser.FindElement(By.Id("agent_login")).SendKeys("carol");
             browser.FindElement(By.Id("agent_password")).SendKeys("pw");
             browser.FindElement(By.Id("agent_display")).SendKeys("Carol");
             browser.FindElement(By.Id("agent_save")).Click();
-            Wait(browser).Until(b => b.FindElement(By.Id("agents_list")).Text.Contains("Carol"));
+            wait.Until(b => b.FindElement(By.Id("agents_list")).Text.Contains("Carol"));
         }
     }
 

@@ -4,7 +4,6 @@ using System.Net.Http;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
-using OpenQA.Selenium.Support.UI;
 using Xunit;
 
 /// <summary>Job 8: the embed codes of the dashboard, each the site's template pointed at a visitor page, and their settings.</summary>
@@ -83,12 +82,7 @@ public class EmbedCodeTests : IClassFixture<InstalledSite>
     {
         using (var browser = SiteProcess.Browser())
         {
-            browser.Navigate().GoToUrl(_site.Url("/Login.aspx?ReturnUrl=%2fdashboard%2fconfig_chatbox.ascx"));
-            browser.FindElement(By.Id("inp_loginname")).SendKeys("admin");
-            browser.FindElement(By.Id("inp_password")).SendKeys("secret");
-            browser.FindElement(By.Id("btn_login")).Click();
-            var wait = new WebDriverWait(browser, TimeSpan.FromSeconds(30));
-            wait.Until(b => b.Url.EndsWith("/dashboard/config_chatbox.ascx"));
+            var wait = TextsTests.SignedInAt(browser, _site, "/dashboard/config_chatbox.ascx", 30);
             wait.Until(b => b.FindElement(By.Id("code")).GetAttribute("value").Contains("chatbox.aspx"));
             Assert.Equal(WebUtility.HtmlDecode(Code("chatbox.aspx")), browser.FindElement(By.Id("code")).GetAttribute("value").Split('\n')[1]);
             browser.FindElement(By.Id("BoxMessage")).SendKeys("We are here to help");

@@ -126,12 +126,7 @@ public class IpRulesTests : IClassFixture<InstalledSite>
     IWebDriver SignedIn(string path)
     {
         var browser = SiteProcess.Browser();
-        var wait = new WebDriverWait(browser, TimeSpan.FromSeconds(60));
-        browser.Navigate().GoToUrl(_site.Url("/Login.aspx?ReturnUrl=%2fdashboard%2fconfig_iprules.ascx"));
-        browser.FindElement(By.Id("inp_loginname")).SendKeys("admin");
-        browser.FindElement(By.Id("inp_password")).SendKeys("secret");
-        browser.FindElement(By.Id("btn_login")).Click();
-        wait.Until(b => b.Url.EndsWith("/dashboard/config_iprules.ascx"));
+        TextsTests.SignedInAt(browser, _site, "/dashboard/config_iprules.ascx");
         browser.Navigate().GoToUrl(_site.Url(path));
         return browser;
     }

@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
-using OpenQA.Selenium.Support.UI;
 using Xunit;
 
 /// <summary>
@@ -19,12 +18,7 @@ public class OperationsTests : IClassFixture<InstalledSite>
     {
         using (var browser = SiteProcess.Browser())
         {
-            var wait = new WebDriverWait(browser, TimeSpan.FromSeconds(60));
-            browser.Navigate().GoToUrl(_site.Url("/Login.aspx?ReturnUrl=%2fdashboard%2fconfig_operatinghours.ascx"));
-            browser.FindElement(By.Id("inp_loginname")).SendKeys("admin");
-            browser.FindElement(By.Id("inp_password")).SendKeys("secret");
-            browser.FindElement(By.Id("btn_login")).Click();
-            wait.Until(b => b.Url.EndsWith("/dashboard/config_operatinghours.ascx"));
+            var wait = TextsTests.SignedInAt(browser, _site, "/dashboard/config_operatinghours.ascx");
             browser.FindElement(By.Id("OperatingHoursEnable")).Click();
             browser.FindElement(By.Id("OperatingHoursCheckWeekday")).Click();
             browser.FindElement(By.Id("OperatingHoursValWeekday")).SendKeys("  09:00-17:00 ");

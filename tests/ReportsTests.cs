@@ -7,7 +7,6 @@ using System.Net;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
-using OpenQA.Selenium.Support.UI;
 using Xunit;
 
 /// <summary>Jobs 15 and 16: missed chats (search, export, delete) and the reports. Each test has days of its own.</summary>
@@ -97,12 +96,7 @@ public class ReportsTests : IClassFixture<InstalledSite>
         AddChat(DateTime.Now, "User:1", 4);
         using (var browser = SiteProcess.Browser())
         {
-            var wait = new WebDriverWait(browser, TimeSpan.FromSeconds(30));
-            browser.Navigate().GoToUrl(_site.Url("/Login.aspx?ReturnUrl=%2fdashboard%2fchart_chats.ascx"));
-            browser.FindElement(By.Id("inp_loginname")).SendKeys("admin");
-            browser.FindElement(By.Id("inp_password")).SendKeys("secret");
-            browser.FindElement(By.Id("btn_login")).Click();
-            wait.Until(b => b.Url.EndsWith("/dashboard/chart_chats.ascx"));
+            var wait = TextsTests.SignedInAt(browser, _site, "/dashboard/chart_chats.ascx", 30);
             foreach (var chart in new[] { "chart_chats:7", "chart_hours:24", "chart_agent:1", "chart_rates:5" })
             {
                 string[] page = chart.Split(':');

@@ -7,7 +7,6 @@ using System.Text;
 using System.Threading;
 using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
-using OpenQA.Selenium.Support.UI;
 using Xunit;
 
 /// <summary>Jobs 11 (notifications) and 12: the SMTP settings with their test mail, the notification switches.</summary>
@@ -22,12 +21,7 @@ public class SettingsTests : IClassFixture<InstalledSite>
         using (var sink = new SmtpSink())
         using (var browser = SiteProcess.Browser())
         {
-            var wait = new WebDriverWait(browser, TimeSpan.FromSeconds(60));
-            browser.Navigate().GoToUrl(_site.Url("/Login.aspx?ReturnUrl=%2fdashboard%2fconfig_smtp.ascx"));
-            browser.FindElement(By.Id("inp_loginname")).SendKeys("admin");
-            browser.FindElement(By.Id("inp_password")).SendKeys("secret");
-            browser.FindElement(By.Id("btn_login")).Click();
-            wait.Until(b => b.Url.EndsWith("/dashboard/config_smtp.ascx"));
+            var wait = TextsTests.SignedInAt(browser, _site, "/dashboard/config_smtp.ascx");
             browser.FindElement(By.Id("SS_SmtpServerName")).SendKeys("127.0.0.1");
             browser.FindElement(By.Id("SS_SmtpServerPort")).SendKeys(sink.Port.ToString());
             browser.FindElement(By.Id("SS_SmtpMailUsername")).SendKeys("mailer");

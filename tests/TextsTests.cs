@@ -5,7 +5,6 @@ using System.Text;
 using System.Xml;
 using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
-using OpenQA.Selenium.Chrome;
 using OpenQA.Selenium.Support.UI;
 using Xunit;
 
@@ -15,9 +14,10 @@ public class TextsTests : IClassFixture<InstalledSite>
     readonly InstalledSite _site;
     public TextsTests(InstalledSite site) { _site = site; }
 
-    static WebDriverWait SignedInAt(ChromeDriver browser, SiteProcess site, string page)
+    /// <summary>Signs the browser in as admin through the sign-in page, which then goes to the page; gives a wait of that many seconds.</summary>
+    internal static WebDriverWait SignedInAt(IWebDriver browser, SiteProcess site, string page, int seconds = 60)
     {
-        var wait = new WebDriverWait(browser, TimeSpan.FromSeconds(60));
+        var wait = new WebDriverWait(browser, TimeSpan.FromSeconds(seconds));
         browser.Navigate().GoToUrl(site.Url("/Login.aspx?ReturnUrl=" + Uri.EscapeDataString(page)));
         browser.FindElement(By.Id("inp_loginname")).SendKeys("admin");
         browser.FindElement(By.Id("inp_password")).SendKeys("secret");
