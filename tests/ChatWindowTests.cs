@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
 using Xunit;
@@ -138,18 +137,10 @@ public class ChatWindowTests : IClassFixture<InstalledSite>
     public void InvitationPhotoIsUploadedAndKeptWhenSaved()
     {
         string page = SiteProcess.Text(_site.Get("/dashboard/config_embedinvitation.ascx", _admin));
-        string input = Regex.Match(page, "name=\"([^\"]*upload_photo)\"").Groups[1].Value;
         var image = new byte[] { (byte)'G', (byte)'I', (byte)'F', 4, 5, 6 };
         using (var client = new HttpClient(new HttpClientHandler { CookieContainer = _admin }))
         {
-            var form = new MultipartFormDataContent
-            {
-                { new StringContent("*"), "__SydeLioAjaxTarget" },
-                { new StringContent("UploadFile"), "__SydeLioAjaxMethod" },
-                { new StringContent("[]"), "__SydeLioAjaxArgs" },
-                { new ByteArrayContent(image), input, "me.gif" }
-            };
-            var reply = JObject.Parse(client.PostAsync(_site.Url("/dashboard/config_embedinvitation.ascx"), form).Result.Content.ReadAsStringAsync().Result);
+            var reply = JObject.Parse(DashboardTests.Upload(client, _site.Url("/dashboard/config_embedinvitation.ascx"), page, "upload_photo", "UploadFile", "[]", image, "me.gif"));
             Assert.Equal("uploading", (string)reply["ReturnValue"]["InvitePhoto"]);
 
             var saved = Call("config_embedinvitation.ascx", "SaveConfig", "[{\"InvitePhoto\":\"uploading\",\"InviteOffsetX\":\" 20 \"}]");

@@ -119,22 +119,30 @@ public class DashboardTests : IClassFixture<InstalledSite>
         var admin = _site.SignIn("admin", "secret");
         int id = (int)Call(admin, "CreateAgent", "[\"erin\",\"pw\",\"Erin\",false,\"\"]")["UserId"];
         string page = SiteProcess.Text(_site.Get("/dashboard/agents.ascx", admin));
-        string input = Regex.Match(page, "name=\"([^\"]*uploadphoto)\"").Groups[1].Value;
         var photo = new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 1, 2, 3 };
         using (var client = new HttpClient(new HttpClientHandler { CookieContainer = admin }))
         {
-            var form = new MultipartFormDataContent
-            {
-                { new StringContent("*"), "__SydeLioAjaxTarget" },
-                { new StringContent("SavePhotoForAgent"), "__SydeLioAjaxMethod" },
-                { new StringContent("[" + id + "]"), "__SydeLioAjaxArgs" },
-                { new ByteArrayContent(photo), input, "me.png" }
-            };
-            string reply = client.PostAsync(_site.Url("/dashboard/agents.ascx"), form).Result.Content.ReadAsStringAsync().Result;
+            string reply = Upload(client, _site.Url("/dashboard/agents.ascx"), page, "uploadphoto", "SavePhotoForAgent", "[" + id + "]", photo, "me.png");
             Assert.Equal("{\"ReturnValue\":null,\"Error\":null}", reply);
             Call(admin, "CommitPhotoForAgent", "[" + id + "]");
             Assert.Equal(photo, client.GetByteArrayAsync(_site.Url("/Customization/Customer/1/AgentPhoto_" + id + ".png")).Result);
         }
         Assert.NotNull((string)Call(admin, "LoadAgentPublicProperties", "[" + id + "]")["PhotoUploadVersion"]);
+    }
+
+    /// <summary>
+    /// Posts a file as a page's script does: a SydeLioAjax call of the method, with the file under the
+    /// name of the page's file input whose name ends with input; gives the JSON reply.
+    /// </summary>
+    internal static string Upload(HttpClient client, string url, string page, string input, string method, string args, byte[] file, string fileName)
+    {
+        var form = new MultipartFormDataContent
+        {
+            { new StringContent("*"), "__SydeLioAjaxTarget" },
+            { new StringContent(method), "__SydeLioAjaxMethod" },
+            { new StringContent(args), "__SydeLioAjaxArgs" },
+            { new ByteArrayContent(file), Regex.Match(page, "name=\"([^\"]*" + input + ")\"").Groups[1].Value, fileName }
+        };
+        return client.PostAsync(url, form).Result.Content.ReadAsStringAsync().Result;
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using System.Net.Http;
-using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
 using Xunit;
@@ -36,18 +35,10 @@ public class EmbedCodeTests : IClassFixture<InstalledSite>
     {
         string page = Page("config_chatbutton.ascx");
         Assert.Contains(Code("chatbutton.aspx"), page);
-        string input = Regex.Match(page, "name=\"([^\"]*upload_online)\"").Groups[1].Value;
         var image = new byte[] { (byte)'G', (byte)'I', (byte)'F', 1, 2, 3 };
         using (var client = new HttpClient(new HttpClientHandler { CookieContainer = _admin }))
         {
-            var form = new MultipartFormDataContent
-            {
-                { new StringContent("*"), "__SydeLioAjaxTarget" },
-                { new StringContent("UploadFile"), "__SydeLioAjaxMethod" },
-                { new StringContent("[]"), "__SydeLioAjaxArgs" },
-                { new ByteArrayContent(image), input, "online.gif" }
-            };
-            var reply = JObject.Parse(client.PostAsync(_site.Url("/dashboard/config_chatbutton.ascx"), form).Result.Content.ReadAsStringAsync().Result);
+            var reply = JObject.Parse(DashboardTests.Upload(client, _site.Url("/dashboard/config_chatbutton.ascx"), page, "upload_online", "UploadFile", "[]", image, "online.gif"));
             Assert.Equal("uploading", (string)reply["ReturnValue"]["ButtonOnlineImage"]);
             Assert.Equal(JTokenType.Null, reply["ReturnValue"]["ButtonOfflineImage"].Type);
 
