@@ -17,20 +17,25 @@ public class ChatWindowTests : IClassFixture<InstalledSite>
     readonly CookieContainer _admin;
     public ChatWindowTests(InstalledSite site) { _site = site; _admin = site.SignIn("admin", "secret"); }
 
-    JToken Call(string page, string method, string args)
+    JToken Call(string page, string method, string args) { return Call(_site, _admin, page, method, args); }
+
+    JToken RoundTrip(string page, string field, string param) { return RoundTrip(_site, _admin, page, field, param); }
+
+    /// <summary>A SydeLioAjax call of the method of a dashboard page's control, which must not fail; gives what it returns.</summary>
+    internal static JToken Call(SiteProcess site, CookieContainer cookies, string page, string method, string args)
     {
-        var reply = JObject.Parse(_site.Ajax("/dashboard/" + page, "*", method, args, _admin));
+        var reply = JObject.Parse(site.Ajax("/dashboard/" + page, "*", method, args, cookies));
         Assert.True(reply["Error"].Type == JTokenType.Null, reply.ToString());
         return reply["ReturnValue"];
     }
 
-    /// <summary>Shows the page (with the field of this id), saves through its SaveConfig and gives what its LoadConfig then loads.</summary>
-    JToken RoundTrip(string page, string field, string param)
+    /// <summary>Shows the dashboard page (with the field of this id), saves through its SaveConfig and gives what its LoadConfig then loads.</summary>
+    internal static JToken RoundTrip(SiteProcess site, CookieContainer cookies, string page, string field, string param)
     {
-        Assert.Contains("id=\"" + field + "\"", SiteProcess.Text(_site.Get("/dashboard/" + page, _admin)));
-        var saved = Call(page, "SaveConfig", "[" + param + "]");
+        Assert.Contains("id=\"" + field + "\"", SiteProcess.Text(site.Get("/dashboard/" + page, cookies)));
+        var saved = Call(site, cookies, page, "SaveConfig", "[" + param + "]");
         Assert.True((bool)saved["Ready"], saved.ToString());
-        return Call(page, "LoadConfig", "[]");
+        return Call(site, cookies, page, "LoadConfig", "[]");
     }
 
     [Fact]

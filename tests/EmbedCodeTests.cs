@@ -23,12 +23,7 @@ public class EmbedCodeTests : IClassFixture<InstalledSite>
         return SiteProcess.Text(_site.Get("/dashboard/" + page, _admin));
     }
 
-    JToken Call(string page, string method, string args)
-    {
-        var reply = JObject.Parse(_site.Ajax("/dashboard/" + page, "*", method, args, _admin));
-        Assert.True(reply["Error"].Type == JTokenType.Null, reply.ToString());
-        return reply["ReturnValue"];
-    }
+    JToken Call(string page, string method, string args) { return ChatWindowTests.Call(_site, _admin, page, method, args); }
 
     [Fact]
     public void ChatButtonShowsItsCodeTakesAnImageAndSaves()

@@ -37,7 +37,7 @@ public class OperationsTests : IClassFixture<InstalledSite>
     [Fact]
     public void RoutingSettingsAreSavedAndLoaded()
     {
-        var config = RoundTrip("/dashboard/config_routing.ascx", "RoutingTimeout",
+        var config = RoundTrip("config_routing.ascx", "RoutingTimeout",
             "{\"RoutingEnable\":\"True\",\"RoutingNoWait\":\"False\",\"RoutingTimeout\":\" 30 \"}");
         Assert.Equal("True", (string)config["RoutingEnable"]);
         Assert.Equal("30", (string)config["RoutingTimeout"]);
@@ -46,7 +46,7 @@ public class OperationsTests : IClassFixture<InstalledSite>
     [Fact]
     public void IdlePolicyIsSavedAndLoadedWithAZeroLockOrLogoutLeftUnset()
     {
-        var config = RoundTrip("/dashboard/idle_operator_policy.ascx", "IdlePolicyAwayTimeout",
+        var config = RoundTrip("idle_operator_policy.ascx", "IdlePolicyAwayTimeout",
             "{\"IdlePolicyAwayEnabled\":\"1\",\"IdlePolicyAwayTimeout\":\"15\",\"IdlePolicyLockEnabled\":\"0\",\"IdlePolicyLockTimeout\":\"0\","
             + "\"IdlePolicyLogoutEnabled\":\"1\",\"IdlePolicyLogoutTimeout\":\"60\",\"IdlePolicyDisconnectEnabled\":\"0\",\"IdlePolicyDisconnectTimeout\":\"5\"}");
         Assert.Equal("15", (string)config["IdlePolicyAwayTimeout"]);
@@ -58,7 +58,7 @@ public class OperationsTests : IClassFixture<InstalledSite>
     [Fact]
     public void SoundsAreSavedAndLoaded()
     {
-        var config = RoundTrip("/dashboard/config_sound.ascx", "SoundRequestVolume",
+        var config = RoundTrip("config_sound.ascx", "SoundRequestVolume",
             "{\"SoundRequest\":\"http://example.com/ring.mp3\",\"SoundRequestVolume\":\"80\",\"SoundNudge\":\"  \"}");
         Assert.Equal("http://example.com/ring.mp3", (string)config["SoundRequest"]);
         Assert.Equal("80", (string)config["SoundRequestVolume"]);
@@ -68,7 +68,7 @@ public class OperationsTests : IClassFixture<InstalledSite>
     [Fact]
     public void ChatApiSettingsAreSavedAndLoaded()
     {
-        var config = RoundTrip("/dashboard/config_integration.ascx", "UserKeyEncryptBasicKey",
+        var config = RoundTrip("config_integration.ascx", "UserKeyEncryptBasicKey",
             "{\"SS_AllowMoreApiData\":\"True\",\"UserKeyInfoPageFormat\":\"http://example.com/user?id={0}\",\"UserKeyEncryptMode\":\"Basic\","
             + "\"UserKeyEncryptBasicKey\":\"12345678\",\"ProductKeyPageFormat\":\"http://example.com/p/{0}\"}");
         Assert.Equal("True", (string)config["SS_AllowMoreApiData"]);
@@ -96,7 +96,7 @@ public class OperationsTests : IClassFixture<InstalledSite>
     [Fact]
     public void CustomFieldsAreSavedAndLoaded()
     {
-        var config = RoundTrip("/dashboard/config_customdata.ascx", "CustomDataDefinition",
+        var config = RoundTrip("config_customdata.ascx", "CustomDataDefinition",
             "{\"CustomDataDefinition\":\" [{\\\"text\\\":\\\"Order number\\\",\\\"enable\\\":true}] \"}");
         Assert.Equal("[{\"text\":\"Order number\",\"enable\":true}]", (string)config["CustomDataDefinition"]);
     }
@@ -104,7 +104,7 @@ public class OperationsTests : IClassFixture<InstalledSite>
     [Fact]
     public void WhiteLabelIsSavedAndLoadedAndChatHtmLoadsTheChatFromThisSite()
     {
-        var config = RoundTrip("/dashboard/config_whitelabel.ascx", "PrivateChatUrl",
+        var config = RoundTrip("config_whitelabel.ascx", "PrivateChatUrl",
             "{\"PrivateChatUrl\":\" http://example.com/chat.htm \",\"PrivateHeaderHTML\":\"<b>Example</b>\"}");
         Assert.Equal("http://example.com/chat.htm", (string)config["PrivateChatUrl"]);
         Assert.Equal("<b>Example</b>", (string)config["PrivateHeaderHTML"]);
@@ -114,13 +114,8 @@ public class OperationsTests : IClassFixture<InstalledSite>
         Assert.Contains("<script src='" + _site.Url("/chat/chatloader.aspx") + "'>", SiteProcess.Text(download));
     }
 
-    /// <summary>Shows the page (with the field of this id), saves the settings through its SaveConfig and gives what its LoadConfig then loads.</summary>
-    JObject RoundTrip(string page, string field, string param)
+    JToken RoundTrip(string page, string field, string param)
     {
-        var admin = _site.SignIn("admin", "secret");
-        Assert.Contains("id=\"" + field + "\"", SiteProcess.Text(_site.Get(page, admin)));
-        var saved = JObject.Parse(_site.Ajax(page, "*", "SaveConfig", "[" + param + "]", admin));
-        Assert.True((bool)saved["ReturnValue"]["Ready"], saved.ToString());
-        return (JObject)JObject.Parse(_site.Ajax(page, "*", "LoadConfig", "[]", admin))["ReturnValue"];
+        return ChatWindowTests.RoundTrip(_site, _site.SignIn("admin", "secret"), page, field, param);
     }
 }
