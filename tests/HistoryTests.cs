@@ -11,7 +11,7 @@ public class HistoryTests : IClassFixture<InstalledSite>
     readonly CookieContainer _admin;
     public HistoryTests(InstalledSite site) { _site = site; _admin = site.SignIn("admin", "secret"); }
 
-    object Sql(string sql, params object[] args) { return ReportsTests.Sql(_site, sql, args); }
+    object Sql(string sql, params object[] args) { return ReportsTests.Sql(_site.ConnectionString, sql, args); }
 
     /// <summary>A chat of the customer named that began then, with two messages; its SessionId.</summary>
     int AddChat(DateTime begin, string customer)

@@ -16,9 +16,10 @@ public class ReportsTests : IClassFixture<InstalledSite>
     readonly CookieContainer _admin;
     public ReportsTests(InstalledSite site) { _site = site; _admin = site.SignIn("admin", "secret"); }
 
-    internal static object Sql(SiteProcess site, string sql, params object[] args)
+    /// <summary>Runs SQL with parameters @p0, @p1 ... on the database; gives the first column of its first row.</summary>
+    internal static object Sql(string connectionString, string sql, params object[] args)
     {
-        using (var connection = new SqlConnection(site.ConnectionString))
+        using (var connection = new SqlConnection(connectionString))
         {
             connection.Open();
             var command = new SqlCommand(sql, connection);
@@ -29,7 +30,7 @@ public class ReportsTests : IClassFixture<InstalledSite>
 
     void AddChat(DateTime begin, string agent = "", int rating = 0, string comment = "")
     {
-        Sql(_site, "INSERT INTO SupportSession (BeginTime, ActiveTime, AgentUserId, AgentRating, Comment, DisplayName) VALUES (@p0, @p0, @p1, @p2, @p3, 'Visitor')",
+        Sql(_site.ConnectionString, "INSERT INTO SupportSession (BeginTime, ActiveTime, AgentUserId, AgentRating, Comment, DisplayName) VALUES (@p0, @p0, @p1, @p2, @p3, 'Visitor')",
             begin, agent, rating, comment);
     }
 
@@ -111,7 +112,7 @@ public class ReportsTests : IClassFixture<InstalledSite>
     public void MissedChatsAreFoundExportedAndDeleted()
     {
         foreach (string name in new[] { "Missy One", "Missy Two" })
-            Sql(_site, "INSERT INTO SupportMissChat (BeginTime, CustomerId, DisplayName, Email) VALUES (@p0, 'Guest:1', @p1, 'missy@example.com')", new DateTime(2021, 7, 1, 10, 0, 0), name);
+            Sql(_site.ConnectionString, "INSERT INTO SupportMissChat (BeginTime, CustomerId, DisplayName, Email) VALUES (@p0, 'Guest:1', @p1, 'missy@example.com')", new DateTime(2021, 7, 1, 10, 0, 0), name);
         string page = SiteProcess.Text(_site.Get("/dashboard/missed-chats.ascx", _admin));
         string[] day = { "TB_Start", "2021-07-01", "TB_End", "2021-07-01" };
 
@@ -128,7 +129,7 @@ public class ReportsTests : IClassFixture<InstalledSite>
         }
 
         Assert.DoesNotContain("Missy", SiteProcess.Text(PostBack(_site, _admin, "/dashboard/missed-chats.ascx", found, "ButtonDelete", day)));
-        Assert.Equal(0L, Convert.ToInt64(Sql(_site, "SELECT COUNT(*) FROM SupportMissChat")));
+        Assert.Equal(0L, Convert.ToInt64(Sql(_site.ConnectionString, "SELECT COUNT(*) FROM SupportMissChat")));
     }
 
     /// <summary>Posts a page's form back as a click of its button does, with the named fields' values.</summary>

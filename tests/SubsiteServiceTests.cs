@@ -48,13 +48,7 @@ public class SubsiteServiceTests : IClassFixture<SqlServerProcess>
     /// <summary>Runs SQL with parameters @p0, @p1 ... on the test's database (inside Run).</summary>
     static object Sql(string sql, params object[] values)
     {
-        using (var connection = new SqlConnection((string)AppDomain.CurrentDomain.GetData("connectionString")))
-        {
-            connection.Open();
-            var command = new SqlCommand(sql, connection);
-            for (int i = 0; i < values.Length; i++) command.Parameters.AddWithValue("@p" + i, values[i]);
-            return command.ExecuteScalar();
-        }
+        return ReportsTests.Sql((string)AppDomain.CurrentDomain.GetData("connectionString"), sql, values);
     }
 
     static string Describe(SydeLioAgent a) => $"{a.UserId}|{a.LoginName}|{a.Password}|{a.DisplayName}|{a.IsAdmin}|{a.Email}";

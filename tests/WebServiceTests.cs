@@ -1,5 +1,4 @@
 using System;
-using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -64,14 +63,7 @@ public class WebServiceTests : IClassFixture<InstalledSite>
     [Fact]
     public void LoadSettingsGivesAnAgentTheSiteSettings()
     {
-        using (var connection = new SqlConnection(_site.ConnectionString))
-        {
-            connection.Open();
-            var command = new SqlCommand("INSERT INTO SupportSetting (Name, Value) VALUES (@Name, @Value)", connection);
-            command.Parameters.AddWithValue("@Name", "InviteMessage");
-            command.Parameters.AddWithValue("@Value", "Hello from the test");
-            command.ExecuteNonQuery();
-        }
+        ReportsTests.Sql(_site.ConnectionString, "INSERT INTO SupportSetting (Name, Value) VALUES (@p0, @p1)", "InviteMessage", "Hello from the test");
         XElement reply = Call("/mlcws.asmx", "LoadSettings", null, "siteId", "5800", "username", "admin", "password", "secret");
         var settings = reply.Element(Tns + "names").Elements().Zip(reply.Element(Tns + "values").Elements(), (n, v) => new { n.Value, Setting = v.Value })
             .ToDictionary(s => s.Value, s => s.Setting);
