@@ -10,7 +10,7 @@ public class DemoPagesTests : IClassFixture<InstalledSite>
 
     string Page(string page) { return SiteProcess.Text(_site.Get("/dashboard/" + page, _admin)); }
 
-    string Code(string query) { return WebUtility.HtmlEncode("<script type=\"text/javascript\" src=\"" + _site.Url("/" + query) + "\"></script>"); }
+    string Code(string query) { return EmbedCodeTests.Code(_site, query); }
 
     [Fact]
     public void EmbeddedChatAndTestPagesShowTheInlineChatCode()

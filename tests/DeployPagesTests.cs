@@ -1,4 +1,3 @@
-using System.Net;
 using Xunit;
 
 /// <summary>Job 8's other code pages: parallel loading and the agent console.</summary>
@@ -11,7 +10,7 @@ public class DeployPagesTests : IClassFixture<InstalledSite>
     public void CodePagesShowTheSitesChatCode()
     {
         var admin = _site.SignIn("admin", "secret");
-        string code = WebUtility.HtmlEncode("<script type=\"text/javascript\" src=\"" + _site.Url("/chatbutton.aspx?hccid=1") + "\"></script>");
+        string code = EmbedCodeTests.Code(_site, "chatbutton.aspx?hccid=1");
         string parallel = SiteProcess.Text(_site.Get("/dashboard/parallel-loading.ascx", admin));
         Assert.Contains(code, parallel);
         Assert.Contains("<b>admin</b>", parallel);

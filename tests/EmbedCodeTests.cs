@@ -13,9 +13,12 @@ public class EmbedCodeTests : IClassFixture<InstalledSite>
     public EmbedCodeTests(InstalledSite site) { _site = site; _admin = site.SignIn("admin", "secret"); }
 
     /// <summary>The code for the visitor page, as the dashboard shows it (HTML-encoded) for this site (customer 1).</summary>
-    string Code(string page, string attributes = "")
+    string Code(string page, string attributes = "") { return Code(_site, page + "?hccid=1", attributes); }
+
+    /// <summary>The script tag that loads the site's page of this path and query, HTML-encoded as the dashboard shows it.</summary>
+    internal static string Code(SiteProcess site, string query, string attributes = "")
     {
-        return WebUtility.HtmlEncode("<script type=\"text/javascript\" " + attributes + "src=\"" + _site.Url("/" + page + "?hccid=1") + "\"></script>");
+        return WebUtility.HtmlEncode("<script type=\"text/javascript\" " + attributes + "src=\"" + site.Url("/" + query) + "\"></script>");
     }
 
     string Page(string page)
