@@ -1,6 +1,6 @@
 // Script of the embed-code pages: the settings form (an input or select for each field of the
 // control's ConfigParam, loaded and saved by its LoadConfig and SaveConfig; a chosen image goes up
-// with UploadFile), and the code built from the site's template where the page gets no code.
+// with UploadFile, upload.js), and the code built from the site's template where the page gets no code.
 function ConfigForm(fields) {
 	function Show(param) {
 		fields.forEach(function (name) {
@@ -18,16 +18,7 @@ function ConfigForm(fields) {
 			alert(call.Error ? call.Error.message : call.ReturnValue.Message);
 		}, param);
 	};
-	Array.prototype.forEach.call(document.querySelectorAll("input[type=file]"), function (file) {
-		file.addEventListener("change", function () {
-			if (!file.value) return;
-			SydeLioAjax("*", "UploadFile", function (call) {
-				file.value = "";
-				if (call.Error) return alert(call.Error.message);
-				Show(call.ReturnValue);
-			});
-		});
-	});
+	WireUploads(Show);
 	SydeLioAjax("*", "LoadConfig", function (call) {
 		if (call.Error) return alert(call.Error.message);
 		Show(call.ReturnValue);

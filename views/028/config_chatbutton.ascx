@@ -25,6 +25,7 @@
 	</table>
 	<p><button type="button" id="config_submit" onclick="SaveConfig()">Save</button></p>
 </div>
+<script src="upload.js"></script>
 <script src="embedcodes.js"></script>
 <script>
 	ConfigForm(["ButtonVisible", "MonitorShowOffline", "ButtonOnlineImage", "ButtonOfflineImage",
