@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Data.SqlClient;
 using System.Globalization;
 using System.IO;
@@ -170,14 +169,9 @@ namespace SydeLioSubsite
         public string[] LoadChartChats(string authinfo, DateTime from, DateTime to)
         {
             int[] counts = new int[(to.Date - from.Date).Days + 1];
-            using (SqlConnection connection = Database.Open())
-            using (SqlDataReader reader = Database.Command(connection, "SELECT BeginTime FROM SupportSession WHERE BeginTime>=@From AND BeginTime<@To",
-                "@From", from.Date, "@To", to.Date.AddDays(1)).ExecuteReader())
+            foreach (DateTime begin in BeginTimes(from, to))
             {
-                while (reader.Read())
-                {
-                    counts[(((DateTime)reader["BeginTime"]).Date - from.Date).Days]++;
-                }
+                counts[(begin.Date - from.Date).Days]++;
             }
             string[] days = new string[counts.Length];
             for (int i = 0; i < counts.Length; i++)
@@ -191,14 +185,9 @@ namespace SydeLioSubsite
         public string[] LoadChartHoursChats(string authinfo, DateTime date)
         {
             int[] counts = new int[24];
-            using (SqlConnection connection = Database.Open())
-            using (SqlDataReader reader = Database.Command(connection, "SELECT BeginTime FROM SupportSession WHERE BeginTime>=@From AND BeginTime<@To",
-                "@From", date.Date, "@To", date.Date.AddDays(1)).ExecuteReader())
+            foreach (DateTime begin in BeginTimes(date, date))
             {
-                while (reader.Read())
-                {
-                    counts[((DateTime)reader["BeginTime"]).Hour]++;
-                }
+                counts[begin.Hour]++;
             }
             string[] hours = new string[24];
             for (int i = 0; i < 24; i++)
@@ -206,6 +195,22 @@ namespace SydeLioSubsite
                 hours[i] = i + "," + counts[i];
             }
             return hours;
+        }
+
+        /// <summary>When each chat began (SupportSession.BeginTime), of the chats from the day of from to the day of to, both included.</summary>
+        static List<DateTime> BeginTimes(DateTime from, DateTime to)
+        {
+            List<DateTime> times = new List<DateTime>();
+            using (SqlConnection connection = Database.Open())
+            using (SqlDataReader reader = Database.Command(connection, "SELECT BeginTime FROM SupportSession WHERE BeginTime>=@From AND BeginTime<@To",
+                "@From", from.Date, "@To", to.Date.AddDays(1)).ExecuteReader())
+            {
+                while (reader.Read())
+                {
+                    times.Add((DateTime)reader["BeginTime"]);
+                }
+            }
+            return times;
         }
 
         public ServerStatus LoadServerStatus(string authinfo)
