@@ -32,8 +32,15 @@ namespace SydeLioSubsite
         /// <summary>A chat's messages, newest first, and the chat itself.</summary>
         public ChatMsgData[] LoadSessionMessages(string authinfo, int sessionId, ref SupportSession session)
         {
-            session = Record<SupportSession>(Database.Table("SELECT * FROM SupportSession WHERE SessionId=@SessionId", "@SessionId", sessionId).Rows[0]);
+            session = SelectSession(sessionId);
             return Messages(Database.Table("SELECT * FROM SupportMessage WHERE SessionId=@SessionId ORDER BY MessageId DESC", "@SessionId", sessionId));
+        }
+
+        /// <summary>A chat, or null when there is none with this id.</summary>
+        internal SupportSession SelectSession(int sessionId)
+        {
+            DataTable table = Database.Table("SELECT * FROM SupportSession WHERE SessionId=@SessionId", "@SessionId", sessionId);
+            return table.Rows.Count == 0 ? null : Record<SupportSession>(table.Rows[0]);
         }
 
         /// <summary>The messages of the chats given, in no order; a query for each thousand chats.</summary>

@@ -51,6 +51,21 @@ public class HistoryTests : IClassFixture<InstalledSite>
     }
 
     [Fact]
+    public void AgentDownloadsATranscriptFile()
+    {
+        int id = AddChat(new DateTime(2022, 7, 1, 9, 0, 0), "File Kript");
+        using (var anonymous = _site.Get("/webconsole/aspx/sessionitem.aspx?sessionid=" + id))
+            Assert.Equal(403, (int)anonymous.StatusCode);
+        using (var file = _site.Get("/webconsole/aspx/sessionitem.aspx?sessionid=" + id, _admin))
+        {
+            Assert.Equal("attachment; filename=chatsession_" + id + ".html", file.Headers["content-disposition"]);
+            string html = new StreamReader(file.GetResponseStream()).ReadToEnd();
+            Assert.Contains("<td>Agent</td><td>admin</td>", html);
+            Assert.True(html.IndexOf("Hello, I need help") > 0 && html.IndexOf("Hello, I need help") < html.IndexOf("Glad to help"), html);
+        }
+    }
+
+    [Fact]
     public void TranscriptIsShownAndMailed()
     {
         int id = AddChat(new DateTime(2022, 6, 1, 9, 0, 0), "Trans Kript");
