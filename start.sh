@@ -49,10 +49,10 @@ http {
       root $SITE;
       index Default.aspx default.aspx index.html;
       fastcgi_index Default.aspx;
-      fastcgi_split_path_info ^(.+?\.(?:aspx|ashx|asmx|axd|ascx))(/.*)\$;
       include /etc/nginx/fastcgi_params;
       fastcgi_param SCRIPT_FILENAME $SITE\$fastcgi_script_name;
-      fastcgi_param PATH_INFO \$fastcgi_path_info;
+      # Mono finds a handler's path info (DownloadFile.ashx/name?...) itself.
+      fastcgi_param PATH_INFO "";
       fastcgi_param PATH_TRANSLATED $SITE\$fastcgi_script_name;
       fastcgi_pass unix:$run/fcgi.sock;
     }
