@@ -30,6 +30,16 @@ namespace SydeLio
             return SydeLioSubsite.SubsiteService.LoadRules(category).Cast<IChatRule>().ToArray();
         }
 
+        /// <summary>May a visitor from this address chat? The first IP rule (by Sort) whose list holds it decides; none: yes.</summary>
+        public bool CheckIP(string ip)
+        {
+            foreach (IChatRule rule in GetRules("IPRule"))
+            {
+                if (IPChecker.IsMatch(rule.Expression, ip)) return rule.Mode != "Deny";
+            }
+            return true;
+        }
+
         public IChatRule CreateRuleInstance()
         {
             return new AppRule();

@@ -11,6 +11,25 @@ public partial class SydeLioPortal : SydeLio.ChatPortal
     /// </summary>
     public SydeLioAgent GetAgentWithCache(string loginName, bool reload)
     {
+        return Agents(reload).FirstOrDefault(a => string.Equals(a.LoginName, loginName, StringComparison.OrdinalIgnoreCase));
+    }
+
+    /// <summary>The agent with this user id, or null.</summary>
+    public SydeLioAgent GetAgentWithCache(int userId)
+    {
+        return Agents(false).FirstOrDefault(a => a.UserId == userId);
+    }
+
+    /// <summary>The agent of a chat user id ("User:n"), or null.</summary>
+    internal SydeLioAgent GetAgent(string uniqueId)
+    {
+        int userId;
+        return uniqueId != null && uniqueId.StartsWith("User:", StringComparison.OrdinalIgnoreCase) && int.TryParse(uniqueId.Substring(5), out userId)
+            ? GetAgentWithCache(userId) : null;
+    }
+
+    static SydeLioAgent[] Agents(bool reload)
+    {
         HttpContext context = HttpContext.Current;
         var agents = reload || context == null ? null : context.Items[typeof(SydeLioPortal)] as SydeLioAgent[];
         if (agents == null)
@@ -18,6 +37,6 @@ public partial class SydeLioPortal : SydeLio.ChatPortal
             agents = new SydeLioSubsite.SubsiteService().LoadAgents("-");
             if (context != null) context.Items[typeof(SydeLioPortal)] = agents;
         }
-        return agents.FirstOrDefault(a => string.Equals(a.LoginName, loginName, StringComparison.OrdinalIgnoreCase));
+        return agents;
     }
 }
