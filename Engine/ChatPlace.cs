@@ -11,7 +11,7 @@ namespace SydeLio
     /// its users, the items listed in it and the connections of its users. Every call runs under
     /// ChatLock.Lock(portal). The wire format is README's "Chat protocol".
     /// </summary>
-    public class ChatPlace
+    public partial class ChatPlace
     {
         internal readonly List<ChatPlaceItem> Items = new List<ChatPlaceItem>();
         internal readonly List<ChatConnection> Connections = new List<ChatConnection>();
@@ -277,7 +277,7 @@ namespace SydeLio
     }
 
     /// <summary>A user of a place (an agent, a visitor in a chat, a guest of a lobby).</summary>
-    public class ChatPlaceUser : ChatPlaceItem
+    public partial class ChatPlaceUser : ChatPlaceItem
     {
         internal ChatPlace Place;
 

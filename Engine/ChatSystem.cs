@@ -27,7 +27,7 @@ namespace SydeLio
     }
 
     /// <summary>The chat side of a site: its places and settings.</summary>
-    public class ChatPortal
+    public partial class ChatPortal
     {
         readonly Dictionary<string, ChatPlace> _places = new Dictionary<string, ChatPlace>(StringComparer.OrdinalIgnoreCase);
 

@@ -11,7 +11,7 @@ namespace SydeLio
     /// The place "SupportAgent": the signed-in agents, their departments, and the site's visitors
     /// (SupportCustomerItem): browsing (VISIT), invited (INVITE), waiting (WAIT) and in a chat (SERVICE).
     /// </summary>
-    public class SupportAgentChannel : ChatPlace
+    public partial class SupportAgentChannel : ChatPlace
     {
         /// <summary>How long a visitor stays listed without a request of its page.</summary>
         internal static readonly TimeSpan VisitorTimeout = TimeSpan.FromSeconds(15);
@@ -415,7 +415,7 @@ namespace SydeLio
     }
 
     /// <summary>The SupportAgent place of the site, which also takes the visitors' offline messages.</summary>
-    public class SydeLioSupportAgentChannel : SupportAgentChannel
+    public partial class SydeLioSupportAgentChannel : SupportAgentChannel
     {
     }
 
@@ -434,7 +434,7 @@ namespace SydeLio
     }
 
     /// <summary>A visitor of the site in the SupportAgent place.</summary>
-    public class SupportCustomerItem : ChatPlaceItem
+    public partial class SupportCustomerItem : ChatPlaceItem
     {
         public ChatIdentity Identity { get; set; }
         public string UniqueId { get; set; }

@@ -10,7 +10,7 @@ namespace SydeLio
     /// messages are stored with the chat (SupportSession, SupportMessage); it closes when the last
     /// user has left.
     /// </summary>
-    public class SupportSessionChannel : ChatPlace
+    public partial class SupportSessionChannel : ChatPlace
     {
         readonly List<string[]> _messages = new List<string[]>();
 

@@ -83,7 +83,7 @@ public class SiteProcess : IDisposable
         return cookies;
     }
 
-    string Post(string path, string form, CookieContainer cookies)
+    public string Post(string path, string form, CookieContainer cookies)
     {
         var request = (HttpWebRequest)WebRequest.Create(Url(path));
         request.Method = "POST";
