@@ -129,6 +129,8 @@ namespace SydeLio
                     NameValueCollection properties = command[0] == "SETPUBLICPROPERTY" ? user.Info.PublicProperties : user.Info.PrivateProperties;
                     if (Arg(command, 4) == null) properties.Remove(Arg(command, 3));
                     else properties[Arg(command, 3)] = Arg(command, 4);
+                    if (user.Agent != null)
+                        SydeLioSubsite.SubsiteService.SaveAgentProperty(user.Agent.UserId, command[0] == "SETPUBLICPROPERTY", Arg(command, 3), Arg(command, 4));
                     UserUpdated(user);
                     return true;
             }
@@ -187,6 +189,11 @@ namespace SydeLio
             if (added)
             {
                 user = new ChatPlaceUser(identity) { Place = _place, Agent = identity.IsAnonymous ? null : SubsiteUtility.GetCurrentPortal().GetAgent(identity.UniqueId) };
+                if (user.Agent != null)
+                {
+                    foreach (System.Data.DataRow row in SydeLioSubsite.SubsiteService.LoadAgentProperties(user.Agent.UserId).Rows)
+                        ((bool)row["IsPublic"] ? user.Info.PublicProperties : user.Info.PrivateProperties)[(string)row["Name"]] = row["Value"] as string;
+                }
                 _place.Items.Add(user);
             }
             if (nvc["ONLINESTATUS"] != null) user.OnlineStatus = ChatPlaceUser.NormalStatus(nvc["ONLINESTATUS"]);

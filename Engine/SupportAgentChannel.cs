@@ -132,9 +132,25 @@ namespace SydeLio
         /// <summary>Is an agent online to chat (and the site not offline outside its operating hours)?</summary>
         internal bool HasReadyAgent()
         {
-            string force = Portal.GetProperty("OperatingHoursForceOffline");
-            if (IsOn(Portal.GetProperty("OperatingHoursEnable")) && IsOn(force)) return false;
+            if (IsOn(Portal.GetProperty("OperatingHoursEnable")) && IsOn(Portal.GetProperty("OperatingHoursForceOffline")) && !InOperatingHours(DateTime.Now))
+                return false;
             return GetAllUsers().Any(u => u.OnlineStatus == "ONLINE");
+        }
+
+        /// <summary>
+        /// Is this time within the operating hours: the day's (schedule "Days": Day0..Day6, else Weekday
+        /// or Weekend) check is on and the time is in one of its ranges (e.g. "09:00-12:00,13:00-17:30";
+        /// none: the whole day)?
+        /// </summary>
+        internal bool InOperatingHours(DateTime now)
+        {
+            string day = Portal.GetProperty("OperatingHoursSchedule") == "Days" ? "Day" + (int)now.DayOfWeek
+                : now.DayOfWeek == DayOfWeek.Saturday || now.DayOfWeek == DayOfWeek.Sunday ? "Weekend" : "Weekday";
+            if (!IsOn(Portal.GetProperty("OperatingHoursCheck" + day))) return false;
+            string ranges = Portal.GetProperty("OperatingHoursVal" + day);
+            if (string.IsNullOrWhiteSpace(ranges)) return true;
+            return ranges.Split(',').Select(r => r.Split('-')).Any(r => r.Length == 2
+                && TimeSpan.Parse(r[0].Trim()) <= now.TimeOfDay && now.TimeOfDay < TimeSpan.Parse(r[1].Trim()));
         }
 
         internal static bool IsOn(string value)
@@ -147,7 +163,7 @@ namespace SydeLio
         {
             if (!IsOn(Portal.GetProperty("RoutingEnable"))) return null;
             IEnumerable<ChatPlaceUser> agents = GetAllUsers().Where(u => u.OnlineStatus == "ONLINE");
-            SupportDepartment department = Departments().FirstOrDefault(d => d.Name == item.Department);
+            SydeLioSubsite.SupportDepartment department = Departments().FirstOrDefault(d => d.Name == item.Department);
             if (department != null && agents.Any(u => department.Agents.Any(a => "User:" + a.UserId == u.Identity.UniqueId)))
                 agents = agents.Where(u => department.Agents.Any(a => "User:" + a.UserId == u.Identity.UniqueId));
             return agents.OrderBy(ChatCount).FirstOrDefault();
@@ -171,7 +187,7 @@ namespace SydeLio
                 PageTitle = item.PageTitle, PageUrl = item.Url, Referrer = item.Referrer, OAuthInfo = item.OAuthInfo,
                 BeginTime = DateTime.Now, ActiveTime = DateTime.Now,
             };
-            SupportDepartment department = Departments().FirstOrDefault(d => d.Name == item.Department);
+            SydeLioSubsite.SupportDepartment department = Departments().FirstOrDefault(d => d.Name == item.Department);
             session.DepartmentId = department == null ? 0 : department.DepartmentId;
             SubsiteService.InsertSession(session);
             item.SessionId = session.SessionId.ToString();
@@ -219,7 +235,7 @@ namespace SydeLio
             get { return ((SydeLioPortal)Portal).DataManager; }
         }
 
-        static SupportDepartment[] Departments()
+        static SydeLioSubsite.SupportDepartment[] Departments()
         {
             return new SubsiteService().LoadDepartments("-");
         }
@@ -317,7 +333,7 @@ namespace SydeLio
                 Send(user, "SYSMSG", "ERROR", "Only an administrator can do this.");
                 return true;
             }
-            SupportDepartment department = Departments().FirstOrDefault(d => d.Name == a);
+            SydeLioSubsite.SupportDepartment department = Departments().FirstOrDefault(d => d.Name == a);
             switch (command[0])
             {
                 case "NEWDEPARTMENT":

@@ -94,6 +94,20 @@ namespace SydeLioSubsite
             Database.Execute("DELETE FROM SupportFeedback WHERE FeedbackId=@FeedbackId", "@FeedbackId", feedbackId);
         }
 
+        /// <summary>An agent's properties: IsPublic, Name, Value.</summary>
+        internal static DataTable LoadAgentProperties(int userId)
+        {
+            return Database.Table("SELECT IsPublic, Name, Value FROM SupportAgent WHERE UserId=@UserId", "@UserId", userId);
+        }
+
+        /// <summary>Sets (null: removes) an agent's public or private property.</summary>
+        internal static void SaveAgentProperty(int userId, bool isPublic, string name, string value)
+        {
+            Database.Execute("DELETE FROM SupportAgent WHERE UserId=@UserId AND IsPublic=@IsPublic AND Name=@Name; "
+                + "INSERT INTO SupportAgent (UserId, IsPublic, Name, Value) SELECT @UserId, @IsPublic, @Name, @Value WHERE @Value IS NOT NULL",
+                "@UserId", userId, "@IsPublic", isPublic, "@Name", name, "@Value", value);
+        }
+
         /// <summary>A visitor's notes (the XML of a DataSet with a Note table), or an empty one.</summary>
         internal static string LoadCustomerData(string customerId)
         {

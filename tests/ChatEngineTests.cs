@@ -144,4 +144,23 @@ public class ChatEngineTests : IClassFixture<InstalledSite>
         agent.Sync(Command("DELETEDEPARTMENT", "Sales EU"));
         agent.WaitFor("RAWSTCMSG", "LSDEPARTMENTTREE", t => !t[2].Contains("Sales"));
     }
+
+    [Fact]
+    public void OperatingHoursAndMaximumChatsTakeEffect()
+    {
+        var agent = OnlineAgent();
+        string today = "OperatingHoursCheckDay" + (int)DateTime.Now.DayOfWeek, hours = "OperatingHoursValDay" + (int)DateTime.Now.DayOfWeek;
+        Sql("INSERT INTO SupportSetting (Name, Value) VALUES ('OperatingHoursEnable', '1'), ('OperatingHoursForceOffline', '1'), ('OperatingHoursSchedule', 'Days')");
+        var early = new ChatVisitor(_site);
+        early.Ask("WAIT");
+        Assert.Equal("OFFLINE:", early.Ask("WAIT"));
+        Sql("INSERT INTO SupportSetting (Name, Value) VALUES (@p0, '1'), (@p1, '00:00-23:59:59')", today, hours);
+        string first = new ChatVisitor(_site).Wait("First", "q"), second = new ChatVisitor(_site).Wait("Second", "q");
+        Sql("DELETE FROM SupportSetting WHERE Name LIKE 'OperatingHours%'");
+
+        agent.Sync(Command("SETPUBLICPROPERTY", "MaxNumCustomerChat", "1"), Command("ACCEPTCUSTOMER", first), Command("ACCEPTCUSTOMER", second));
+        Assert.Contains("maximum number of chats (1)", agent.WaitFor("SYSMSG", "ERROR")[2]);
+        Assert.Equal("1", Sql("SELECT Value FROM SupportAgent WHERE UserId=1 AND IsPublic=1 AND Name='MaxNumCustomerChat'"));
+        agent.Sync(Command("SETPUBLICPROPERTY", "MaxNumCustomerChat", null));
+    }
 }
