@@ -29,7 +29,7 @@ public class SiteProcess : IDisposable
         psi.EnvironmentVariables["SQLPORT"] = SqlPort.ToString();
         psi.EnvironmentVariables["DATA"] = Path.Combine(SiteDir, "App_Data", "sqlserver");
         _process = Process.Start(psi);
-        for (int i = 0; i < 300; i++)
+        for (int i = 0; i < 750; i++)
         {
             using (var response = Get("/update/SydeLio-Validate.aspx"))
                 if (response != null && response.StatusCode == HttpStatusCode.OK) return;
