@@ -72,7 +72,7 @@ namespace SydeLio
 
 		public static bool IsActiveForm(Form form)
 		{
-			return form.Handle.ToInt32() == GetForegroundWindow();
+			return Form.ActiveForm == form;
 		}
 		/// <summary>
 		/// 判断一个控件是否是在设计状态下
@@ -417,7 +417,7 @@ namespace SydeLio
 		{
 			AsyncManager.AddCallback(delegate() {
 				soundFilePath = Path.Combine(Directory.GetCurrentDirectory(), soundFilePath);
-				MCI.Play(soundFilePath);
+				try { MCI.Play(soundFilePath); } catch (DllNotFoundException) { }
 			});
 		}		
 

@@ -340,7 +340,7 @@ namespace SydeLio.Controls
             }
             else
             {
-                using (SydeLio.Forms.AboutForm form = new SydeLio.Forms.AboutForm())
+                using (SydeLio.AboutForm form = new SydeLio.AboutForm())
                 {
                     form.ShowDialog(this);
                 }

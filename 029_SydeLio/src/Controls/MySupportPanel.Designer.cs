@@ -40,7 +40,7 @@ namespace SydeLio.Controls
         {
             this.tabControl1 = new System.Windows.Forms.TabControl();
             this.detailsPage = new System.Windows.Forms.TabPage();
-            this.htmlControl1 = new SydeLio.Controls.HtmlControl();
+            this.htmlControl1 = new SydeLio.HtmlControl();
             this.geomapPage = new System.Windows.Forms.TabPage();
             this.pushurlPage = new System.Windows.Forms.TabPage();
             this.panel1 = new System.Windows.Forms.Panel();

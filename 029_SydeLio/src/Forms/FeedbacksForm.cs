@@ -6,6 +6,7 @@ using System.Media;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using mshtml;
+using SydeLio.Controls;
 using Microsoft.Win32;
 using System.Diagnostics;
 

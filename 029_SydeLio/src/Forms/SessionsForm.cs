@@ -619,7 +619,7 @@ namespace SydeLio.Forms
             this.departmentList = new System.Windows.Forms.ComboBox();
             this.label3 = new System.Windows.Forms.Label();
             this.groupBox4 = new System.Windows.Forms.GroupBox();
-            this.hc_info = new SydeLio.Forms.HtmlControl();
+            this.hc_info = new SydeLio.HtmlControl();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.sessionList1 = new SydeLio.Controls.SessionList();
             this.toolStrip1.SuspendLayout();

@@ -7,7 +7,7 @@ namespace TestSpeed
 		/// </summary>
 		public static string Url
 		{
-			get { return "http://127.0.0.1/livechat/ChatAjax.ashx"; }
+			get { return System.Configuration.ConfigurationManager.AppSettings["Url"] ?? "http://127.0.0.1/livechat/ChatAjax.ashx"; }
 		}
 	}
 }
