@@ -153,7 +153,7 @@ public class CustomerService: SydeLio.SydeLioAjaxService
 	}
 
 	[SydeLio.SydeLioAjaxMethodAttribute]
-    public SupportDepartment[] LoadDepartments()
+    public SydeLioSubsite.SupportDepartment[] LoadDepartments()
     {
     	InitAuth();
 		return service.LoadDepartments(authinfo);

@@ -1173,7 +1173,7 @@ namespace ASP {
                     #line hidden
                     
                     #line 531 "D:\\cloud\\talvabex\\include\\livechat2\\livechat2.aspx"
-                    _syncstatus = sac.HandleCustomerVisit(this.identity, name, ipaddr, culture, platform, browser, _requrl, referrer, email, questions, cdata, product, productkey, contextdata, useragent, screensize, pagetitle, ref _syncresult);
+                    _syncstatus = sac.HandleCustomerVisit(this.identity, name, ipaddr, culture, platform, browser, _requrl, referrer, email, questions, cdata, product, productkey, contextdata, useragent, screensize, pagetitle, out _syncresult);
                     
                     #line default
                     #line hidden
@@ -1289,7 +1289,7 @@ namespace ASP {
                     #line hidden
                     
                     #line 553 "D:\\cloud\\talvabex\\include\\livechat2\\livechat2.aspx"
-                    _syncstatus = sac.HandleCustomerAcceptInvite(username, ref _syncresult);
+                    _syncstatus = sac.HandleCustomerAcceptInvite(username, out _syncresult);
                     
                     #line default
                     #line hidden
@@ -1305,7 +1305,7 @@ namespace ASP {
                     #line hidden
                     
                     #line 555 "D:\\cloud\\talvabex\\include\\livechat2\\livechat2.aspx"
-                    _syncstatus = sac.HandleCustomerRejectInvite(username, ref _syncresult);
+                    _syncstatus = sac.HandleCustomerRejectInvite(username, out _syncresult);
                     
                     #line default
                     #line hidden
