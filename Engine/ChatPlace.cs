@@ -453,7 +453,7 @@ namespace SydeLio
     }
 
     /// <summary>Who is behind a connection.</summary>
-    public class ChatIdentity
+    public partial class ChatIdentity
     {
         public string UniqueId { get; set; }
         public string DisplayName { get; set; }

@@ -22,7 +22,7 @@ namespace SydeLio
     }
 
     /// <summary>The portal's data: its rules.</summary>
-    public class ChatDataManager
+    public partial class ChatDataManager
     {
         /// <summary>The rules of a category, by Sort.</summary>
         public IChatRule[] GetRules(string category)

@@ -86,7 +86,7 @@ namespace SydeLio
     }
 }
 
-public class SydeLioSystem : SydeLio.ChatSystem
+public partial class SydeLioSystem : SydeLio.ChatSystem
 {
     public static new SydeLioSystem Instance { get; } = new SydeLioSystem();
 }

@@ -17,6 +17,18 @@ public static class SubsiteUtility
         context.Response.End();
     }
 
+    /// <summary>The language of the request: its "culture" (or "lang"), else "en-us".</summary>
+    public static string CurrentCulture
+    {
+        get { return SydeLio.ChatApi.CurrentCulture; }
+    }
+
+    /// <summary>The content type of a file by its extension (application/octet-stream when it is not known).</summary>
+    public static string GetMimeType(string fileName)
+    {
+        return System.Web.MimeMapping.GetMimeMapping(fileName);
+    }
+
     public static SydeLioPortal GetCurrentPortal()
     {
         return (SydeLioPortal)SydeLioSystem.Instance.GetCurrentPortal();

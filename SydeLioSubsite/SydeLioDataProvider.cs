@@ -3,7 +3,7 @@ using SydeLio;
 using SydeLioSubsite;
 
 /// <summary>The stored chats for the agent side (web console, desktop client pages), over the data service.</summary>
-public class SydeLioDataProvider : IDisposable
+public partial class SydeLioDataProvider : IDisposable
 {
     readonly SubsiteService _service = new SubsiteService();
 
@@ -18,6 +18,20 @@ public class SydeLioDataProvider : IDisposable
     public SupportSession SelectSession(string sessionId)
     {
         return _service.SelectSession(int.Parse(sessionId));
+    }
+
+    /// <summary>The visitor's last chat, or null.</summary>
+    public SupportSession GetLastSession(string customerId)
+    {
+        SupportSession[] sessions = SubsiteService.LoadCustomerSessions(customerId);
+        return sessions.Length == 0 ? null : sessions[0];
+    }
+
+    /// <summary>Keeps what the agent notes on a chat: its tags and data.</summary>
+    public void UpdateSession(SupportSession session)
+    {
+        Database.Execute("UPDATE SupportSession SET Tags=@Tags, SessionData=@SessionData WHERE SessionId=@SessionId",
+            "@Tags", session.Tags, "@SessionData", session.SessionData, "@SessionId", session.SessionId);
     }
 
     public string GetSessionComment(int sessionId)

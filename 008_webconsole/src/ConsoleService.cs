@@ -34,7 +34,7 @@ public class ConsoleService : SydeLio.SydeLioAjaxService
         if (curAgent == null)
             return "Session Expired";
 
-        SydeLioPortal portal = (SydeLioPortal)SydeLio.SydeLioSystem.Instance.GetCurrentPortal();
+        SydeLioPortal portal = (SydeLioPortal)SydeLioSystem.Instance.GetCurrentPortal();
         SydeLio.SupportSessionChannel channel = portal.GetPlace(placename) as SydeLio.SupportSessionChannel;
         if (channel == null)
             return "Session Expired";
@@ -83,7 +83,7 @@ public class ConsoleService : SydeLio.SydeLioAjaxService
             return null;
 
 
-        SydeLioPortal portal = (SydeLioPortal)SydeLio.SydeLioSystem.Instance.GetCurrentPortal();
+        SydeLioPortal portal = (SydeLioPortal)SydeLioSystem.Instance.GetCurrentPortal();
 
 
         Dictionary<string, object> retval = new Dictionary<string, object>();
@@ -177,7 +177,7 @@ public class ConsoleService : SydeLio.SydeLioAjaxService
 
         Dictionary<string, object> retval = new Dictionary<string, object>();
 
-        SydeLioPortal portal = (SydeLioPortal)SydeLio.SydeLioSystem.Instance.GetCurrentPortal();
+        SydeLioPortal portal = (SydeLioPortal)SydeLioSystem.Instance.GetCurrentPortal();
 
         SydeLio.SupportSession session;
         using (SydeLioDataProvider provider = CreateDataProvider())
@@ -217,7 +217,7 @@ public class ConsoleService : SydeLio.SydeLioAjaxService
         SydeLio.SupportSession session = null;
 
 
-        SydeLioPortal portal = (SydeLioPortal)SydeLio.SydeLioSystem.Instance.GetCurrentPortal();
+        SydeLioPortal portal = (SydeLioPortal)SydeLioSystem.Instance.GetCurrentPortal();
         using (SydeLioDataProvider provider = CreateDataProvider())
         {
             string placename = "SupportSession:" + customerId;
