@@ -126,11 +126,16 @@ namespace SydeLio
                     return true;
                 case "SETPUBLICPROPERTY":
                 case "SETPRIVATEPROPERTY":
-                    NameValueCollection properties = command[0] == "SETPUBLICPROPERTY" ? user.Info.PublicProperties : user.Info.PrivateProperties;
+                    // An administrator may set another agent's public property (its maximum of chats).
+                    bool isPublic = command[0] == "SETPUBLICPROPERTY", another = command[1] != null && command[1] != user.Identity.UniqueId;
+                    if (another && !(isPublic && user.Agent != null && user.Agent.IsAdmin)) return true;
+                    SydeLioAgent agent = another ? ((SydeLioPortal)Portal).GetAgent(command[1]) : user.Agent;
+                    if (agent != null) SydeLioSubsite.SubsiteService.SaveAgentProperty(agent.UserId, isPublic, Arg(command, 3), Arg(command, 4));
+                    user = another ? FindUser(command[1]) : user;
+                    if (user == null) return true;
+                    NameValueCollection properties = isPublic ? user.Info.PublicProperties : user.Info.PrivateProperties;
                     if (Arg(command, 4) == null) properties.Remove(Arg(command, 3));
                     else properties[Arg(command, 3)] = Arg(command, 4);
-                    if (user.Agent != null)
-                        SydeLioSubsite.SubsiteService.SaveAgentProperty(user.Agent.UserId, command[0] == "SETPUBLICPROPERTY", Arg(command, 3), Arg(command, 4));
                     UserUpdated(user);
                     return true;
             }

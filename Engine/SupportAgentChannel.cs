@@ -369,7 +369,7 @@ namespace SydeLio
             return true;
         }
 
-        /// <summary>LSAGENT_COMMAND: SENDMAIL, SEARCHAGENTSESSIONS, DELETEAGENTSESSIONS, LOADCUSTOMERDATA, DELETESESSIONBYID.</summary>
+        /// <summary>LSAGENT_COMMAND: SENDMAIL, SEARCHAGENTSESSIONS, DELETEAGENTSESSIONS, LOADCUSTOMERDATA, ANNOUNCEMENT, DELETESESSIONBYID.</summary>
         void AgentCommand(ChatPlaceUser user, string[] args)
         {
             SubsiteService service = new SubsiteService();
@@ -403,6 +403,9 @@ namespace SydeLio
                     break;
                 case "LOADCUSTOMERDATA":
                     Send(user, "RAWSTCMSG", "LSAGENT_COMMAND", "CUSTOMERDATA", args[1], SubsiteService.LoadCustomerData(args[1]));
+                    break;
+                case "ANNOUNCEMENT":
+                    if (user.Agent.IsAdmin) Send(null, "SYSMSG", "ANNOUNCEMENT", args[1]);
                     break;
                 case "DELETESESSIONBYID":
                     if (user.Agent.IsAdmin) SubsiteService.DeleteSession(int.Parse(args[1]));
