@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
 using OpenQA.Selenium.Support.UI;
 using Xunit;
@@ -150,5 +151,117 @@ public class VisitorTests : IClassFixture<InstalledSite>
         using (var response = _site.Get("/chatnoscript.aspx?hccid=1"))
             Assert.EndsWith("/chat/?hccid=1", response.Headers["Location"]);
         Assert.Contains("SydeLioDialog", SiteProcess.Text(_site.Get("/chat/?hccid=1")));
+    }
+    [Fact]
+    public void AnAgentInvitesABrowsingVisitorWhoTakesTheInvitationIntoAChat()
+    {
+        CookieContainer agentCookies = _site.SignIn("admin", "secret");
+        var agent = new ChatProtocolClient(_site, "SupportAgent", agentCookies);
+        Assert.Equal("READY", agent.Connect());
+        var earlier = agent.Items.Where(c => c[0] == "CUSTOMER").Select(c => c[5]).ToList();
+        string page = VisitorPage("config_monitorcode.ascx");
+        using (var browser = SiteProcess.Browser())
+        {
+            try
+            {
+                var wait = new WebDriverWait(browser, TimeSpan.FromSeconds(30));
+                browser.Navigate().GoToUrl(page);
+                string[] visiting = agent.WaitFor("CUSTOMER", "UPDATED", c => c[11] == "VISIT" && c[3] == page && !earlier.Contains(c[5]));
+                agent.Sync(new[] { "INVITECUSTOMER", null, null, visiting[5], "Can I help you?" });
+                agent.WaitFor("RAWSTCMSG", "LSAGENT_COMMAND", r => r[2] == "INVITECUSTOMER" && r[4] == "INVITE");
+
+                wait.Until(b => b.FindElements(By.Id("SydeLioInviteText")).Any(e => e.Displayed && e.Text == "Can I help you?"));
+                browser.FindElement(By.Id("SydeLioInviteAccept")).Click();
+                wait.Until(b => b.WindowHandles.Count == 2);
+                browser.SwitchTo().Window(browser.WindowHandles.Last());
+                wait.Until(b => b.FindElements(By.Id("SydeLioInput")).Count == 1);
+
+                agent.WaitFor("CUSTOMER", "UPDATED", c => c[5] == visiting[5] && c[11] == "SERVICE");
+                var chat = new ChatProtocolClient(_site, "SupportSession:" + visiting[5], agentCookies);
+                Assert.Equal("READY", chat.Connect());
+                chat.Sync(new[] { "MESSAGE", null, null, "Glad you came", null });
+                wait.Until(b => b.FindElement(By.Id("SydeLioMessages")).Text.Contains("Glad you came"));
+            }
+            finally
+            {
+                agent.Disconnect();
+            }
+        }
+    }
+
+    /// <summary>Posts a file as multipart form data under this field; gives the status and the text of the answer.</summary>
+    string PostFile(string url, string field, string name, byte[] bytes, CookieContainer cookies, out HttpStatusCode status)
+    {
+        string boundary = Guid.NewGuid().ToString("N");
+        var request = (HttpWebRequest)WebRequest.Create(url.StartsWith("http") ? url : _site.Url(url));
+        request.Method = "POST";
+        request.AllowAutoRedirect = false;
+        request.CookieContainer = cookies;
+        request.ContentType = "multipart/form-data; boundary=" + boundary;
+        using (var body = request.GetRequestStream())
+        {
+            byte[] head = System.Text.Encoding.UTF8.GetBytes("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + field + "\"; filename=\"" + name
+                + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+            byte[] tail = System.Text.Encoding.UTF8.GetBytes("\r\n--" + boundary + "--\r\n");
+            body.Write(head, 0, head.Length);
+            body.Write(bytes, 0, bytes.Length);
+            body.Write(tail, 0, tail.Length);
+        }
+        HttpWebResponse response;
+        try { response = (HttpWebResponse)request.GetResponse(); }
+        catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
+        status = response.StatusCode;
+        return SiteProcess.Text(response);
+    }
+
+    [Fact]
+    public void TheVisitorsSendFileDialogAndUploaderSendFilesIntoTheChatOnly()
+    {
+        CookieContainer agentCookies = _site.SignIn("admin", "secret");
+        var agent = new ChatProtocolClient(_site, "SupportAgent", agentCookies);
+        Assert.Equal("READY", agent.Connect());
+        try
+        {
+            var visitor = new ChatVisitor(_site);
+            string id = visitor.Wait("Fay", "Files");
+            agent.WaitFor("CUSTOMER", "UPDATED", c => c[5] == id && c[11] == "WAIT");
+            agent.Sync(new[] { "ACCEPTCUSTOMER", null, null, id });
+            var chat = new ChatProtocolClient(_site, "SupportSession:" + id, agentCookies);
+            Assert.Equal("READY", chat.Connect());
+            var mine = new ChatProtocolClient(_site, "SupportSession:" + id, visitor.Cookies, "Fay");
+            Assert.Equal("READY", mine.Connect());
+            string guid = mine.WaitFor("MYINFO", "")[5];
+            HttpStatusCode status;
+
+            // The dialog page: its uploader posts the page's own form.
+            string dialog = "/livechat2/DialogSendFile.aspx?PlaceName=" + Uri.EscapeDataString("SupportSession:" + id) + "&MyGuid=" + guid;
+            Assert.Contains("name=\"uploader1\"", SiteProcess.Text(_site.Get(dialog, visitor.Cookies)));
+            byte[] report = Enumerable.Range(0, 5000).Select(i => (byte)(i * 3)).ToArray();
+            Assert.Contains(">UI_Send_UploadSuccessfully<", PostFile(dialog, "uploader1", "report.pdf", report, visitor.Cookies, out status));
+            Assert.DoesNotContain(">UI_Send_UploadSuccessfully<", PostFile(dialog, "uploader1", "tool.exe", report, visitor.Cookies, out status));
+            string[] sent = chat.WaitFor("MESSAGE", "NEW", m => m[2] == "FILE" && m[7] == "report.pdf");
+            using (var client = new WebClient())
+                Assert.Equal(report, client.DownloadData(_site.Url(WebUtility.HtmlDecode(Regex.Match(sent[8], "href=\"([^\"]*)\"").Groups[1].Value))));
+
+            // ChatAjax2's uploader posts to uploadurl.ashx, which finds the visitor's chat by the visitor's cookie.
+            string uploader = JObject.Parse(_site.Ajax("/livechat2/ChatAjax2.aspx", "", "LoadUploader", "[]", visitor.Cookies))["ReturnValue"].ToString();
+            string url = Regex.Match(WebUtility.HtmlDecode(uploader), "open\\(\"POST\", \"([^\"]*)\"").Groups[1].Value;
+            Assert.EndsWith("/livechat2/uploadurl.ashx", url);
+            byte[] photo = Enumerable.Range(0, 2000).Select(i => (byte)(i * 5)).ToArray();
+            Assert.Equal("DONE", PostFile(url, "uploader", "photo.png", photo, visitor.Cookies, out status));
+            sent = chat.WaitFor("MESSAGE", "NEW", m => m[2] == "FILE" && m[7] == "photo.png");
+            using (var client = new WebClient())
+                Assert.Equal(photo, client.DownloadData(WebUtility.HtmlDecode(Regex.Match(sent[8], "href=\"([^\"]*)\"").Groups[1].Value)));
+            PostFile(url, "uploader", "tool.exe", photo, visitor.Cookies, out status);
+            Assert.Equal(HttpStatusCode.BadRequest, status);
+            PostFile(url, "uploader", "photo.png", photo, new ChatVisitor(_site).Cookies, out status);
+            Assert.Equal(HttpStatusCode.Forbidden, status);
+            chat.Sync();
+            Assert.Equal(2, chat.Items.Count(m => m[0] == "MESSAGE" && m[2] == "FILE"));
+        }
+        finally
+        {
+            agent.Disconnect();
+        }
     }
 }

@@ -1,6 +1,4 @@
 namespace ASP {
-    using Microsoft.VisualStudio.Web.PageInspector.Runtime;
-    using Microsoft.VisualStudio.Web.PageInspector.Runtime.Tracing;
     using System;
     using System.Diagnostics;
     using System.Web;
@@ -12,7 +10,6 @@ namespace ASP {
     using System.Web.Security;
     using System.Web.Services;
     using System.Web.SessionState;
-    using System.Web.Skins;
     using System.Web.UI;
     using System.Web.UI.HtmlControls;
     using System.Web.UI.MobileControls;

@@ -77,6 +77,7 @@ SydeLio.StartChat = function (place) {
 	SydeLio.Show('<div id="SydeLioMessages"></div><textarea id="SydeLioInput" rows="3" cols="40"></textarea>'
 		+ '<p><button type="button" id="SydeLioSend">' + SydeLio.Text('UI_SEND', 'Send') + '</button> '
 		+ '<button type="button" id="SydeLioSendFile">' + SydeLio.Text('UI_SENDFILE', 'Send a file') + '</button> '
+		+ '<button type="button" id="SydeLioSave">' + SydeLio.Text('UI_SAVE', 'Save transcript') + '</button> '
 		+ '<button type="button" id="SydeLioEnd">' + SydeLio.Text('UI_ENDCHAT', 'End chat') + '</button></p><div id="SydeLioUploader"></div>');
 	SydeLio.$('SydeLioSend').onclick = function () {
 		var text = SydeLio.Value('SydeLioInput');
@@ -88,6 +89,7 @@ SydeLio.StartChat = function (place) {
 		SydeLio.$('SydeLioFile').onchange = function () { SydeLio.SendFile(chat, this.files[0]); };
 	};
 	SydeLio.$('SydeLioEnd').onclick = SydeLio.ShowSurvey;
+	SydeLio.$('SydeLioSave').onclick = SydeLio.SaveTranscript;
 	chat.request('CONNECT', null, function (code) {
 		if (code == 'READY') SydeLio.Poll();
 		else SydeLio.Status(code, true);
@@ -108,6 +110,19 @@ SydeLio.SendFile = function (chat, file) {
 		if (xhr.responseText != 'DONE') SydeLio.Status(SydeLio.Text('UI_SENDFILEFAILED', 'The file was not sent.'), true);
 	};
 	xhr.send(data);
+};
+
+// The transcript as a file: SaveTemplate.aspx (in a new window) shows the messages posted to it, then posts them back to be saved.
+SydeLio.SaveTranscript = function () {
+	var form = document.createElement('form');
+	form.method = 'post';
+	form.action = SydeLio.UrlBase + 'SaveTemplate.aspx';
+	form.target = '_blank';
+	form.innerHTML = '<input type="hidden" name="input1"/>';
+	form.input1.value = SydeLio.$('SydeLioMessages').innerHTML;
+	document.body.appendChild(form);
+	form.submit();
+	document.body.removeChild(form);
 };
 
 // Syncs the chat each second while it lasts.
