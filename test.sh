@@ -7,7 +7,8 @@ dotnet build BackEnd.slnx -nologo -v q
 runner=$(find "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48" -name xunit.console.exe)
 mkdir -p out
 status=0
-mono "$runner" tests/bin/Debug/Tests.dll -noshadow -xml out/tests.xml "$@" || status=$?
+# The desktop client's tests show WinForms windows: the runner gets a display of its own from Xvfb.
+xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" tests/bin/Debug/Tests.dll -noshadow -xml out/tests.xml "$@" || status=$?
 # One plain closing line: N passed, N failed, N skipped.
 python3 - <<'PY'
 import xml.etree.ElementTree as ET

@@ -49,15 +49,14 @@ namespace SydeLio.Subsite
 		}
 	}
 
-	public class HelloWorldCompletedEventArgs : AsyncCompletedEventArgs
+	/// <summary>The event data that 029's async completion delegates name; nothing raises those events.</summary>
+	public class CompletedEventArgs : AsyncCompletedEventArgs
 	{
-		internal HelloWorldCompletedEventArgs(Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
+		internal CompletedEventArgs() : base(null, false, null) { }
 	}
 
-	public class GetServerTimeCompletedEventArgs : AsyncCompletedEventArgs
-	{
-		internal GetServerTimeCompletedEventArgs(Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
-	}
+	public class HelloWorldCompletedEventArgs : CompletedEventArgs { }
+	public class GetServerTimeCompletedEventArgs : CompletedEventArgs { }
 }
 
 namespace SydeLio.Mainsite
@@ -74,30 +73,11 @@ namespace SydeLio.Mainsite
 		}
 	}
 
-	public class LoadSettingsCompletedEventArgs : AsyncCompletedEventArgs
-	{
-		internal LoadSettingsCompletedEventArgs(Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
-	}
-
-	public class LoadXmlFileCompletedEventArgs : AsyncCompletedEventArgs
-	{
-		internal LoadXmlFileCompletedEventArgs(Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
-	}
-
-	public class GetCustomerSubsiteCompletedEventArgs : AsyncCompletedEventArgs
-	{
-		internal GetCustomerSubsiteCompletedEventArgs(Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
-	}
-
-	public class GetCustomerHCCIDCompletedEventArgs : AsyncCompletedEventArgs
-	{
-		internal GetCustomerHCCIDCompletedEventArgs(Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
-	}
-
-	public class LoadLicenseCompletedEventArgs : AsyncCompletedEventArgs
-	{
-		internal LoadLicenseCompletedEventArgs(Exception exception, bool cancelled, object userState) : base(exception, cancelled, userState) { }
-	}
+	public class LoadSettingsCompletedEventArgs : Subsite.CompletedEventArgs { }
+	public class LoadXmlFileCompletedEventArgs : Subsite.CompletedEventArgs { }
+	public class GetCustomerSubsiteCompletedEventArgs : Subsite.CompletedEventArgs { }
+	public class GetCustomerHCCIDCompletedEventArgs : Subsite.CompletedEventArgs { }
+	public class LoadLicenseCompletedEventArgs : Subsite.CompletedEventArgs { }
 }
 
 namespace SydeLio.mainsitesetup

@@ -1,0 +1,139 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
+using SydeLio;
+using SydeLio.Controls;
+using Xunit;
+
+/// <summary>
+/// The desktop client's forms in this process, on a WinForms (STA) thread that pumps AsyncManager as the
+/// program's Main does; the display is test.sh's Xvfb. One such thread at a time (AsyncManager is one per process).
+/// </summary>
+public static class DesktopUi
+{
+    static bool _initialized;
+
+    /// <summary>Runs body on a new UI thread with the AsyncManager pump; the thread ends with body.</summary>
+    public static Thread Start(Action body)
+    {
+        lock (typeof(DesktopUi))
+            if (!_initialized) { AsyncManager.Initialize(); _initialized = true; }
+        var thread = new Thread(() => { SydeLio.Program.StartAsyncPump(); body(); }) { IsBackground = true };
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        return thread;
+    }
+
+    /// <summary>Polls (30 s at most) until the value is not null/false.</summary>
+    public static T Until<T>(Func<T> value, string what)
+    {
+        for (int i = 0; i < 300; i++)
+        {
+            T v = default(T);
+            try { v = value(); } catch (InvalidOperationException) { }
+            if (v != null && !v.Equals(false)) return v;
+            Thread.Sleep(100);
+        }
+        throw new TimeoutException(what);
+    }
+
+    /// <summary>The open form of this type (and title), once shown.</summary>
+    public static T Form<T>(string title = null) where T : Form
+    {
+        return Until(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.IsHandleCreated && f.Visible && (title == null || f.Text == title)), typeof(T).Name);
+    }
+
+    /// <summary>Runs on the control's UI thread; what it gives.</summary>
+    public static T On<T>(Control control, Func<T> action) { return (T)control.Invoke(action); }
+
+    public static void On(Control control, Action action) { control.Invoke(action); }
+
+    public static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
+    {
+        return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+    }
+
+    public static T Find<T>(Control parent, string name) where T : Control { return (T)parent.Controls.Find(name, true).Single(); }
+}
+
+/// <summary>Job 26 (issue 11): the desktop client's start (MyApp.Run) signs in to the site; its main window; ChatClient.</summary>
+[Collection("Desktop")]
+public class DesktopClientTests : IClassFixture<InstalledSite>
+{
+    readonly InstalledSite _site;
+    public DesktopClientTests(InstalledSite site) { _site = site; }
+
+    [Fact]
+    public void SignInShowsWrongPasswordThenMainWindowWithAgentTreeAndQueue()
+    {
+        var admin = _site.SignIn("admin", "secret");
+        int bob = (int)JObject.Parse(_site.CustomerService(admin, "CreateAgent", "[\"bob\",\"pw\",\"Bob\",false,\"bob@example.com\"]"))["ReturnValue"]["UserId"];
+        _site.CustomerService(admin, "AddDepartment", "[\"Sales\"]");
+        int sales = (int)JObject.Parse(_site.CustomerService(admin, "LoadDepartments", "[]"))["ReturnValue"].Single(d => (string)d["Name"] == "Sales")["DepartmentId"];
+        _site.CustomerService(admin, "AddDepartmentAgent", "[" + sales + "," + bob + "]");
+
+        string cwd = Environment.CurrentDirectory;
+        Thread ui = DesktopUi.Start(MyApp.Run);
+        try
+        {
+            var login = DesktopUi.Form<LoginForm>();
+            Action<string> signIn = password => DesktopUi.On(login, () =>
+            {
+                DesktopUi.Find<TextBox>(login, "tb_url").Text = _site.Url("/");
+                DesktopUi.Find<TextBox>(login, "textBox1").Text = "admin";
+                DesktopUi.Find<TextBox>(login, "textBox2").Text = password;
+                DesktopUi.Find<ComboBox>(login, "comboBox1").SelectedIndex = 0;
+                login.BeginInvoke((Action)DesktopUi.Find<Button>(login, "button1").PerformClick);
+            });
+            signIn("wrong");
+            Form box = DesktopUi.Form<Form>("Login failed");
+            string text = DesktopUi.On(box, () => (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+            Assert.Equal("You have entered an invalid password.", text);
+            DesktopUi.On(box, box.Close);
+
+            signIn("secret");
+            var main = DesktopUi.Form<MainForm>();
+            var tree = DesktopUi.Until(() => DesktopUi.On(main, () => DesktopUi.Descendants(main).OfType<MyAgentTree>().SelectMany(DesktopUi.Descendants).OfType<TreeView>().FirstOrDefault()), "agent tree");
+            string nodes = DesktopUi.Until(() => DesktopUi.On(tree, () =>
+            {
+                TreeNode department = tree.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == "Sales");
+                return department == null ? null : department.Text + ":" + string.Join(",", department.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            }), "Sales in the tree");
+            Assert.StartsWith("Sales:Bob", nodes);
+
+            new ChatVisitor(_site).Wait("Vera", "Hello?");
+            var queue = DesktopUi.On(main, () => DesktopUi.Descendants(main).OfType<MyVisitorQueue>().Single());
+            DesktopUi.Until(() => DesktopUi.On(main, () => DesktopUi.Descendants(queue).OfType<TableControl>().Single().Document.body.innerText.Contains("Vera")), "Vera in the queue");
+            DesktopUi.On(main, Application.ExitThread);
+            Assert.True(ui.Join(30000));
+        }
+        finally
+        {
+            Environment.CurrentDirectory = cwd;
+        }
+    }
+
+    [Fact]
+    public void ChatClientGoesOnlineAndSeesAWaitingVisitor()
+    {
+        var cookies = _site.SignIn("admin", "secret");
+        DesktopUi.Start(() => Application.Run(new Form { Text = "agent" }));
+        Form host = DesktopUi.Form<Form>("agent");
+        ChatClient client = DesktopUi.On(host, () =>
+        {
+            var c = new ChatClient(_site.Url("/livechat2/ChatAjax.ashx"), "SupportAgent") { CookieContainer = cookies, ConnectAppearOffline = true };
+            c.AttachChatEvent("CONNECTION", (name, type, a, b, d) => { if (type == "READY") c.SetOnlineStatus("online"); });
+            c.Connect();
+            return c;
+        });
+        DesktopUi.Until(() => DesktopUi.On(host, () => client.MyInfo.Guid != "0" && client.MyInfo.OnlineStatus == "ONLINE"), "ONLINE");
+
+        string id = new ChatVisitor(_site).Wait("Vera", "Hello?");
+        ChatCustomer visitor = DesktopUi.Until(() => DesktopUi.On(host, () => client.Customers.FirstOrDefault(c => c.UserId == id && c.Status == "WAIT")), "the visitor waits");
+        Assert.Equal(new[] { "Vera", "Hello?" }, new[] { visitor.DisplayName, visitor.Question });
+        DesktopUi.On(host, () => { client.Dispose(); host.Close(); });
+    }
+}
