@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Web;
 using Newtonsoft.Json;
@@ -88,6 +89,7 @@ namespace SydeLio
 		public ChatFont Font;
 	}
 
+	/// <summary>An ITEM of the place: its type, and Args, the strings after the type (GOSESSION: invitor id, guid, ...).</summary>
 	public class ChatItem
 	{
 		public string Type;
@@ -475,7 +477,7 @@ namespace SydeLio
 						break;
 					}
 				case "ITEM":
-					Raise(name, type, new ChatItem { Type = a[2], Args = item.Skip(2).ToArray() }, null, null);
+					Raise(name, type, new ChatItem { Type = a[2], Args = item.Skip(3).ToArray() }, null, null);
 					break;
 				case "FEEDBACK":
 				case "FEEDBACKHISTORY":
@@ -507,11 +509,7 @@ namespace SydeLio
 				case "SESSIONMESSAGE":
 					{
 						object info = a[2];
-						if (type == "NEW")
-						{
-							ChatUser sender = FindUser(a[3]) ?? new ChatUser { UserId = a[3], DisplayName = a[3] };
-							info = new ChatMessage { Type = "USER", Sender = sender, Text = a[4], Html = a[5], ClientTime = FromTicks(a[6]) };
-						}
+						if (type == "NEW") info = ToMessage("USER", a[3], a[3], null, false, a[4], a[5], FromTicks(a[6]));
 						Raise(name, type, info, null, null);
 						break;
 					}
@@ -615,11 +613,13 @@ namespace SydeLio
 		public void SetFeedbackComment(int id, string comment) { PushCTSMessage("SETFEEDBACKCOMMENT", null, id.ToString(), comment); }
 		public void DeleteFeedback(int id) { PushCTSMessage("DELETEFEEDBACK", null, id.ToString()); }
 
-		/// <summary>Posts a file to the place (xhrupload.ashx beside ChatAjax.ashx); a failure is a SYSMSG ERROR.</summary>
+		/// <summary>
+		/// Posts a file to the chat as the agent: the web console's uploader (/webconsole/uploader.aspx of this
+		/// place and connection), which sends it as a FILE message; a refusal is a SYSMSG ERROR.
+		/// </summary>
 		public void OperatorSendFile(string path)
 		{
-			string url = _url.Substring(0, _url.LastIndexOf('/') + 1) + "xhrupload.ashx";
-			var fields = new NameValueCollection { { "place", _place }, { "myguid", MyInfo.Guid }, { "userid", MyInfo.UserId }, { "name", Path.GetFileName(path) } };
+			string url = new Uri(new Uri(_url), "../webconsole/uploader.aspx?PlaceName=" + Uri.EscapeDataString(_place) + "&MyGuid=" + MyInfo.Guid).ToString();
 			ThreadPool.QueueUserWorkItem(delegate
 			{
 				try
@@ -627,9 +627,7 @@ namespace SydeLio
 					string boundary = "----" + System.Guid.NewGuid().ToString("N");
 					var body = new MemoryStream();
 					Action<string> write = s => { byte[] b = Encoding.UTF8.GetBytes(s); body.Write(b, 0, b.Length); };
-					foreach (string k in fields.AllKeys)
-						write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + k + "\"\r\n\r\n" + fields[k] + "\r\n");
-					write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"file\"; filename=\"" + Path.GetFileName(path) + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+					write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"uploader1\"; filename=\"" + Path.GetFileName(path) + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
 					byte[] data = File.ReadAllBytes(path);
 					body.Write(data, 0, data.Length);
 					write("\r\n--" + boundary + "--\r\n");
@@ -638,7 +636,12 @@ namespace SydeLio
 					req.ContentType = "multipart/form-data; boundary=" + boundary;
 					req.CookieContainer = CookieContainer;
 					using (Stream s = req.GetRequestStream()) body.WriteTo(s);
-					req.GetResponse().Close();
+					string html;
+					using (var resp = req.GetResponse()) html = new StreamReader(resp.GetResponseStream()).ReadToEnd();
+					// The page's result label says what became of the file; without it, the page did not take the chat.
+					string result = Regex.Match(html, "<span id=\"result\"[^>]*>(.*?)</span>", RegexOptions.Singleline).Groups[1].Value;
+					if (!result.Contains("UploadSuccessfully"))
+						throw new Exception(result.Length == 0 ? "The chat does not take files now." : HttpUtility.HtmlDecode(Regex.Replace(result, "<[^>]*>", " ")));
 				}
 				catch (Exception ex)
 				{

@@ -130,7 +130,7 @@ namespace SydeLio
 		}
 	}
 
-	/// <summary>The canned messages (CannedForm); a double click sends one to the chat.</summary>
+	/// <summary>The canned messages (CannedForm); a double click puts one into the chat's input box (UICOMMAND SETHTML), where ChannelMsg sends it.</summary>
 	public class CannedMsgPanel : UserControl
 	{
 		public CannedMsgPanel(ChatClient client)
@@ -143,7 +143,7 @@ namespace SydeLio
 			tree.NodeMouseDoubleClick += delegate(object s, TreeNodeMouseClickEventArgs e)
 			{
 				var msg = e.Node.Tag as XmlElement;
-				if (msg != null) client.SendMessage(Regex.Replace(msg.InnerText, "<[^>]*>", ""), msg.InnerText);
+				if (msg != null) client._InvokeChatEvent("UICOMMAND", "SETHTML", msg.InnerText);
 			};
 		}
 	}
@@ -397,6 +397,7 @@ namespace SydeLio.Controls
 				page.Controls.Add(split);
 				_tabs.TabPages.Add(page);
 				msg.SetCustomer(cust);
+				msg.CannedUser = cust.DisplayName;
 				msg.LoadChannel(client, true);
 				panel.SetInfo(cust, client, msg);
 			}

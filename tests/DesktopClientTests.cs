@@ -57,6 +57,42 @@ public static class DesktopUi
     }
 
     public static T Find<T>(Control parent, string name) where T : Control { return (T)parent.Controls.Find(name, true).Single(); }
+
+    /// <summary>Fills LoginForm (the site's address, user, password, status Online) and clicks Login.</summary>
+    public static void SignIn(SiteProcess site, LoginForm login, string user, string password)
+    {
+        On(login, () =>
+        {
+            Find<TextBox>(login, "tb_url").Text = site.Url("/");
+            Find<TextBox>(login, "textBox1").Text = user;
+            Find<TextBox>(login, "textBox2").Text = password;
+            Find<ComboBox>(login, "comboBox1").SelectedIndex = 0;
+            login.BeginInvoke((Action)Find<Button>(login, "button1").PerformClick);
+        });
+    }
+
+    /// <summary>
+    /// Ends the message loops of the open forms (a modal one, then the one under it) until none is left
+    /// (30 s at most), so the UI thread ends, whether its test passed or not.
+    /// </summary>
+    public static bool Stop()
+    {
+        for (int i = 0; i < 30; i++)
+        {
+            Form[] forms = Application.OpenForms.Cast<Form>().ToArray();
+            if (forms.Length == 0) return true;
+            foreach (Form form in forms)
+                try { form.BeginInvoke((Action)Application.ExitThread); } catch (InvalidOperationException) { }
+            Thread.Sleep(1000);
+        }
+        return false;
+    }
+
+    /// <summary>The control of this type in the form, once there.</summary>
+    public static T Part<T>(Control form) where T : Control
+    {
+        return Until(() => On(form, () => Descendants(form).OfType<T>().FirstOrDefault()), typeof(T).Name);
+    }
 }
 
 /// <summary>Job 26 (issue 11): the desktop client's start (MyApp.Run) signs in to the site; its main window; ChatClient.</summary>
@@ -76,25 +112,17 @@ public class DesktopClientTests : IClassFixture<InstalledSite>
         _site.CustomerService(admin, "AddDepartmentAgent", "[" + sales + "," + bob + "]");
 
         string cwd = Environment.CurrentDirectory;
-        Thread ui = DesktopUi.Start(MyApp.Run);
+        DesktopUi.Start(MyApp.Run);
         try
         {
             var login = DesktopUi.Form<LoginForm>();
-            Action<string> signIn = password => DesktopUi.On(login, () =>
-            {
-                DesktopUi.Find<TextBox>(login, "tb_url").Text = _site.Url("/");
-                DesktopUi.Find<TextBox>(login, "textBox1").Text = "admin";
-                DesktopUi.Find<TextBox>(login, "textBox2").Text = password;
-                DesktopUi.Find<ComboBox>(login, "comboBox1").SelectedIndex = 0;
-                login.BeginInvoke((Action)DesktopUi.Find<Button>(login, "button1").PerformClick);
-            });
-            signIn("wrong");
+            DesktopUi.SignIn(_site, login, "admin", "wrong");
             Form box = DesktopUi.Form<Form>("Login failed");
             string text = DesktopUi.On(box, () => (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
             Assert.Equal("You have entered an invalid password.", text);
             DesktopUi.On(box, box.Close);
 
-            signIn("secret");
+            DesktopUi.SignIn(_site, login, "admin", "secret");
             var main = DesktopUi.Form<MainForm>();
             var tree = DesktopUi.Until(() => DesktopUi.On(main, () => DesktopUi.Descendants(main).OfType<MyAgentTree>().SelectMany(DesktopUi.Descendants).OfType<TreeView>().FirstOrDefault()), "agent tree");
             string nodes = DesktopUi.Until(() => DesktopUi.On(tree, () =>
@@ -107,11 +135,11 @@ public class DesktopClientTests : IClassFixture<InstalledSite>
             new ChatVisitor(_site).Wait("Vera", "Hello?");
             var queue = DesktopUi.On(main, () => DesktopUi.Descendants(main).OfType<MyVisitorQueue>().Single());
             DesktopUi.Until(() => DesktopUi.On(main, () => DesktopUi.Descendants(queue).OfType<TableControl>().Single().Document.body.innerText.Contains("Vera")), "Vera in the queue");
-            DesktopUi.On(main, Application.ExitThread);
-            Assert.True(ui.Join(30000));
+            Assert.True(DesktopUi.Stop());
         }
         finally
         {
+            DesktopUi.Stop();
             Environment.CurrentDirectory = cwd;
         }
     }

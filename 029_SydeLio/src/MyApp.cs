@@ -77,7 +77,7 @@ namespace SydeLio
                 }
             }
             return SiteUrl + "webconsole/winlogin.aspx?HCCID=" + MyApp.SiteId
-                + "&HCUSER=" + hcuser + "&ReturnUrl=" + MyUtility.UrlEncode(path);
+                + "&HCUSER=" + MyUtility.UrlEncode(hcuser) + "&ReturnUrl=" + MyUtility.UrlEncode(path);
 
         }
 

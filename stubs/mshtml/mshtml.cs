@@ -58,6 +58,7 @@ namespace mshtml
 		void insertAdjacentHTML(string where, string html);
 		void setAttribute(string strAttributeName, object AttributeValue, int lFlags = 1);
 		object getAttribute(string strAttributeName, int lFlags = 0);
+		void click();
 	}
 
 	public interface IHTMLElement2
@@ -284,6 +285,9 @@ namespace mshtml
 			return null;
 		}
 
+		/// <summary>As a user's click: runs the onclick.</summary>
+		public void click() { doc.Click(this); }
+
 		public string innerText
 		{
 			get { var sb = new StringBuilder(); Text(sb); return sb.ToString(); }
@@ -481,8 +485,19 @@ namespace mshtml
 		internal readonly List<string> scripts = new List<string>();
 		public IHTMLLocation location { get { return this; } }
 		public string href { get { return doc.url; } set { doc.url = value; } }
-		/// <summary>Script does not run in the stand-in: its text is kept.</summary>
-		public object execScript(string code, string language = "JScript") { scripts.Add(code); return null; }
+		/// <summary>
+		/// Script does not run in the stand-in: its text is kept. The one call the client's templates
+		/// define (fields.js: _set_property('name','value'), a row per name) is done as that script does.
+		/// </summary>
+		public object execScript(string code, string language = "JScript")
+		{
+			scripts.Add(code);
+			Match m = SetProperty.Match(code);
+			if (m.Success) doc.SetProperty(HTMLDocumentClass.StringArgs(m.Groups[1].Value));
+			return null;
+		}
+
+		static readonly Regex SetProperty = new Regex(@"^_set_property\s*\((.*)\)\s*;?\s*$", RegexOptions.Singleline);
 		public void focus() { }
 	}
 
@@ -584,10 +599,31 @@ namespace mshtml
 			if (!m.Success || ext == null) return;
 			object target = ext.GetType().GetProperty("Target").GetValue(ext, null);
 			if (target == null) return;
-			object[] args = StringArg.Matches(m.Groups[2].Value).Cast<Match>()
-				.Select(a => (object)Regex.Unescape(a.Groups[1].Success ? a.Groups[1].Value : a.Groups[2].Value)).ToArray();
+			object[] args = StringArgs(m.Groups[2].Value);
 			MethodInfo method = target.GetType().GetMethod(m.Groups[1].Value, args.Select(a => typeof(string)).ToArray());
 			if (method != null) method.Invoke(target, args);
+		}
+
+		internal static string[] StringArgs(string list)
+		{
+			return StringArg.Matches(list).Cast<Match>().Select(a => Regex.Unescape(a.Groups[1].Success ? a.Groups[1].Value : a.Groups[2].Value)).ToArray();
+		}
+
+		/// <summary>fields.js's _set_property: the element of that id, else a new row (name, value) of the table "fields"; HTML for names ending in HTML.</summary>
+		internal void SetProperty(string[] args)
+		{
+			if (args.Length != 2) return;
+			HTMLElementImpl cell = root.Descendants().FirstOrDefault(e => e.id == args[0]);
+			HTMLElementImpl table = root.Descendants().FirstOrDefault(e => e.id == "fields");
+			if (cell == null && table == null) return;
+			if (cell == null)
+			{
+				var row = (HTMLElementImpl)table.insertRow();
+				((HTMLElementImpl)row.insertCell()).innerText = args[0];
+				cell = (HTMLElementImpl)row.insertCell();
+				cell.id = args[0];
+			}
+			if (args[0].EndsWith("HTML")) cell.innerHTML = args[1]; else cell.innerText = args[1];
 		}
 
 		internal static bool Clickable(HTMLElementImpl el)

@@ -1,0 +1,243 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml;
+using mshtml;
+using Newtonsoft.Json.Linq;
+using SydeLio;
+using SydeLio.Controls;
+using Xunit;
+
+/// <summary>Jobs 27-28 (issue 12): in the desktop client, an agent takes a waiting visitor from the queue and chats, invites a browsing visitor, transfers a chat.</summary>
+[Collection("Desktop")]
+public class DesktopChatTests : IClassFixture<InstalledSite>
+{
+    readonly InstalledSite _site;
+    public DesktopChatTests(InstalledSite site) { _site = site; }
+
+    static string Text(HtmlControl html)
+    {
+        return ((DispHTMLDocument)html.Document).body.innerText;
+    }
+
+    [Fact]
+    public void AgentAcceptsAWaitingVisitorFromTheQueueAndTheyChat()
+    {
+        string cwd = Environment.CurrentDirectory;
+        DesktopUi.Start(MyApp.Run);
+        try
+        {
+            DesktopUi.SignIn(_site, DesktopUi.Form<LoginForm>(), "admin", "secret");
+            var main = DesktopUi.Form<MainForm>();
+            var queue = DesktopUi.Part<MyVisitorQueue>(main);
+            var visitor = new ChatVisitor(_site);
+            string id = visitor.Wait("Vera", "Hello?");
+
+            // The row's Accept button (its onclick calls the queue's ItemCommand).
+            IHTMLElement accept = DesktopUi.Until(() => DesktopUi.On(main, () =>
+                ((IHTMLDocument3)DesktopUi.Descendants(queue).OfType<TableControl>().Single().Document).getElementsByTagName("BUTTON").Cast<IHTMLElement>()
+                    .FirstOrDefault(b => Convert.ToString(b.getAttribute("onclick")).Contains("'" + id + "','accept'"))), "Accept");
+            DesktopUi.On(main, accept.click);
+            DesktopUi.Until(() => visitor.Ask("WAIT", "&Name=Vera") == "READY:SupportSession:" + id, "the visitor's chat");
+
+            var vera = new ChatProtocolClient(_site, "SupportSession:" + id, visitor.Cookies, "Vera");
+            Assert.Equal("READY", vera.Connect());
+            ChannelMsg chat = ChatTab(main, id);
+            HtmlControl transcript = DesktopUi.On(chat, () => DesktopUi.Descendants(chat).OfType<HtmlControl>().Single());
+            vera.Sync(new[] { "TYPING", null, null });
+            DesktopUi.Until(() => DesktopUi.On(chat, () => DesktopUi.Find<Label>(chat, "labelTypingUsers").Visible && DesktopUi.Find<Label>(chat, "labelTypingUsers").Text.StartsWith("Vera")), "Vera is typing");
+            vera.Sync(new[] { "MESSAGE", null, null, "Hello from Vera", null });
+            DesktopUi.Until(() => DesktopUi.On(chat, () => Text(transcript).Contains("Hello from Vera")), "Vera's message");
+
+            DesktopUi.On(chat, () =>
+            {
+                DesktopUi.Descendants(chat.HtmlBox).OfType<TextBox>().Single().Text = "Hello Vera";
+                DesktopUi.Find<Button>(chat, "buttonSend").PerformClick();
+            });
+            vera.WaitFor("MESSAGE", "NEW", m => m[3] == "User:1" && m[7] == "Hello Vera");
+
+            // A file the agent sends reaches the visitor as a link; one the chat does not take gives the types it takes, in the transcript.
+            string file = Path.Combine(Path.GetTempPath(), "desktop-notes.txt"), tool = Path.ChangeExtension(file, ".exe");
+            File.WriteAllText(file, "notes");
+            File.WriteAllText(tool, "tool");
+            DesktopUi.On(chat, () => chat.Client.OperatorSendFile(file));
+            Assert.Contains("DownloadFile.ashx", vera.WaitFor("MESSAGE", "NEW", m => m[2] == "FILE" && m[7] == "desktop-notes.txt")[8]);
+            DesktopUi.On(chat, () => chat.Client.OperatorSendFile(tool));
+            DesktopUi.Until(() => DesktopUi.On(chat, () => Text(transcript).Contains("AllowedFiles txt,pdf")), "the refused file");
+
+            // The visitor's panel, and the details window from the current visitors' Details button, show the visitor's fields
+            // (the templates filled through _set_property).
+            var panel = DesktopUi.Part<MySupportPanel>(main);
+            Assert.Contains("QuestionHello?", DesktopUi.On(panel, () => Text(DesktopUi.Descendants(panel).OfType<HtmlControl>().First())));
+            var visitors = (IHTMLDocument3)DesktopUi.Descendants(DesktopUi.Part<MyCustomerList>(main)).OfType<TableControl>().Single().Document;
+            IHTMLElement row = DesktopUi.Until(() => DesktopUi.On(main, () => visitors.getElementsByTagName("TR").Cast<IHTMLElement>().FirstOrDefault(r => r.innerText.StartsWith("VeraSERVICE"))), "Vera's row");
+            DesktopUi.On(main, row.click);
+            IHTMLElement button = DesktopUi.On(main, () => visitors.getElementsByTagName("BUTTON").Cast<IHTMLElement>().Single(b => Convert.ToString(b.getAttribute("onclick")).Contains("'" + id + "','details'")));
+            DesktopUi.On(main, () => main.BeginInvoke((Action)button.click));
+            var details = DesktopUi.Form<CustomerDetailsForm>();
+            DesktopUi.Until(() => DesktopUi.On(details, () => Text(DesktopUi.Find<HtmlControl>(details, "hc_info")).Contains("DisplayNameVera")), "the details");
+            DesktopUi.On(details, details.Close);
+
+            Assert.True(DesktopUi.Stop());
+        }
+        finally
+        {
+            DesktopUi.Stop();
+            Environment.CurrentDirectory = cwd;
+        }
+    }
+
+    /// <summary>The connected chat tab with this visitor in it (a chat left from another test may be open too).</summary>
+    static ChannelMsg ChatTab(MainForm main, string visitorId)
+    {
+        return DesktopUi.Until(() => DesktopUi.On(main, () => DesktopUi.Descendants(main).OfType<ChannelMsg>()
+            .FirstOrDefault(c => c.Client != MyApp.AppClient && c.Client.IsConnected() && c.Client.FindUser(visitorId) != null)), "the chat tab");
+    }
+
+    /// <summary>Presses OK in the message box (or dialog) of this title; its text.</summary>
+    static string PressOK(string title)
+    {
+        Form box = DesktopUi.Form<Form>(title);
+        return DesktopUi.On(box, () =>
+        {
+            var text = box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            string said = text == null ? null : (string)text.GetValue(box);
+            DesktopUi.Descendants(box).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            return said;
+        });
+    }
+
+    /// <summary>Clicks a tool bar button of the chat's input box (it may open a dialog).</summary>
+    static void ToolBarClick(ChannelMsg chat, string text)
+    {
+        DesktopUi.On(chat, () => chat.BeginInvoke((Action)chat.HtmlBox.ToolBar.Items.Cast<ToolStripItem>().Single(i => i.Text == text).PerformClick));
+    }
+
+    [Fact]
+    public void AgentInvitesABrowsingVisitorThenSendsACannedTextABuzzAndTheTranscriptByMail()
+    {
+        string cwd = Environment.CurrentDirectory;
+        string canned = Path.Combine(Path.GetDirectoryName(typeof(MyApp).Assembly.Location), "canned.xml");
+        File.WriteAllText(canned, "<cm><folder name='Hello'><msg name='greet'>Hi %%USER%%, %%OPERATOR%% here</msg></folder></cm>");
+        using (var sink = new SettingsTests.SmtpSink())
+        try
+        {
+            _site.Ajax("/dashboard/config_smtp.ascx", "*", "SaveConfig",
+                "[{\"SS_SmtpServerName\":\"127.0.0.1\",\"SS_SmtpServerPort\":\"" + sink.Port + "\",\"SS_SmtpMailUsername\":\"u\",\"SS_SmtpMailPassword\":\"p\",\"SS_SmtpMailAddress\":\"owner@example.com\"}]", _site.SignIn("admin", "secret"));
+            DesktopUi.Start(MyApp.Run);
+            DesktopUi.SignIn(_site, DesktopUi.Form<LoginForm>(), "admin", "secret");
+            var main = DesktopUi.Form<MainForm>();
+            var visitors = (IHTMLDocument3)DesktopUi.Descendants(DesktopUi.Part<MyCustomerList>(main)).OfType<TableControl>().Single().Document;
+            var visitor = new ChatVisitor(_site);
+            visitor.Ask("VISIT", "&Name=Ivy");
+            string id = visitor.Ask("VISIT", "&Name=Ivy").Substring("READY:".Length);
+
+            // The current visitors' row, its Invite button, the invitation text asked for (MyApp.DoInviteCustomer).
+            IHTMLElement row = DesktopUi.Until(() => DesktopUi.On(main, () => visitors.getElementsByTagName("TR").Cast<IHTMLElement>().FirstOrDefault(r => r.innerText.StartsWith("IvyVISIT"))), "Ivy's row");
+            DesktopUi.On(main, row.click);
+            IHTMLElement invite = DesktopUi.On(main, () => visitors.getElementsByTagName("BUTTON").Cast<IHTMLElement>().Single(b => Convert.ToString(b.getAttribute("onclick")).Contains("'" + id + "','invite'")));
+            DesktopUi.On(main, () => main.BeginInvoke((Action)invite.click));
+            var prompt = DesktopUi.Form<PromptForm>("Chat Invitation");
+            DesktopUi.On(prompt, () => prompt.Value = "May I help you?");
+            PressOK("Chat Invitation");
+            Assert.Equal("INVITE:May I help you?", DesktopUi.Until(() => visitor.Ask("VISIT", "&Name=Ivy") is var answer && answer.StartsWith("INVITE:") ? answer : null, "the invitation"));
+            Assert.Equal("READY:SupportSession:" + id, visitor.Ask("ACCEPT"));
+
+            var ivy = new ChatProtocolClient(_site, "SupportSession:" + id, visitor.Cookies, "Ivy");
+            Assert.Equal("READY", ivy.Connect());
+            ChannelMsg chat = ChatTab(main, id);
+
+            // "/greet" sends the canned text of that name, with the visitor's and the agent's names.
+            string me = DesktopUi.On(main, () => MyApp.AppClient.MyInfo.DisplayName);
+            DesktopUi.On(chat, () =>
+            {
+                DesktopUi.Descendants(chat.HtmlBox).OfType<TextBox>().Single().Text = "/greet";
+                DesktopUi.Find<Button>(chat, "buttonSend").PerformClick();
+            });
+            ivy.WaitFor("MESSAGE", "NEW", m => m[8] == "Hi Ivy, " + me + " here");
+            ToolBarClick(chat, "Nudge");
+            PressOK("Nudge");
+            ivy.WaitFor("MESSAGE", "NEW", m => m[2] == "EMOTION" && m[7] == "BUZZ");
+
+            // The transcript by mail, to the address asked for.
+            DesktopUi.Until(() => DesktopUi.On(chat, () => chat.HtmlBox.ToolBar.Items.Cast<ToolStripItem>().Any(i => i.Text == "Email chat transcript")), "the mail button");
+            ToolBarClick(chat, "Email chat transcript");
+            var mailTo = DesktopUi.Form<PromptForm>("Send Mail");
+            DesktopUi.On(mailTo, () => mailTo.Value = "ivy@example.com");
+            PressOK("Send Mail");
+            Assert.Equal("The chat transcript has been sent.", PressOK(""));
+            string mail;
+            Assert.True(sink.Messages.TryTake(out mail, 30000));
+            Assert.Contains("RCPT TO:<ivy@example.com>", mail);
+            Assert.Contains("Chat transcript: Ivy", mail);
+
+            Assert.True(DesktopUi.Stop());
+        }
+        finally
+        {
+            DesktopUi.Stop();
+            Environment.CurrentDirectory = cwd;
+            File.Delete(canned);
+        }
+    }
+
+    [Fact]
+    public void AgentTransfersAChatFromTheAgentTreeAndIsInvitedBack()
+    {
+        var admin = _site.SignIn("admin", "secret");
+        string tess = "User:" + JObject.Parse(_site.CustomerService(admin, "CreateAgent", "[\"tess\",\"pw\",\"Tess\",false,\"\"]"))["ReturnValue"]["UserId"];
+        _site.CustomerService(admin, "AddDepartment", "[\"Support\"]");
+        int support = (int)JObject.Parse(_site.CustomerService(admin, "LoadDepartments", "[]"))["ReturnValue"].Single(d => (string)d["Name"] == "Support")["DepartmentId"];
+        _site.CustomerService(admin, "AddDepartmentAgent", "[" + support + ",1]");
+        _site.CustomerService(admin, "AddDepartmentAgent", "[" + support + "," + tess.Substring(5) + "]");
+        var other = new ChatProtocolClient(_site, "SupportAgent", _site.SignIn("tess", "pw"));
+        Assert.Equal("READY", other.Connect());
+
+        string cwd = Environment.CurrentDirectory;
+        DesktopUi.Start(MyApp.Run);
+        try
+        {
+            DesktopUi.SignIn(_site, DesktopUi.Form<LoginForm>(), "admin", "secret");
+            var main = DesktopUi.Form<MainForm>();
+            TreeView tree = DesktopUi.Until(() => DesktopUi.On(main, () => DesktopUi.Descendants(main).OfType<MyAgentTree>().SelectMany(DesktopUi.Descendants).OfType<TreeView>().FirstOrDefault()), "agent tree");
+            string id = new ChatVisitor(_site).Wait("Una", "Transfer me");
+            DesktopUi.Until(() => DesktopUi.On(main, () => MyApp.AppClient.FindCustomer(id) != null), "Una waits");
+            DesktopUi.On(main, () => MyApp.DoAcceptCustomer(id));
+            Func<string, TreeNode> unaUnder = agent => DesktopUi.On(tree, () => tree.Nodes.Cast<TreeNode>().SelectMany(d => d.Nodes.Cast<TreeNode>())
+                .Where(a => a.Tag is XmlElement && ((XmlElement)a.Tag).GetAttribute("userid") == agent).SelectMany(a => a.Nodes.Cast<TreeNode>())
+                .FirstOrDefault(c => c.Tag is ChatCustomer && ((ChatCustomer)c.Tag).UserId == id));
+            TreeNode una = DesktopUi.Until(() => unaUnder("User:1"), "Una under the agent");
+
+            // The visitor's menu in the tree: Transfer to > Tess.
+            DesktopUi.On(tree, () =>
+            {
+                tree.SelectedNode = una;
+                una.ContextMenuStrip.Show(tree, Point.Empty);
+                var transfer = (ToolStripMenuItem)una.ContextMenuStrip.Items["transferToolStripMenuItem"];
+                transfer.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Tess").PerformClick();
+                una.ContextMenuStrip.Close();
+            });
+            string[] item = other.WaitFor("ITEM", "ADDED", m => m[2] == "GOSESSION" && m[5] == id);
+            Assert.Equal(new[] { "User:1", tess, "1" }, new[] { item[3], item[7], item[9] });
+            other.Sync(new[] { "ANSWERGOSESSION", null, null, item[4], "1" });
+            DesktopUi.Until(() => unaUnder(tess), "Una under Tess");
+            Assert.Null(unaUnder("User:1"));
+
+            // Tess invites this agent to help: the client asks, and answers the invitation.
+            other.Sync(new[] { "GOSESSION", null, null, id, "User:1", "INVITE" });
+            Assert.Equal("Tess is inviting you to help Una.", PressOK("Invite"));
+            string guid = other.WaitFor("ITEM", "ADDED", m => m[2] == "GOSESSION" && m[9] == "0")[4];
+            other.WaitFor("ITEM", "REMOVED", m => m[4] == guid);
+
+            Assert.True(DesktopUi.Stop());
+        }
+        finally
+        {
+            DesktopUi.Stop();
+            Environment.CurrentDirectory = cwd;
+        }
+    }
+}
