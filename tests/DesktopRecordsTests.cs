@@ -95,6 +95,7 @@ public class DesktopRecordsTests : IClassFixture<SignedInClient>
         _site.Menu("viewSessionsToolStripMenuItem");
         var form = DesktopUi.Form<SessionsForm>();
         var table = DesktopUi.Part<TableControl>(form);
+        DesktopUi.Until(() => DesktopUi.On(form, () => DesktopUi.Find<ComboBox>(form, "departmentList").SelectedItem != null), "the agent and department lists");
         Action<string> search = name => DesktopUi.On(form, () =>
         {
             DesktopUi.Find<TextBox>(form, "customerTextBox").Text = name;
