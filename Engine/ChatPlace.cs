@@ -68,18 +68,19 @@ namespace SydeLio
             PostMessage(connection.User, "FILE", toUser, false, fileName, html);
         }
 
-        /// <summary>Passes a message to the users of the place (a whisper to its target alone) and keeps it.</summary>
-        internal virtual void PostMessage(ChatPlaceUser sender, string type, ChatPlaceUser target, bool whisper, string text, string html)
+        /// <summary>Passes a message to the users of the place (a whisper to its target alone); the MESSAGE item sent.</summary>
+        internal virtual string[] PostMessage(ChatPlaceUser sender, string type, ChatPlaceUser target, bool whisper, string text, string html)
         {
             string[] item = { "MESSAGE", "NEW", type, sender == null ? null : sender.Identity.UniqueId, sender == null ? null : sender.DisplayName,
                 target == null ? null : target.Identity.UniqueId, whisper ? "1" : "0", text, html, ChatWebUtility.FormatTime(DateTime.Now) };
             if (!whisper || target == null)
             {
                 Send(null, item);
-                return;
+                return item;
             }
             Send(target, item);
             if (sender != null && sender != target) Send(sender, item);
+            return item;
         }
 
         /// <summary>May this identity join the place? A reason (a ReturnCode) when not.</summary>
@@ -265,7 +266,7 @@ namespace SydeLio
             if (cookie.ConnectionId == null) return null;
             ChatConnection connection = _place.Connections.FirstOrDefault(c => c.ConnectionId.Equals(cookie.ConnectionId));
             if (connection == null || connection.ConnectionKey != cookie.ConnectionKey
-                || !string.Equals(connection.Identity.UniqueId, identity.UniqueId, StringComparison.OrdinalIgnoreCase))
+                || connection.Identity != identity)
                 return null;
             connection.LastActive = DateTime.Now;
             return connection;

@@ -171,7 +171,7 @@ namespace SydeLio
 
         int ChatCount(ChatPlaceUser agent)
         {
-            return Items.OfType<SupportCustomerItem>().Count(c => c.Status == "SERVICE" && c.Agent != null && c.Agent.UniqueId == agent.Identity.UniqueId);
+            return Items.OfType<SupportCustomerItem>().Count(c => c.Status == "SERVICE" && c.Agent == agent.Identity);
         }
 
         /// <summary>The agent takes the visitor: the chat is stored and its place "SupportSession:&lt;customerId&gt;" opened.</summary>
@@ -425,8 +425,8 @@ namespace SydeLio
         /// <summary>An offline message in the order of the client's SupportFeedback.FromArgs.</summary>
         internal static string[] FeedbackItem(string name, string type, DataRow r)
         {
-            Func<string, string> text = column => r.Table.Columns.Contains(column) ? r[column] as string : null;
-            return new[] { name, type, r["FeedbackId"].ToString(), ((DateTime)r["FbTime"]).ToUniversalTime().Ticks.ToString(), text("CustomerId"),
+            Func<string, string> text = column => r[column] as string;
+            return new[] { name, type, r["FeedbackId"].ToString(), ((DateTime)r["FbTime"]).ToUniversalTime().Ticks.ToString(), null,
                 text("Name"), text("Name"), text("Email"), text("Title"), text("Content"), text("Comment"), text("CommentBy"), text("IPAddress"),
                 text("Culture"), text("Browser"), text("Platform"), text("CustomData"), null, null, null, "", text("PageTitle"), text("PageUrl"),
                 text("Referrer"), null, text("OAuthInfo") };

@@ -32,14 +32,16 @@ namespace SydeLio
             return _messages;
         }
 
-        internal override void PostMessage(ChatPlaceUser sender, string type, ChatPlaceUser target, bool whisper, string text, string html)
+        /// <summary>A message that is not a whisper is kept for those who join later, and stored unless it is an emotion.</summary>
+        internal override string[] PostMessage(ChatPlaceUser sender, string type, ChatPlaceUser target, bool whisper, string text, string html)
         {
-            base.PostMessage(sender, type, target, whisper, text, html);
-            if (whisper) return;
-            _messages.Add(new[] { "MESSAGE", "NEW", type, sender.Identity.UniqueId, sender.DisplayName, null, "0", text, html, ChatWebUtility.FormatTime(DateTime.Now) });
-            if (type == "EMOTION") return;
+            string[] item = base.PostMessage(sender, type, target, whisper, text, html);
+            if (whisper) return item;
+            _messages.Add(item);
+            if (type == "EMOTION") return item;
             Session.ActiveTime = DateTime.Now;
             SubsiteService.InsertMessage(Session, sender.DisplayName, text, html);
+            return item;
         }
 
         internal override bool ExecuteCommand(ChatConnection connection, string[] command)

@@ -23,10 +23,10 @@ public partial class SydeLioPortal
         VisitorCounter++;
     }
 
-    /// <summary>Every setting of the site (SupportSetting): name, value.</summary>
+    /// <summary>Every setting of the site (SupportSetting): name (not case-sensitive, as SQL Server compares), value.</summary>
     public Hashtable LoadProperties()
     {
-        Hashtable properties = new Hashtable();
+        Hashtable properties = new Hashtable(System.StringComparer.OrdinalIgnoreCase);
         foreach (DataRow row in Database.Table("SELECT Name, Value FROM SupportSetting").Rows) properties[row["Name"]] = row["Value"] as string;
         return properties;
     }

@@ -48,16 +48,11 @@ public static class SiteUtility
     /// </summary>
     public static void LoadConfig(object config)
     {
-        var settings = new System.Collections.Generic.Dictionary<string, string>(System.StringComparer.OrdinalIgnoreCase);
-        using (var connection = Database.Open())
-        using (var reader = Database.Command(connection, "SELECT Name, Value FROM SupportSetting").ExecuteReader())
-        {
-            while (reader.Read()) settings[(string)reader["Name"]] = reader["Value"] as string;
-        }
+        System.Collections.Hashtable settings = SubsiteUtility.GetCurrentPortal().LoadProperties();
         foreach (FieldInfo field in config.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
-            string value;
-            if (field.FieldType == typeof(string) && settings.TryGetValue(field.Name, out value) && value != null)
+            string value = settings[field.Name] as string;
+            if (field.FieldType == typeof(string) && value != null)
                 field.SetValue(config, value);
         }
     }
