@@ -58,6 +58,8 @@ namespace SydeLio
 			set
 			{
 				string html = Regex.Replace(value ?? "", @"<br\s*/?>", "\r\n", RegexOptions.IgnoreCase);
+				// An emotion picture stays in the text as the messages' own notation, [Emotion=name].
+				html = Regex.Replace(html, @"<img[^>]*src=['""]?images/emotions/([^'""\s>]+)[^>]*>", "[Emotion=$1]", RegexOptions.IgnoreCase);
 				_text.Text = System.Net.WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]*>", ""));
 				_text.SelectionStart = _text.TextLength;
 			}
@@ -75,7 +77,10 @@ namespace SydeLio
 		}
 	}
 
-	/// <summary>The emotion images to put into a message; a click raises ImageSelected with its SelectedUrl.</summary>
+	/// <summary>
+	/// The emotion images to put into a message (images/emotions next to the program, where the messages'
+	/// [Emotion=name] points); a click raises ImageSelected with its SelectedUrl.
+	/// </summary>
 	public class EmotionPanel : FlowLayoutPanel
 	{
 		public event EventHandler ImageSelected;
@@ -86,6 +91,10 @@ namespace SydeLio
 			Size = new Size(200, 80);
 			BorderStyle = BorderStyle.FixedSingle;
 			BackColor = SystemColors.Window;
+			string folder = MyApp.CombineBaseDir("images/emotions");
+			if (System.IO.Directory.Exists(folder))
+				foreach (string file in System.IO.Directory.GetFiles(folder))
+					AddImage("images/emotions/" + System.IO.Path.GetFileName(file), Image.FromFile(file));
 		}
 
 		public void AddImage(string url, Image image)

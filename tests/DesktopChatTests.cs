@@ -72,11 +72,11 @@ public class DesktopChatTests : IClassFixture<InstalledSite>
             // (the templates filled through _set_property).
             var panel = DesktopUi.Part<MySupportPanel>(main);
             Assert.Contains("QuestionHello?", DesktopUi.On(panel, () => Text(DesktopUi.Descendants(panel).OfType<HtmlControl>().First())));
-            var visitors = (IHTMLDocument3)DesktopUi.Descendants(DesktopUi.Part<MyCustomerList>(main)).OfType<TableControl>().Single().Document;
-            IHTMLElement row = DesktopUi.Until(() => DesktopUi.On(main, () => visitors.getElementsByTagName("TR").Cast<IHTMLElement>().FirstOrDefault(r => r.innerText.StartsWith("VeraSERVICE"))), "Vera's row");
-            DesktopUi.On(main, row.click);
-            IHTMLElement button = DesktopUi.On(main, () => visitors.getElementsByTagName("BUTTON").Cast<IHTMLElement>().Single(b => Convert.ToString(b.getAttribute("onclick")).Contains("'" + id + "','details'")));
-            DesktopUi.On(main, () => main.BeginInvoke((Action)button.click));
+            // Its log tab lists the visitor's chats: this one, started today (CustomerLognote).
+            DesktopUi.On(panel, () => { var tabs = DesktopUi.Find<TabControl>(panel, "tabControl1"); tabs.SelectedTab = tabs.TabPages["lognotePage"]; });
+            var log = DesktopUi.Descendants(DesktopUi.Part<CustomerLognote>(panel)).OfType<TableControl>().Single();
+            DesktopUi.Until(() => DesktopUi.On(panel, () => log.Document.body.innerText.Contains("Duration" + DateTime.Now.ToString("yy-MM-dd "))), "Vera's chat in the log");
+            VisitorButton(main, "VeraSERVICE", id, "details");
             var details = DesktopUi.Form<CustomerDetailsForm>();
             DesktopUi.Until(() => DesktopUi.On(details, () => Text(DesktopUi.Find<HtmlControl>(details, "hc_info")).Contains("DisplayNameVera")), "the details");
             DesktopUi.On(details, details.Close);
@@ -95,6 +95,16 @@ public class DesktopChatTests : IClassFixture<InstalledSite>
     {
         return DesktopUi.Until(() => DesktopUi.On(main, () => DesktopUi.Descendants(main).OfType<ChannelMsg>()
             .FirstOrDefault(c => c.Client != MyApp.AppClient && c.Client.IsConnected() && c.Client.FindUser(visitorId) != null)), "the chat tab");
+    }
+
+    /// <summary>Clicks the current visitors' row that starts with this text, then its button of this command (it may open a dialog).</summary>
+    static void VisitorButton(MainForm main, string rowText, string visitorId, string command)
+    {
+        var visitors = (IHTMLDocument3)DesktopUi.Descendants(DesktopUi.Part<MyCustomerList>(main)).OfType<TableControl>().Single().Document;
+        IHTMLElement row = DesktopUi.Until(() => DesktopUi.On(main, () => visitors.getElementsByTagName("TR").Cast<IHTMLElement>().FirstOrDefault(r => r.innerText.StartsWith(rowText))), rowText);
+        DesktopUi.On(main, row.click);
+        IHTMLElement button = DesktopUi.On(main, () => visitors.getElementsByTagName("BUTTON").Cast<IHTMLElement>().Single(b => Convert.ToString(b.getAttribute("onclick")).Contains("'" + visitorId + "','" + command + "'")));
+        DesktopUi.On(main, () => main.BeginInvoke((Action)button.click));
     }
 
     /// <summary>Presses OK in the message box (or dialog) of this title; its text.</summary>
@@ -130,16 +140,12 @@ public class DesktopChatTests : IClassFixture<InstalledSite>
             DesktopUi.Start(MyApp.Run);
             DesktopUi.SignIn(_site, DesktopUi.Form<LoginForm>(), "admin", "secret");
             var main = DesktopUi.Form<MainForm>();
-            var visitors = (IHTMLDocument3)DesktopUi.Descendants(DesktopUi.Part<MyCustomerList>(main)).OfType<TableControl>().Single().Document;
             var visitor = new ChatVisitor(_site);
             visitor.Ask("VISIT", "&Name=Ivy");
             string id = visitor.Ask("VISIT", "&Name=Ivy").Substring("READY:".Length);
 
             // The current visitors' row, its Invite button, the invitation text asked for (MyApp.DoInviteCustomer).
-            IHTMLElement row = DesktopUi.Until(() => DesktopUi.On(main, () => visitors.getElementsByTagName("TR").Cast<IHTMLElement>().FirstOrDefault(r => r.innerText.StartsWith("IvyVISIT"))), "Ivy's row");
-            DesktopUi.On(main, row.click);
-            IHTMLElement invite = DesktopUi.On(main, () => visitors.getElementsByTagName("BUTTON").Cast<IHTMLElement>().Single(b => Convert.ToString(b.getAttribute("onclick")).Contains("'" + id + "','invite'")));
-            DesktopUi.On(main, () => main.BeginInvoke((Action)invite.click));
+            VisitorButton(main, "IvyVISIT", id, "invite");
             var prompt = DesktopUi.Form<PromptForm>("Chat Invitation");
             DesktopUi.On(prompt, () => prompt.Value = "May I help you?");
             PressOK("Chat Invitation");
@@ -158,6 +164,15 @@ public class DesktopChatTests : IClassFixture<InstalledSite>
                 DesktopUi.Find<Button>(chat, "buttonSend").PerformClick();
             });
             ivy.WaitFor("MESSAGE", "NEW", m => m[8] == "Hi Ivy, " + me + " here");
+            // An emotion from the panel goes into the input box and out in the messages' notation.
+            ToolBarClick(chat, "Insert Emotions");
+            var emotions = DesktopUi.Until(() => DesktopUi.On(chat, () => DesktopUi.Descendants(chat).OfType<EmotionPanel>().FirstOrDefault(p => p.Visible)), "the emotions");
+            DesktopUi.On(chat, () =>
+            {
+                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(emotions.Controls[0], new object[] { EventArgs.Empty });
+                DesktopUi.Find<Button>(chat, "buttonSend").PerformClick();
+            });
+            ivy.WaitFor("MESSAGE", "NEW", m => m[8] != null && m[8].Contains("[Emotion=blank.png]"));
             ToolBarClick(chat, "Nudge");
             PressOK("Nudge");
             ivy.WaitFor("MESSAGE", "NEW", m => m[2] == "EMOTION" && m[7] == "BUZZ");
@@ -181,6 +196,56 @@ public class DesktopChatTests : IClassFixture<InstalledSite>
             DesktopUi.Stop();
             Environment.CurrentDirectory = cwd;
             File.Delete(canned);
+        }
+    }
+
+    [Fact]
+    public void AcceptFirstPassesOverAnIgnoredVisitorAndBlockOpensTheBanDialog()
+    {
+        string cwd = Environment.CurrentDirectory;
+        DesktopUi.Start(MyApp.Run);
+        try
+        {
+            DesktopUi.SignIn(_site, DesktopUi.Form<LoginForm>(), "admin", "secret");
+            var main = DesktopUi.Form<MainForm>();
+            var ida = new ChatVisitor(_site);
+            ida.Ask("VISIT", "&Name=Ida");
+            string id = ida.Ask("VISIT", "&Name=Ida").Substring("READY:".Length);
+
+            // Ida's Ignore button in the current visitors, and the ignore dialog.
+            VisitorButton(main, "IdaVISIT", id, "ignore");
+            var dialog = DesktopUi.Form<SydeLio.Forms.IgnoreForm>();
+            DesktopUi.On(dialog, () =>
+            {
+                DesktopUi.Find<CheckBox>(dialog, "checkboxID").Checked = true;
+                DesktopUi.Find<Button>(dialog, "buttonOK").PerformClick();
+            });
+
+            // Ida waits first, then Max; "accept first" takes Max.
+            ida.Ask("WAIT", "&Name=Ida&Question=Hi");
+            var max = new ChatVisitor(_site);
+            string maxId = max.Wait("Max", "Hello");
+            var queue = DesktopUi.Part<MyVisitorQueue>(main);
+            DesktopUi.Until(() => DesktopUi.On(main, () => MyApp.AppClient.FindCustomer(maxId) != null && queue.Controls.Find("buttonAcceptFirst", true).Single().Enabled), "Max waits");
+            DesktopUi.On(main, () => DesktopUi.Find<Button>(queue, "buttonAcceptFirst").PerformClick());
+            DesktopUi.Until(() => max.Ask("WAIT", "&Name=Max") == "READY:SupportSession:" + maxId, "Max's chat");
+            Assert.Equal("WAIT", DesktopUi.On(main, () => MyApp.AppClient.FindCustomer(id).Status));
+
+            // Ida's Block button opens the ban page in a browser window (Mono's WebBrowser here has no engine to show it).
+            var queued = (IHTMLDocument3)DesktopUi.Descendants(queue).OfType<TableControl>().Single().Document;
+            IHTMLElement block = DesktopUi.Until(() => DesktopUi.On(main, () => queued.getElementsByTagName("BUTTON").Cast<IHTMLElement>()
+                .FirstOrDefault(b => Convert.ToString(b.getAttribute("onclick")).Contains("'" + id + "','block'"))), "Ida's Block button");
+            DesktopUi.On(main, () => main.BeginInvoke((Action)block.click));
+            Form ban = DesktopUi.Form<Form>("Ban 127.0.0.1");
+            Assert.True(DesktopUi.On(ban, () => DesktopUi.Descendants(ban).OfType<WebBrowser>().Any()));
+            DesktopUi.On(ban, ban.Close);
+
+            Assert.True(DesktopUi.Stop());
+        }
+        finally
+        {
+            DesktopUi.Stop();
+            Environment.CurrentDirectory = cwd;
         }
     }
 
