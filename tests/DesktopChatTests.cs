@@ -200,7 +200,7 @@ public class DesktopChatTests : IClassFixture<InstalledSite>
     }
 
     [Fact]
-    public void AcceptFirstPassesOverAnIgnoredVisitorAndBlockOpensTheBanDialog()
+    public void AcceptFirstPassesOverAnIgnoredVisitorTheBalloonAcceptsAndBlockOpensTheBanDialog()
     {
         string cwd = Environment.CurrentDirectory;
         DesktopUi.Start(MyApp.Run);
@@ -230,6 +230,14 @@ public class DesktopChatTests : IClassFixture<InstalledSite>
             DesktopUi.On(main, () => DesktopUi.Find<Button>(queue, "buttonAcceptFirst").PerformClick());
             DesktopUi.Until(() => max.Ask("WAIT", "&Name=Max") == "READY:SupportSession:" + maxId, "Max's chat");
             Assert.Equal("WAIT", DesktopUi.On(main, () => MyApp.AppClient.FindCustomer(id).Status));
+
+            // Nia waits: the balloon names her, and its Accept takes her.
+            var nia = new ChatVisitor(_site);
+            string niaId = nia.Wait("Nia", "Hi");
+            Button balloon = DesktopUi.Until(() => DesktopUi.On(main, () => Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Controls.OfType<Label>().Any(l => l.Text.StartsWith("Nia ")))
+                .SelectMany(f => f.Controls.OfType<Button>()).FirstOrDefault(b => b.Visible && b.Text == "Accept")), "Nia's balloon");
+            DesktopUi.On(main, balloon.PerformClick);
+            DesktopUi.Until(() => nia.Ask("WAIT", "&Name=Nia") == "READY:SupportSession:" + niaId, "Nia's chat");
 
             // Ida's Block button opens the ban page in a browser window (Mono's WebBrowser here has no engine to show it).
             var queued = (IHTMLDocument3)DesktopUi.Descendants(queue).OfType<TableControl>().Single().Document;

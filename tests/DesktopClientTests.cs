@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -88,6 +89,18 @@ public static class DesktopUi
         return false;
     }
 
+    /// <summary>Chooses a menu item of the main window (its ToolStripMenuItem's name, or its text); a dialog it opens does not block.</summary>
+    public static void Menu(Form main, string name)
+    {
+        On(main, () =>
+        {
+            var strip = Descendants(main).OfType<MenuStrip>().First();
+            Func<ToolStripItemCollection, ToolStripMenuItem> find = null;
+            find = items => items.OfType<ToolStripMenuItem>().Select(i => i.Name == name || i.Text == name ? i : find(i.DropDownItems)).FirstOrDefault(i => i != null);
+            main.BeginInvoke((Action)find(strip.Items).PerformClick);
+        });
+    }
+
     /// <summary>The control of this type in the form, once there.</summary>
     public static T Part<T>(Control form) where T : Control
     {
@@ -141,6 +154,52 @@ public class DesktopClientTests : IClassFixture<InstalledSite>
         {
             DesktopUi.Stop();
             Environment.CurrentDirectory = cwd;
+        }
+    }
+
+    /// <summary>Job 30 (issue 12): the update check at sign-in, Options, the language menu and About.</summary>
+    [Fact]
+    public void TheUpdateCheckFindsANewReleaseThenOptionsLanguageAndAbout()
+    {
+        string release = Path.Combine(_site.SiteDir, "App_Data", "ClientUpdate");
+        Directory.CreateDirectory(release);
+        File.WriteAllText(Path.Combine(release, "version.xml"), "<x version=\"2\"><files /></x>");
+        string cwd = Environment.CurrentDirectory, key = @"HKEY_CURRENT_USER\Software\LorriVex\SydeLio";
+        object culture = Microsoft.Win32.Registry.GetValue(key, "Culture", "");
+        DesktopUi.Start(MyApp.Run);
+        try
+        {
+            DesktopUi.SignIn(_site, DesktopUi.Form<LoginForm>(), "admin", "secret");
+            var main = DesktopUi.Form<MainForm>();
+            SignedInClient.Answer("Update", "No");
+
+            // Options: a setting saved goes to the site, which sends the agent's settings back.
+            DesktopUi.Menu(main, "optionsToolStripMenuItem");
+            var options = DesktopUi.Form<OptionsForm>();
+            DesktopUi.On(options, () =>
+            {
+                DesktopUi.Descendants(options).OfType<TextBox>().Single(b => (string)b.Tag == "BalloonTimeoutWaiting").Text = "5000";
+                DesktopUi.Descendants(options).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+            });
+            DesktopUi.Until(() => DesktopUi.On(main, () => MyApp.AppClient.MyInfo.PrivateProperties["BalloonTimeoutWaiting"] == "5000"), "the setting");
+
+            // The language menu lists Languages/en.xml; the choice is kept for the next start.
+            DesktopUi.Menu(main, "English");
+            SignedInClient.Answer("Language", "OK");
+            Assert.Equal("en", Microsoft.Win32.Registry.GetValue(key, "Culture", null));
+
+            DesktopUi.Menu(main, "aboutToolStripMenuItem");
+            var about = DesktopUi.Form<AboutForm>();
+            Assert.Equal("Version: " + MyApp.Version, DesktopUi.On(about, () => DesktopUi.Find<Label>(about, "lblVersion").Text));
+            DesktopUi.On(about, about.Close);
+            Assert.True(DesktopUi.Stop());
+        }
+        finally
+        {
+            DesktopUi.Stop();
+            Environment.CurrentDirectory = cwd;
+            Directory.Delete(release, true);
+            Microsoft.Win32.Registry.SetValue(key, "Culture", culture ?? "");
         }
     }
 

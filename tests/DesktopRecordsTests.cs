@@ -23,17 +23,7 @@ public class SignedInClient : InstalledSite, IDisposable
         DesktopUi.Until(() => DesktopUi.On(Main, () => MyApp.AppClient.IsConnected() && MyApp.AppClient.MyInfo.Guid != "0"), "signed in");
     }
 
-    /// <summary>Chooses a menu item of the main window (its ToolStripMenuItem's name); a dialog it opens does not block.</summary>
-    public void Menu(string name)
-    {
-        DesktopUi.On(Main, () =>
-        {
-            var strip = DesktopUi.Descendants(Main).OfType<MenuStrip>().First();
-            Func<ToolStripItemCollection, ToolStripMenuItem> find = null;
-            find = items => items.OfType<ToolStripMenuItem>().Select(i => i.Name == name ? i : find(i.DropDownItems)).FirstOrDefault(i => i != null);
-            Main.BeginInvoke((Action)find(strip.Items).PerformClick);
-        });
-    }
+    public void Menu(string name) { DesktopUi.Menu(Main, name); }
 
     /// <summary>Answers the open message box (its title) with one of its buttons.</summary>
     public static void Answer(string title, string button)
