@@ -37,10 +37,7 @@ public class DesktopChatTests : IClassFixture<InstalledSite>
             string id = visitor.Wait("Vera", "Hello?");
 
             // The row's Accept button (its onclick calls the queue's ItemCommand).
-            IHTMLElement accept = DesktopUi.Until(() => DesktopUi.On(main, () =>
-                ((IHTMLDocument3)DesktopUi.Descendants(queue).OfType<TableControl>().Single().Document).getElementsByTagName("BUTTON").Cast<IHTMLElement>()
-                    .FirstOrDefault(b => Convert.ToString(b.getAttribute("onclick")).Contains("'" + id + "','accept'"))), "Accept");
-            DesktopUi.On(main, accept.click);
+            DesktopUi.On(main, RowButton(main, queue, id, "accept").click);
             DesktopUi.Until(() => visitor.Ask("WAIT", "&Name=Vera") == "READY:SupportSession:" + id, "the visitor's chat");
 
             var vera = new ChatProtocolClient(_site, "SupportSession:" + id, visitor.Cookies, "Vera");
@@ -100,11 +97,20 @@ public class DesktopChatTests : IClassFixture<InstalledSite>
     /// <summary>Clicks the current visitors' row that starts with this text, then its button of this command (it may open a dialog).</summary>
     static void VisitorButton(MainForm main, string rowText, string visitorId, string command)
     {
-        var visitors = (IHTMLDocument3)DesktopUi.Descendants(DesktopUi.Part<MyCustomerList>(main)).OfType<TableControl>().Single().Document;
+        var list = DesktopUi.Part<MyCustomerList>(main);
+        var visitors = (IHTMLDocument3)DesktopUi.Descendants(list).OfType<TableControl>().Single().Document;
         IHTMLElement row = DesktopUi.Until(() => DesktopUi.On(main, () => visitors.getElementsByTagName("TR").Cast<IHTMLElement>().FirstOrDefault(r => r.innerText.StartsWith(rowText))), rowText);
         DesktopUi.On(main, row.click);
-        IHTMLElement button = DesktopUi.On(main, () => visitors.getElementsByTagName("BUTTON").Cast<IHTMLElement>().Single(b => Convert.ToString(b.getAttribute("onclick")).Contains("'" + visitorId + "','" + command + "'")));
+        IHTMLElement button = RowButton(main, list, visitorId, command);
         DesktopUi.On(main, () => main.BeginInvoke((Action)button.click));
+    }
+
+    /// <summary>The button of this visitor and command in the control's table (its onclick calls the control's ItemCommand), once there.</summary>
+    static IHTMLElement RowButton(MainForm main, Control part, string visitorId, string command)
+    {
+        var table = (IHTMLDocument3)DesktopUi.Descendants(part).OfType<TableControl>().Single().Document;
+        return DesktopUi.Until(() => DesktopUi.On(main, () => table.getElementsByTagName("BUTTON").Cast<IHTMLElement>()
+            .FirstOrDefault(b => Convert.ToString(b.getAttribute("onclick")).Contains("'" + visitorId + "','" + command + "'"))), command);
     }
 
     /// <summary>Presses OK in the message box (or dialog) of this title; its text.</summary>
@@ -240,9 +246,7 @@ public class DesktopChatTests : IClassFixture<InstalledSite>
             DesktopUi.Until(() => nia.Ask("WAIT", "&Name=Nia") == "READY:SupportSession:" + niaId, "Nia's chat");
 
             // Ida's Block button opens the ban page in a browser window (Mono's WebBrowser here has no engine to show it).
-            var queued = (IHTMLDocument3)DesktopUi.Descendants(queue).OfType<TableControl>().Single().Document;
-            IHTMLElement block = DesktopUi.Until(() => DesktopUi.On(main, () => queued.getElementsByTagName("BUTTON").Cast<IHTMLElement>()
-                .FirstOrDefault(b => Convert.ToString(b.getAttribute("onclick")).Contains("'" + id + "','block'"))), "Ida's Block button");
+            IHTMLElement block = RowButton(main, queue, id, "block");
             DesktopUi.On(main, () => main.BeginInvoke((Action)block.click));
             Form ban = DesktopUi.Form<Form>("Ban 127.0.0.1");
             Assert.True(DesktopUi.On(ban, () => DesktopUi.Descendants(ban).OfType<WebBrowser>().Any()));
