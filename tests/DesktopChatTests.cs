@@ -87,6 +87,35 @@ public class DesktopChatTests : IClassFixture<InstalledSite>
         }
     }
 
+    [Fact]
+    public void AnAgentInNoDepartmentFindsHerChatInTheChatRecords()
+    {
+        _site.CustomerService(_site.SignIn("admin", "secret"), "CreateAgent", "[\"dora\",\"pw\",\"Dora\",false,\"dora@example.com\"]");
+        string cwd = Environment.CurrentDirectory;
+        DesktopUi.Start(MyApp.Run);
+        try
+        {
+            DesktopUi.SignIn(_site, DesktopUi.Form<LoginForm>(), "dora", "pw");
+            var main = DesktopUi.Form<MainForm>();
+            var visitor = new ChatVisitor(_site);
+            string id = visitor.Wait("Quinn", "Hello Dora?");
+            DesktopUi.On(main, RowButton(main, DesktopUi.Part<MyVisitorQueue>(main), id, "accept").click);
+            DesktopUi.Until(() => visitor.Ask("WAIT", "&Name=Quinn") == "READY:SupportSession:" + id, "Quinn's chat");
+
+            DesktopUi.Menu(main, "viewSessionsToolStripMenuItem");
+            var form = DesktopUi.Form<SydeLio.Forms.SessionsForm>();
+            var table = DesktopUi.Part<TableControl>(form);
+            DesktopUi.On(form, DesktopUi.Find<Button>(form, "searchButton").PerformClick);
+            DesktopUi.Until(() => DesktopUi.On(form, () => table.Document.body.innerText.Contains("Quinn")), "Dora's chat in the records");
+            Assert.True(DesktopUi.Stop());
+        }
+        finally
+        {
+            DesktopUi.Stop();
+            Environment.CurrentDirectory = cwd;
+        }
+    }
+
     /// <summary>The connected chat tab with this visitor in it (a chat left from another test may be open too).</summary>
     static ChannelMsg ChatTab(MainForm main, string visitorId)
     {

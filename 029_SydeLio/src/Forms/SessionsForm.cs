@@ -303,7 +303,8 @@ namespace SydeLio.Forms
             // in the same order.
             string d1 = this.startDate.Value.ToString("yyyy-MM-dd");
             string d2 = this.endDate.Value.ToString("yyyy-MM-dd");
-            string agentid = ((DropDownItem)agentList.SelectedItem).Id;
+            // An agent with no entry in the list (in no department) searches her own chats.
+            string agentid = agentList.SelectedItem == null ? MyApp.AppClient.MyInfo.UserId : ((DropDownItem)agentList.SelectedItem).Id;
             string departmentid = ((DropDownItem)departmentList.SelectedItem).Id;
 
             string cust = customerTextBox.Text.Trim();
