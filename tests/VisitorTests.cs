@@ -181,6 +181,10 @@ public class VisitorTests : IClassFixture<InstalledSite>
                 Assert.Equal("READY", chat.Connect());
                 chat.Sync(new[] { "MESSAGE", null, null, "Glad you came", null });
                 wait.Until(b => b.FindElement(By.Id("SydeLioMessages")).Text.Contains("Glad you came"));
+                // She typed no name: she chats under the name of her entry in the visitors' list.
+                Type(browser, "SydeLioInput", "Thanks");
+                browser.FindElement(By.Id("SydeLioSend")).Click();
+                chat.WaitFor("MESSAGE", "NEW", m => m[7] == "Thanks" && m[4] == visiting[8]);
             }
             finally
             {

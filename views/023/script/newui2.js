@@ -72,8 +72,10 @@ SydeLio.Waited = function (text) {
 	else SydeLio.Status(text, true);
 };
 
+// A visitor who typed no name chats under the one the wait handler gave her (its cookie CCLSGN).
 SydeLio.StartChat = function (place) {
-	var chat = SydeLio.Current = new SydeLio.Chat(place, SydeLio.VisitorName || SydeLio.SourceName, SydeLio.OnItem);
+	var given = (document.cookie.match(/(?:^|; )CCLSGN=([^;]*)/) || [])[1];
+	var chat = SydeLio.Current = new SydeLio.Chat(place, SydeLio.VisitorName || SydeLio.SourceName || given, SydeLio.OnItem);
 	SydeLio.Show('<div id="SydeLioMessages"></div><textarea id="SydeLioInput" rows="3" cols="40"></textarea>'
 		+ '<p><button type="button" id="SydeLioSend">' + SydeLio.Text('UI_SEND', 'Send') + '</button> '
 		+ '<button type="button" id="SydeLioSendFile">' + SydeLio.Text('UI_SENDFILE', 'Send a file') + '</button> '
