@@ -638,9 +638,10 @@ namespace SydeLio
 					using (Stream s = req.GetRequestStream()) body.WriteTo(s);
 					string html;
 					using (var resp = req.GetResponse()) html = new StreamReader(resp.GetResponseStream()).ReadToEnd();
-					// The page's result label says what became of the file; without it, the page did not take the chat.
-					string result = Regex.Match(html, "<span id=\"result\"[^>]*>(.*?)</span>", RegexOptions.Singleline).Groups[1].Value;
-					if (!result.Contains("UploadSuccessfully"))
+					// The page's result label says what became of the file (class "sent" when it was sent); without it, the page did not take the chat.
+					Match label = Regex.Match(html, "<span id=\"result\"([^>]*)>(.*?)</span>", RegexOptions.Singleline);
+					string result = label.Groups[2].Value;
+					if (!label.Groups[1].Value.Contains("class=\"sent\""))
 						throw new Exception(result.Length == 0 ? "The chat does not take files now." : HttpUtility.HtmlDecode(Regex.Replace(result, "<[^>]*>", " ")));
 				}
 				catch (Exception ex)

@@ -129,3 +129,14 @@ CREATE TABLE [SupportLangItem] (
 	[Value] NVARCHAR(MAX) NULL,
 	PRIMARY KEY ([Culture], [Name])
 );
+-- The site's built-in English texts (culture en-us).
+INSERT INTO [SupportLangItem] ([Culture], [Name], [Value]) VALUES
+	(N'en-us', N'SS_MESSAGE_PLEASETYPENAME', N'Please type your name.'),
+	(N'en-us', N'SS_MESSAGE_PLEASETYPEEMAIL', N'Please type a valid e-mail address.'),
+	(N'en-us', N'SS_MESSAGE_NAMEWRONGLENGTH', N'Your name is too long.'),
+	(N'en-us', N'SS_MESSAGE_THANKSFORSURVEY', N'Thank you very much!'),
+	(N'en-us', N'UI_SendFile', N'Send a file'),
+	(N'en-us', N'UI_AllowedFiles', N'Allowed file types:'),
+	(N'en-us', N'UI_Send_UploadSuccessfully', N'The file was sent.'),
+	(N'en-us', N'FileformatNotsupported', N'This file type is not supported'),
+	(N'en-us', N'MaxFileSizeMustBeLessThan', N'The file must be smaller than');

@@ -63,7 +63,7 @@ public class DesktopChatTests : IClassFixture<InstalledSite>
             DesktopUi.On(chat, () => chat.Client.OperatorSendFile(file));
             Assert.Contains("DownloadFile.ashx", vera.WaitFor("MESSAGE", "NEW", m => m[2] == "FILE" && m[7] == "desktop-notes.txt")[8]);
             DesktopUi.On(chat, () => chat.Client.OperatorSendFile(tool));
-            DesktopUi.Until(() => DesktopUi.On(chat, () => Text(transcript).Contains("AllowedFiles txt,pdf")), "the refused file");
+            DesktopUi.Until(() => DesktopUi.On(chat, () => Text(transcript).Contains("Allowed file types: txt,pdf")), "the refused file");
 
             // The visitor's panel, and the details window from the current visitors' Details button, show the visitor's fields
             // (the templates filled through _set_property).

@@ -97,8 +97,8 @@ public class TextsTests : IClassFixture<InstalledSite>
             browser.FindElement(By.Id("langtext_name")).SendKeys("UI_HELLO");
             browser.FindElement(By.Id("langtext_value")).SendKeys("Bonjour toi");
             browser.FindElement(By.Id("langtext_add")).Click();
-            wait.Until(b => b.FindElements(By.Id("langtext_value_0")).Count == 1);
-            Assert.Equal("Bonjour toi", browser.FindElement(By.Id("langtext_value_0")).GetAttribute("value"));
+            var row = wait.Until(b => b.FindElements(By.XPath("//tr[td='UI_HELLO']//input")).FirstOrDefault());
+            Assert.Equal("Bonjour toi", row.GetAttribute("value"));
         }
         string french = SiteProcess.Text(_site.Get("/globalstrings.aspx?culture=fr-fr"));
         string english = SiteProcess.Text(_site.Get("/globalstrings.aspx?culture=en-us"));
@@ -106,6 +106,7 @@ public class TextsTests : IClassFixture<InstalledSite>
         Assert.True(cc >= 0 && en > cc);
         Assert.Contains("\"UI_HELLO\":\"Bonjour toi\"", french.Substring(cc, en - cc));
         Assert.DoesNotContain("UI_HELLO", english);
+        Assert.Contains("\"SS_MESSAGE_PLEASETYPENAME\":\"Please type your name.\"", english);
         Assert.Contains("[\"fr-fr\",\"UI_HELLO\",\"Bonjour toi\"]", SiteProcess.Text(_site.Get("/globalstringtable.aspx")));
     }
 

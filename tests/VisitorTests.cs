@@ -122,7 +122,7 @@ public class VisitorTests : IClassFixture<InstalledSite>
                 Type(browser, "SydeLioEmail", "ann@example.com");
                 Type(browser, "SydeLioMessage", "Please call me back.");
                 browser.FindElement(By.Id("SydeLioSubmit")).Click();
-                wait.Until(b => b.FindElement(By.Id("SydeLioStatus")).Text == "SS_MESSAGE_PLEASETYPENAME");
+                wait.Until(b => b.FindElement(By.Id("SydeLioStatus")).Text == "Please type your name.");
 
                 Type(browser, "SydeLioName", "Ann");
                 browser.FindElement(By.Id("SydeLioSubmit")).Click();
@@ -241,8 +241,8 @@ public class VisitorTests : IClassFixture<InstalledSite>
             string dialog = "/livechat2/DialogSendFile.aspx?PlaceName=" + Uri.EscapeDataString("SupportSession:" + id) + "&MyGuid=" + guid;
             Assert.Contains("name=\"uploader1\"", SiteProcess.Text(_site.Get(dialog, visitor.Cookies)));
             byte[] report = Enumerable.Range(0, 5000).Select(i => (byte)(i * 3)).ToArray();
-            Assert.Contains(">UI_Send_UploadSuccessfully<", PostFile(dialog, "uploader1", "report.pdf", report, visitor.Cookies, out status));
-            Assert.DoesNotContain(">UI_Send_UploadSuccessfully<", PostFile(dialog, "uploader1", "tool.exe", report, visitor.Cookies, out status));
+            Assert.Contains(">The file was sent.<", PostFile(dialog, "uploader1", "report.pdf", report, visitor.Cookies, out status));
+            Assert.DoesNotContain(">The file was sent.<", PostFile(dialog, "uploader1", "tool.exe", report, visitor.Cookies, out status));
             string[] sent = chat.WaitFor("MESSAGE", "NEW", m => m[2] == "FILE" && m[7] == "report.pdf");
             using (var client = new WebClient())
                 Assert.Equal(report, client.DownloadData(_site.Url(WebUtility.HtmlDecode(Regex.Match(sent[8], "href=\"([^\"]*)\"").Groups[1].Value))));

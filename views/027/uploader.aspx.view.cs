@@ -26,4 +26,11 @@ partial class webconsole_uploader_aspx
         Form1.Controls.Add(result);
         Controls.Add(new LiteralControl("\r\n</body>\r\n</html>\r\n"));
     }
+
+    /// <summary>A file that was sent (filesendok) shows its result in the class "sent": the desktop client reads it.</summary>
+    protected override void OnPreRender(System.EventArgs e)
+    {
+        base.OnPreRender(e);
+        if (filesendok) result.CssClass = "sent";
+    }
 }
