@@ -64,6 +64,7 @@ public class DesktopChatTests : IClassFixture<InstalledSite>
             Assert.Contains("DownloadFile.ashx", vera.WaitFor("MESSAGE", "NEW", m => m[2] == "FILE" && m[7] == "desktop-notes.txt")[8]);
             DesktopUi.On(chat, () => chat.Client.OperatorSendFile(tool));
             DesktopUi.Until(() => DesktopUi.On(chat, () => Text(transcript).Contains("Allowed file types: txt,pdf")), "the refused file");
+            Assert.DoesNotContain("The file was sent.", DesktopUi.On(chat, () => Text(transcript)));
 
             // The visitor's panel, and the details window from the current visitors' Details button, show the visitor's fields
             // (the templates filled through _set_property).
