@@ -62,4 +62,5 @@ CONF
 nginx -c "$run/nginx.conf" -e "$run/nginx/error.log" &
 pids+=($!)
 echo "site: http://127.0.0.1:$PORT/ (from $SITE); database: server=127.0.0.1,$SQLPORT;database=SYDELIO;uid=sa;pwd=sydelio"
-wait
+# The site stops when any of its parts stops (a port that is taken ends nginx).
+wait -n

@@ -106,6 +106,7 @@ public class DesktopChatTests : IClassFixture<InstalledSite>
             DesktopUi.Menu(main, "viewSessionsToolStripMenuItem");
             var form = DesktopUi.Form<SydeLio.Forms.SessionsForm>();
             var table = DesktopUi.Part<TableControl>(form);
+            DesktopUi.Until(() => DesktopUi.On(form, () => DesktopUi.Find<ComboBox>(form, "departmentList").SelectedItem != null), "the department list");
             DesktopUi.On(form, DesktopUi.Find<Button>(form, "searchButton").PerformClick);
             DesktopUi.Until(() => DesktopUi.On(form, () => table.Document.body.innerText.Contains("Quinn")), "Dora's chat in the records");
             Assert.True(DesktopUi.Stop());

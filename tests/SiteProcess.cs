@@ -14,27 +14,36 @@ using OpenQA.Selenium.Chrome;
 public class SiteProcess : IDisposable
 {
     public static readonly string Root = FindRoot();
-    public readonly int Port = FreePort();
-    public readonly int SqlPort = FreePort();
+    public readonly int Port;
+    public readonly int SqlPort;
     public readonly string SiteDir = Path.Combine(Path.GetTempPath(), "backend-test-site-" + Guid.NewGuid().ToString("N"));
     readonly Process _process;
+    static readonly Random Ports = new Random();
 
     public SiteProcess()
     {
         CopyDir(Path.Combine(Root, "out", "site"), SiteDir);
         File.Copy(Path.Combine(Root, "web", "web.config"), Path.Combine(SiteDir, "web.config"), true);
-        var psi = new ProcessStartInfo("bash", "\"" + Path.Combine(Root, "start.sh") + "\"") { UseShellExecute = false };
-        psi.EnvironmentVariables["PORT"] = Port.ToString();
-        psi.EnvironmentVariables["SITE"] = SiteDir;
-        psi.EnvironmentVariables["SQLPORT"] = SqlPort.ToString();
-        psi.EnvironmentVariables["DATA"] = Path.Combine(SiteDir, "App_Data", "sqlserver");
-        _process = Process.Start(psi);
-        for (int i = 0; i < 750; i++)
+        // A port another program took meanwhile ends start.sh: then again on other ports.
+        for (int attempt = 0; attempt < 3; attempt++)
         {
-            using (var response = Get("/update/SydeLio-Validate.aspx"))
-                if (response != null && response.StatusCode == HttpStatusCode.OK) return;
-            Thread.Sleep(200);
+            Port = FreePort();
+            SqlPort = FreePort();
+            var psi = new ProcessStartInfo("bash", "\"" + Path.Combine(Root, "start.sh") + "\"") { UseShellExecute = false };
+            psi.EnvironmentVariables["PORT"] = Port.ToString();
+            psi.EnvironmentVariables["SITE"] = SiteDir;
+            psi.EnvironmentVariables["SQLPORT"] = SqlPort.ToString();
+            psi.EnvironmentVariables["DATA"] = Path.Combine(SiteDir, "App_Data", "sqlserver");
+            _process = Process.Start(psi);
+            for (int i = 0; i < 750 && !_process.HasExited; i++)
+            {
+                using (var response = Get("/update/SydeLio-Validate.aspx"))
+                    if (response != null && response.StatusCode == HttpStatusCode.OK) return;
+                Thread.Sleep(200);
+            }
+            if (!_process.HasExited) break;
         }
+        Dispose();
         throw new TimeoutException("the site did not start");
     }
 
@@ -117,13 +126,17 @@ public class SiteProcess : IDisposable
         return dir;
     }
 
+    /// <summary>A free port below Linux's ephemeral range (32768 up), so no outgoing connection takes it meanwhile.</summary>
     static int FreePort()
     {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        return port;
+        while (true)
+        {
+            int port;
+            lock (Ports) port = Ports.Next(10000, 32768);
+            var listener = new TcpListener(IPAddress.Loopback, port);
+            try { listener.Start(); listener.Stop(); return port; }
+            catch (SocketException) { }
+        }
     }
 
     static void CopyDir(string from, string to)
