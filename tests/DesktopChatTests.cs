@@ -20,7 +20,8 @@ public class DesktopChatTests : IClassFixture<InstalledSite>
 
     static string Text(HtmlControl html)
     {
-        return ((DispHTMLDocument)html.Document).body.innerText;
+        // A control that has not made its document yet shows nothing.
+        return html.Document == null ? "" : ((DispHTMLDocument)html.Document).body.innerText;
     }
 
     [Fact]
@@ -69,7 +70,7 @@ public class DesktopChatTests : IClassFixture<InstalledSite>
             // The visitor's panel, and the details window from the current visitors' Details button, show the visitor's fields
             // (the templates filled through _set_property).
             var panel = DesktopUi.Part<MySupportPanel>(main);
-            Assert.Contains("QuestionHello?", DesktopUi.On(panel, () => Text(DesktopUi.Descendants(panel).OfType<HtmlControl>().First())));
+            DesktopUi.Until(() => DesktopUi.On(panel, () => Text(DesktopUi.Descendants(panel).OfType<HtmlControl>().First()).Contains("QuestionHello?")), "the visitor's panel");
             // Its log tab lists the visitor's chats: this one, started today (CustomerLognote).
             DesktopUi.On(panel, () => { var tabs = DesktopUi.Find<TabControl>(panel, "tabControl1"); tabs.SelectedTab = tabs.TabPages["lognotePage"]; });
             var log = DesktopUi.Descendants(DesktopUi.Part<CustomerLognote>(panel)).OfType<TableControl>().Single();

@@ -16,16 +16,29 @@ using Xunit;
 public static class DesktopUi
 {
     static bool _initialized;
+    static Thread _last;
+    static Control _anchor;
 
-    /// <summary>Runs body on a new UI thread with the AsyncManager pump; the thread ends with body.</summary>
+    /// <summary>
+    /// Runs body on a new UI thread with the AsyncManager pump; the thread ends with body. The last such
+    /// thread ends first (30 s at most): while it runs, its pump would take the new thread's work.
+    /// </summary>
     public static Thread Start(Action body)
     {
         lock (typeof(DesktopUi))
             if (!_initialized) { AsyncManager.Initialize(); _initialized = true; }
-        var thread = new Thread(() => { SydeLio.Program.StartAsyncPump(); body(); }) { IsBackground = true };
+        if (_last != null) _last.Join(30000);
+        var thread = new Thread(() =>
+        {
+            SydeLio.Program.StartAsyncPump();
+            // A hidden control of the thread, through which Stop reaches a loop that no form is left in.
+            _anchor = new Control { Visible = false };
+            _anchor.Handle.ToString();
+            body();
+        }) { IsBackground = true };
         thread.SetApartmentState(ApartmentState.STA);
         thread.Start();
-        return thread;
+        return _last = thread;
     }
 
     /// <summary>Polls (30 s at most) until the value is not null/false.</summary>
@@ -62,27 +75,28 @@ public static class DesktopUi
     /// <summary>Fills LoginForm (the site's address, user, password, status Online) and clicks Login.</summary>
     public static void SignIn(SiteProcess site, LoginForm login, string user, string password)
     {
-        On(login, () =>
+        // Queued after the form's own start-up (FirstInit fills the fields with the saved account).
+        On(login, () => AsyncManager.AddCallback(() =>
         {
             Find<TextBox>(login, "tb_url").Text = site.Url("/");
             Find<TextBox>(login, "textBox1").Text = user;
             Find<TextBox>(login, "textBox2").Text = password;
             Find<ComboBox>(login, "comboBox1").SelectedIndex = 0;
             login.BeginInvoke((Action)Find<Button>(login, "button1").PerformClick);
-        });
+        }));
     }
 
     /// <summary>
-    /// Ends the message loops of the open forms (a modal one, then the one under it) until none is left
-    /// (30 s at most), so the UI thread ends, whether its test passed or not.
+    /// Ends the message loops of the open forms (a modal one, then the one under it) until no form is left
+    /// and the UI thread has ended (30 s at most), whether its test passed or not.
     /// </summary>
     public static bool Stop()
     {
         for (int i = 0; i < 30; i++)
         {
-            Form[] forms = Application.OpenForms.Cast<Form>().ToArray();
-            if (forms.Length == 0) return true;
-            foreach (Form form in forms)
+            Control[] forms = Application.OpenForms.Cast<Control>().ToArray();
+            if (forms.Length == 0 && (_last == null || !_last.IsAlive)) return true;
+            foreach (Control form in forms.Concat(_anchor == null ? new Control[0] : new[] { _anchor }))
                 try { form.BeginInvoke((Action)Application.ExitThread); } catch (InvalidOperationException) { }
             Thread.Sleep(1000);
         }
