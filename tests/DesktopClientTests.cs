@@ -17,7 +17,6 @@ public static class DesktopUi
 {
     static bool _initialized;
     static Thread _last;
-    static Control _anchor;
 
     /// <summary>
     /// Runs body on a new UI thread with the AsyncManager pump; the thread ends with body. The last such
@@ -28,14 +27,7 @@ public static class DesktopUi
         lock (typeof(DesktopUi))
             if (!_initialized) { AsyncManager.Initialize(); _initialized = true; }
         if (_last != null) _last.Join(30000);
-        var thread = new Thread(() =>
-        {
-            SydeLio.Program.StartAsyncPump();
-            // A hidden control of the thread, through which Stop reaches a loop that no form is left in.
-            _anchor = new Control { Visible = false };
-            _anchor.Handle.ToString();
-            body();
-        }) { IsBackground = true };
+        var thread = new Thread(() => { SydeLio.Program.StartAsyncPump(); body(); }) { IsBackground = true };
         thread.SetApartmentState(ApartmentState.STA);
         thread.Start();
         return _last = thread;
@@ -87,17 +79,19 @@ public static class DesktopUi
     }
 
     /// <summary>
-    /// Ends the message loops of the open forms (a modal one, then the one under it) until no form is left
-    /// and the UI thread has ended (30 s at most), whether its test passed or not.
+    /// Ends the message loops of the open forms until none is left (30 s at most), so the UI thread ends,
+    /// whether its test passed or not: modal forms are closed first, one loop at a time, as ending the
+    /// thread's loop from a modal one would leave the main loop waiting for a quit that never comes.
     /// </summary>
     public static bool Stop()
     {
         for (int i = 0; i < 30; i++)
         {
-            Control[] forms = Application.OpenForms.Cast<Control>().ToArray();
-            if (forms.Length == 0 && (_last == null || !_last.IsAlive)) return true;
-            foreach (Control form in forms.Concat(_anchor == null ? new Control[0] : new[] { _anchor }))
-                try { form.BeginInvoke((Action)Application.ExitThread); } catch (InvalidOperationException) { }
+            Form[] forms = Application.OpenForms.Cast<Form>().ToArray();
+            if (forms.Length == 0) return true;
+            Form[] modal = forms.Where(f => f.Modal).ToArray();
+            foreach (Form form in modal.Length > 0 ? modal : forms)
+                try { form.BeginInvoke(modal.Length > 0 ? (Action)form.Close : Application.ExitThread); } catch (InvalidOperationException) { }
             Thread.Sleep(1000);
         }
         return false;
