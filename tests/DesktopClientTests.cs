@@ -20,13 +20,14 @@ public static class DesktopUi
 
     /// <summary>
     /// Runs body on a new UI thread with the AsyncManager pump; the thread ends with body. The last such
-    /// thread ends first (30 s at most): while it runs, its pump would take the new thread's work.
+    /// thread ends first: while it runs, its pump would take the new thread's work. One that still runs
+    /// after 10 s (a main loop whose window is gone waits for a quit message that never comes) is aborted.
     /// </summary>
     public static Thread Start(Action body)
     {
         lock (typeof(DesktopUi))
             if (!_initialized) { AsyncManager.Initialize(); _initialized = true; }
-        if (_last != null) _last.Join(30000);
+        if (_last != null && !_last.Join(10000)) { Console.WriteLine("the last desktop UI thread did not end: aborted"); _last.Abort(); _last.Join(10000); }
         var thread = new Thread(() => { SydeLio.Program.StartAsyncPump(); body(); }) { IsBackground = true };
         thread.SetApartmentState(ApartmentState.STA);
         thread.Start();
