@@ -351,7 +351,7 @@ namespace ASP
 
             // Defaults are dropped here, so a later change to a default value also changes what
             // stored nulls mean.
-            TrimToNull(ref param.InPageTemplate, "inpage1");
+            TrimToNull(ref param.InPageTemplate, "");
             TrimToNull(ref param.InPageImageOnline, "");
             TrimToNull(ref param.InPageImageOffline, "");
             TrimToNull(ref param.InPageImageUrlOnline, "");
