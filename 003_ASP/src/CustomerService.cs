@@ -358,6 +358,9 @@ public class CustomerService: SydeLio.SydeLioAjaxService
 				content = content.Replace("&nbsp", "&amp;nbsp");
 				doc.LoadXml(content);
 			} catch {
+				if (copyToCannedMsg) {
+					throw;
+				}
 				doc.LoadXml("<cm/>");
 			}
 		}
