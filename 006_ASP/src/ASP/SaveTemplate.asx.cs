@@ -61,17 +61,17 @@ namespace ASP
             {
                 // Empty page, waiting for the chat html to be posted
                 writer.Write("\r\n<body>\r\n\t<div id=\"chat_messagelist\" style=\"padding: 8px\">\r\n\t</div>\r\n\t<form id=\"form1\" method=\"post\" action=\"");
-                writer.Write(Request.RawUrl);
+                writer.Write(HttpUtility.HtmlAttributeEncode(Request.RawUrl));
                 writer.Write("\">\r\n\t\t<input name=\"input1\" type=\"hidden\">\r\n\t</form>\r\n</body>\r\n");
             }
             else
             {
                 // Show the posted chat and post it back to be saved as a file
                 writer.Write("\r\n<body>\r\n\t<form id=\"form1\" method=\"post\" action=\"");
-                writer.Write(Request.RawUrl);
+                writer.Write(HttpUtility.HtmlAttributeEncode(Request.RawUrl));
                 writer.Write("\">\r\n\t\t<input id='input1' name=\"input1\" type=\"hidden\">\r\n\t\t<input name=\"saveas\" value=\"yes\" type=\"hidden\">\r\n\t</form>\r\n\t<div id=\"chat_messagelist\" style=\"padding: 8px\">\r\n\t\t");
-                writer.Write(postedhtml);
-                writer.Write("\r\n\t</div>\r\n\r\n\t<script>\r\n\t\tsetTimeout(function()\r\n\t\t{\r\n\t\t\tdocument.getElementById(\"input1\").value=document.getElementById(\"chat_messagelist\").innerHTML;\r\n\t\t\tdocument.getElementById(\"form1\").submit();\r\n\t\t},100);\r\n\t</script>\r\n\r\n</body>\r\n");
+                writer.Write(HttpUtility.HtmlEncode(postedhtml));
+                writer.Write("\r\n\t</div>\r\n\r\n\t<script>\r\n\t\tsetTimeout(function()\r\n\t\t{\r\n\t\t\tdocument.getElementById(\"input1\").value=document.getElementById(\"chat_messagelist\").textContent;\r\n\t\t\tdocument.getElementById(\"form1\").submit();\r\n\t\t},100);\r\n\t</script>\r\n\r\n</body>\r\n");
             }
 
             writer.Write("\r\n</html>\r\n");
