@@ -227,6 +227,13 @@ public class livechat2_chatajax2 : System.Web.UI.Page, IRequiresSessionState
 
         if (string.IsNullOrEmpty(param.Subject))
         {
+            if (param.Message == null)
+            {
+                result.Field = "Message";
+                result.ErrCode = "RequireMessage";
+                result.Message = "Please type a message.";
+                return result;
+            }
             if (param.Message.Length > 50)
             {
                 param.Subject = param.Message.Substring(0, 50) + "......";
