@@ -494,7 +494,7 @@ public class DownloadFile : IHttpHandler
         string phypath = "~/SydeLioSendFiles/" + date + "-" + guid + ".licx";
 
         context.Response.ContentType = context.Request.QueryString["mime"];
-        context.Response.AddHeader("Content-Disposition", "inline;filename=" + filename);
+        context.Response.AddHeader("Content-Disposition", "attachment;filename=" + filename);
         context.Response.WriteFile(phypath);
     }
 
