@@ -119,6 +119,10 @@ namespace ASP {
         /// rendered only when that visitor was found.
         /// </summary>
         protected void btnbanip_Click(object sender, System.EventArgs e) {
+            if ((cust == null)) {
+                ReportMessage("This visitor is no longer connected.");
+                return;
+            }
             string ip = cust.IPAddress;
             DoBanIP(ip);
         }
