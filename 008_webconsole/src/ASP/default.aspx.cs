@@ -299,7 +299,7 @@ public class webconsole_default_aspx:
             // clock, so fixtimems is the client-minus-server offset in milliseconds, including
             // page transit time. For example, a client clock reading 1,000,500 ms against a server
             // value of 1,000,000 gives an offset of 500.
-            @__w.Write(System.DateTime.Now.ToUniversalTime().Subtract(new System.DateTime(1970, 1, 1)).TotalMilliseconds.ToString());
+            @__w.Write(System.DateTime.Now.ToUniversalTime().Subtract(new System.DateTime(1970, 1, 1)).TotalMilliseconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
             object[] parameters4 = new object[1];
             parameters4[0] = @__w;
             @__PageInspector_EndRenderTracing(parameters4);
