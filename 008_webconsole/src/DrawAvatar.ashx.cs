@@ -23,7 +23,11 @@ public class DrawAvatar : IHttpHandler
 
         String path = "~/SydeLioSendFiles/" + date + "-" + uid + ".licx";
 
-        context.Response.ContentType = context.Request.QueryString["mime"];
+        String mime = context.Request.QueryString["mime"];
+        if (mime == null || !mime.StartsWith("image/", StringComparison.OrdinalIgnoreCase) || mime.IndexOf("svg", StringComparison.OrdinalIgnoreCase) >= 0)
+            mime = "application/octet-stream";
+        context.Response.ContentType = mime;
+        context.Response.AddHeader("X-Content-Type-Options", "nosniff");
         context.Response.AddHeader("Content-Disposition", "inline;filename=" + filename);
         context.Response.WriteFile(path);
     }
