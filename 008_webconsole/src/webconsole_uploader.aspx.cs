@@ -90,11 +90,8 @@ public partial class webconsole_uploader : SubsitePageBase
 				Response.Redirect(ChatWebUtility.ResolveResource(Context, ChatWebUtility.LoginUrl));
 			}
 		}
-		else
-		{
-			placename = Request.QueryString["PlaceName"];
-			this.myguid = Request.QueryString["MyGuid"];
-		}
+		placename = Request.QueryString["PlaceName"];
+		this.myguid = Request.QueryString["MyGuid"];
 		
 		portal = ChatSystem.Instance.GetCurrentPortal();
 		try
