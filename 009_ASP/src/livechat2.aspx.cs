@@ -644,7 +644,7 @@ public class livechat2_livechat2 : System.Web.UI.Page
 
 			cnt++;
 			if (cnt > 0)	sb.Append(',');
-			sb.Append(key);
+			sb.Append(ChatWebUtility.EncodeJScriptString(key));
 			sb.Append(':');
 			sb.Append(ChatWebUtility.EncodeJScriptString(val));
 		}
