@@ -178,6 +178,12 @@ namespace ASP {
             if ((string.Compare(culture, "zh-tw", true) == 0)) {
                 culture = "zh-cht";
             }
+            // A culture given in the query string is only kept in the map when it is a known
+            // culture name, so the number of entries stays bounded.
+            if (((string.IsNullOrEmpty(Request.QueryString["Culture"]) == false) 
+                        && (IsKnownCulture(culture) == false))) {
+                return GetLangJsonCore(culture);
+            }
             string json;
             json = null;
             JsonItem item;
@@ -235,6 +241,14 @@ namespace ASP {
                return ("\\u" + code.ToString("X").PadLeft(4, '0'));
             });
             return json2;
+        }
+        
+        private static readonly HashSet<string> __knownCultures = new HashSet<string>(System.Globalization.CultureInfo.GetCultures(System.Globalization.CultureTypes.AllCultures).Select(c => c.Name), StringComparer.Ordinal);
+        
+        private static bool IsKnownCulture(string culture) {
+            return ((culture == "zh-chs") 
+                        || ((culture == "zh-cht") 
+                        || __knownCultures.Contains(culture)));
         }
         
         private string GetFileCode(string path) {
