@@ -218,7 +218,7 @@ namespace ASP
             ps3[3] = 90;
             ps3[4] = false;
             __PageInspector_BeginRenderTracing(ps3);
-            __w.Write((DateTime.Now.ToUniversalTime() - new DateTime(1970, 1, 1)).TotalMilliseconds.ToString());
+            __w.Write((DateTime.Now.ToUniversalTime() - new DateTime(1970, 1, 1)).TotalMilliseconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
             object[] ps4 = new object[1];
             ps4[0] = __w;
             __PageInspector_EndRenderTracing(ps4);
