@@ -2918,7 +2918,7 @@ __w.Write(uid);
             #pragma warning disable 436
             __PageInspector_BeginRenderTracing(new object[] {__w, "/livechat2/livechat2.aspx", 19228, 15, true});
             #pragma warning restore 436
-            __w.Write("\',\r\n\t\t\t\t\tName:\'");
+            __w.Write("\',\r\n\t\t\t\t\tName:");
             #pragma warning disable 436
             __PageInspector_EndRenderTracing(new object[] {__w});
             #pragma warning restore 436
@@ -2927,7 +2927,7 @@ __w.Write(uid);
             #pragma warning restore 436
             
             #line 89 "D:\\cloud\\talvabex\\include\\livechat2\\livechat2.aspx"
-  __w.Write(ag.DisplayName.Replace("\'", "&apos;"));
+  __w.Write(ChatWebUtility.EncodeJScriptString(ag.DisplayName));
             
             #line default
             #line hidden
@@ -2937,7 +2937,7 @@ __w.Write(uid);
             #pragma warning disable 436
             __PageInspector_BeginRenderTracing(new object[] {__w, "/livechat2/livechat2.aspx", 19288, 16, true});
             #pragma warning restore 436
-            __w.Write("\',\r\n\t\t\t\t\tOnline:");
+            __w.Write(",\r\n\t\t\t\t\tOnline:");
             #pragma warning disable 436
             __PageInspector_EndRenderTracing(new object[] {__w});
             #pragma warning restore 436
