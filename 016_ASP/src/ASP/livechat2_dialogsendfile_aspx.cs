@@ -177,7 +177,6 @@ namespace ASP {
                 }
                 setting_maxfilesize = SydeLio.ChatWebUtility.SupportSendFileSize;
                 setting_filetype = SydeLio.ChatWebUtility.SupportSendFileType;
-                setting_maxfilesize = 20971520;
             }
              catch (System.Exception) {
                 // Response.Redirect ends the response, so the return only matters if that redirect
