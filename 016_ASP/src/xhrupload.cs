@@ -56,7 +56,6 @@ public class xhrupload: IHttpHandler
 
 		setting_maxfilesize= ChatWebUtility.SupportSendFileSize;
 		setting_filetype= ChatWebUtility.SupportSendFileType;
-		setting_maxfilesize= 20971520;
 
 		string name=context.Request.Form["name"];
 		var file=context.Request.Files["file"];
