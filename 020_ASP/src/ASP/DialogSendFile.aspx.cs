@@ -149,7 +149,6 @@ namespace ASP
                 setting_maxfilesize = ChatWebUtility.SupportSendFileSize;
 
                 setting_filetype = ChatWebUtility.SupportSendFileType;
-                setting_maxfilesize = 20971520;
             }
             catch (Exception ex)
             {
