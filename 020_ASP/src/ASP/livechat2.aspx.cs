@@ -507,10 +507,10 @@ namespace ASP
             string platform = SydeLio.ChatWebUtility.GetPlatform();
             if (!string.IsNullOrEmpty(queryuserkey))
             {
-                string mode = GetSetting("UserKeyEncryptMode");
+                string mode = this._portal.GetProperty("UserKeyEncryptMode");
                 if (mode == "Basic")
                 {
-                    queryuserkey = Utility.BasicDecrypt(queryuserkey, GetSetting("UserKeyEncryptBasicKey"));
+                    queryuserkey = Utility.BasicDecrypt(queryuserkey, this._portal.GetProperty("UserKeyEncryptBasicKey"));
                 }
 
                 if (queryuserkey.Length < 40)
