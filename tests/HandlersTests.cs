@@ -21,7 +21,7 @@ public class HandlersTests : IClassFixture<InstalledSite>
         string query = "?date=2024-03-05&guid=" + guid + "&filename=notes.txt&mime=text/plain";
         using (var download = _site.Get("/livechat2/DownloadFile.ashx/notes.txt" + query))
         {
-            Assert.Equal("inline;filename=notes.txt", download.Headers["Content-Disposition"]);
+            Assert.Equal("attachment;filename=notes.txt", download.Headers["Content-Disposition"]);
             Assert.StartsWith("text/plain", download.ContentType);
             Assert.Equal("the file's text", new StreamReader(download.GetResponseStream()).ReadToEnd());
         }

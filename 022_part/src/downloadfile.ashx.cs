@@ -19,7 +19,8 @@ public class DownloadFile : IHttpHandler
 
 
         context.Response.ContentType = context.Request.QueryString["mime"];
-        context.Response.AddHeader("Content-Disposition", "inline;filename=" + filename);
+        context.Response.AddHeader("X-Content-Type-Options", "nosniff");
+        context.Response.AddHeader("Content-Disposition", "attachment;filename=" + filename);
 
         context.Response.WriteFile(physicalpath);
 
