@@ -84,9 +84,10 @@ namespace ASP
             {
                 __w.Write("\r\n<body>\r\n\t<form id=\"form1\" method=\"post\" action=\"");
                 __w.Write(Request.RawUrl);
-                __w.Write("\">\r\n\t\t<input id='input1' name=\"input1\" type=\"hidden\">\r\n\t\t<input name=\"saveas\" value=\"yes\" type=\"hidden\">\r\n\t</form>\r\n\t<div id=\"chat_messagelist\" style=\"padding: 8px\">\r\n\t\t");
-                __w.Write(postedhtml);
-                __w.Write("\r\n\t</div>\r\n\r\n\t<script>\r\n\t\tsetTimeout(function()\r\n\t\t{\r\n\t\t\tdocument.getElementById(\"input1\").value=document.getElementById(\"chat_messagelist\").innerHTML;\r\n\t\t\tdocument.getElementById(\"form1\").submit();\r\n\t\t},100);\r\n\t</script>\r\n\r\n</body>\r\n");
+                __w.Write("\">\r\n\t\t<input id='input1' name=\"input1\" type=\"hidden\" value=\"");
+                __w.Write(HttpUtility.HtmlEncode(postedhtml));
+                __w.Write("\">\r\n\t\t<input name=\"saveas\" value=\"yes\" type=\"hidden\">\r\n\t</form>\r\n\t<div id=\"chat_messagelist\" style=\"padding: 8px\">\r\n\t\t");
+                __w.Write("\r\n\t</div>\r\n\r\n\t<script>\r\n\t\tsetTimeout(function()\r\n\t\t{\r\n\t\t\tdocument.getElementById(\"form1\").submit();\r\n\t\t},100);\r\n\t</script>\r\n\r\n</body>\r\n");
             }
             __w.Write("\r\n</html>\r\n");
         }
