@@ -18,7 +18,8 @@ public class DownloadFile : IHttpHandler
         string path = "~/SydeLioSendFiles/" + date + "-" + guid + ".licx";
 
         context.Response.ContentType = context.Request.QueryString["mime"];
-        context.Response.AddHeader("Content-Disposition", "inline;filename=" + name);
+        context.Response.AddHeader("X-Content-Type-Options", "nosniff");
+        context.Response.AddHeader("Content-Disposition", "attachment;filename=" + name);
         context.Response.WriteFile(path);
 
     }
