@@ -179,7 +179,7 @@ public partial class CrossDomainChatHandlerImpl : System.Web.IHttpHandler
                 string uid = ChatWebUtility.InitUniqueId();
                 string ip = context.Request.UserHostAddress;
                 string ip2 = context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"];
-                if (!String.IsNullOrEmpty(ip2))
+                if (!String.IsNullOrEmpty(ip2) && context.Request.IsLocal)
                 {
                     ip = ip2;
                 }
