@@ -130,8 +130,6 @@ partial class webconsole_uploader_aspx : SubsitePageBase, System.Web.SessionStat
             setting_maxfilesize=SydeLio.ChatWebUtility.SupportSendFileSize;
 
             setting_filetype=SydeLio.ChatWebUtility.SupportSendFileType;
-
-            setting_maxfilesize=20971520;
         }
         catch(Exception)
         {
