@@ -113,7 +113,7 @@ public class dashboard_config_inlineoffline : SydeLioController
 			}
 
 			foreach (string email in param.FeedbackMailAddress.Split(','))
-				if (!emailChecker.IsMatch(email))
+				if (!emailChecker.IsMatch(email.Trim()))
 				{
 					result.Field = "FeedbackMailAddress";
 					result.ErrCode = "InvalidEmail";
