@@ -588,6 +588,13 @@ namespace SydeLio
                 oauths = this.OAuthInfo.Split('|');
             }
 
+            if (oauths.Length < 9)
+            {
+                var tmp = new string[9];
+                Array.Copy(oauths, tmp, oauths.Length);
+                oauths = tmp;
+            }
+
             this.OAuthWebsite = oauths[0];
             this.OAuthAccountID = oauths[1];
             this.OAuthUserID = oauths[2];
@@ -713,6 +720,13 @@ namespace SydeLio
             if (!string.IsNullOrEmpty(this.OAuthInfo))
             {
                 oauths = this.OAuthInfo.Split('|');
+            }
+
+            if (oauths.Length < 9)
+            {
+                var tmp = new string[9];
+                Array.Copy(oauths, tmp, oauths.Length);
+                oauths = tmp;
             }
 
             this.OAuthWebsite = oauths[0];
