@@ -518,7 +518,7 @@ namespace SydeLio.Controls
 						{
 							// No space is put before the parenthesis, so an away user reads
 							// "name(away)".
-							text += "(" + user.OnlineStatus.ToLower() + ")";
+							text += "(" + (user.OnlineStatus ?? "").ToLower() + ")";
 						}
 						ToolStripMenuItem menuitem = new ToolStripMenuItem(text, Resources.agent, this.InviteTransferAgent_Click);
 						menuitem.Tag = user;
