@@ -39,6 +39,17 @@ namespace SydeLio
 			return HtmlEncode(text, false);
 		}
 
+		/// <summary>An address for a link's href, HTML-encoded: an http or https address, else about:blank.</summary>
+		public static string SafeHref(string url)
+		{
+			Uri uri;
+			if (Uri.TryCreate(url, UriKind.Absolute, out uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps))
+			{
+				return HtmlEncode(url);
+			}
+			return "about:blank";
+		}
+
 		public static string HtmlEncode(string text, bool br)
 		{
 			if (string.IsNullOrEmpty(text)) { return ""; }

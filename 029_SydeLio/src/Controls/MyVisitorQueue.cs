@@ -539,7 +539,7 @@ namespace SydeLio.Controls
 				style += "<tr><td>" + Localizer.Instance.GetString("CS_COLUMN_QUESTION") + "</td><td>:</td><td>" + MyUtility.HtmlEncode(_cust.Question, true) + "</td></tr>";
 
 				var linkimageurl = MyApp.GetMainSiteUrlBase() + "/images/link.gif";
-				style += string.Format("<tr><td>URL</td><td>:</td><td><a style='color:black;text-decoration:none;background-repeat:no-repeat;background-position:0% 50% ;background-image:url(" + linkimageurl + ");padding-left:16px;' title='View this link' href='{0}' target=_blank>{1}</a></nobr></td></tr>", MyUtility.HtmlEncode(_cust.Url), MyUtility.HtmlEncode(_cust.CalcHostname()));
+				style += string.Format("<tr><td>URL</td><td>:</td><td><a style='color:black;text-decoration:none;background-repeat:no-repeat;background-position:0% 50% ;background-image:url(" + linkimageurl + ");padding-left:16px;' title='View this link' href='{0}' target=_blank>{1}</a></nobr></td></tr>", MyUtility.SafeHref(_cust.Url), MyUtility.HtmlEncode(_cust.CalcHostname()));
 
 				if (!string.IsNullOrEmpty(_cust.Referrer))
 				{
