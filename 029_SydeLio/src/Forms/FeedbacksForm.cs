@@ -332,7 +332,7 @@ namespace SydeLio.Forms
 					string pagelink = string.Empty;
 					if (!string.IsNullOrEmpty(_feedback.OAuthHomePage))
 					{
-						pagelink = "<a href='" + MyUtility.HtmlEncode(_feedback.OAuthHomePage) + "' target='_blank'><img src='" + MyApp.GetMainSiteUrlBase() + "/images/link.gif' style='vertical-align:baseline;padding-left:2px;padding-bottom:2px' /></a>";
+						pagelink = "<a href='" + MyUtility.SafeHref(_feedback.OAuthHomePage) + "' target='_blank'><img src='" + MyApp.GetMainSiteUrlBase() + "/images/link.gif' style='vertical-align:baseline;padding-left:2px;padding-bottom:2px' /></a>";
 					}
 					string newname = icon + avatar + "<span style='display:inline-block;vertical-align:top;line-height:17px;'>" + MyUtility.HtmlEncode(_feedback.DisplayName) + "</span>" + pagelink;
 					return "<nobr>" + newname + "</nobr>";
@@ -382,10 +382,10 @@ namespace SydeLio.Forms
 				string imageurl = MyApp.GetMainSiteUrlBase() + "/images/link.gif";
 				if (!string.IsNullOrEmpty(_feedback.PageUrl))
 				{
-					complete += string.Format("<tr><td>URL</td><td>:</td><td><a style='color:black;text-decoration:none;background-repeat:no-repeat;background-position:0% 50% ;background-image:url(" + imageurl + ");padding-left:16px;' title='View this link' href='{0}' target=_blank>{0}</a></nobr></td></tr>", MyUtility.HtmlEncode(_feedback.PageUrl));
+					complete += string.Format("<tr><td>URL</td><td>:</td><td><a style='color:black;text-decoration:none;background-repeat:no-repeat;background-position:0% 50% ;background-image:url(" + imageurl + ");padding-left:16px;' title='View this link' href='{1}' target=_blank>{0}</a></nobr></td></tr>", MyUtility.HtmlEncode(_feedback.PageUrl), MyUtility.SafeHref(_feedback.PageUrl));
 					if (!string.IsNullOrEmpty(_feedback.Referrer))
 					{
-						complete += string.Format("<tr><td>REF</td><td>:</td><td><a style='color:black;text-decoration:none;background-repeat:no-repeat;background-position:0% 50% ;background-image:url(" + imageurl + ");padding-left:16px;' title='View this link' href='{0}' target=_blank>{0}</a></nobr></td></tr>", MyUtility.HtmlEncode(_feedback.Referrer));
+						complete += string.Format("<tr><td>REF</td><td>:</td><td><a style='color:black;text-decoration:none;background-repeat:no-repeat;background-position:0% 50% ;background-image:url(" + imageurl + ");padding-left:16px;' title='View this link' href='{1}' target=_blank>{0}</a></nobr></td></tr>", MyUtility.HtmlEncode(_feedback.Referrer), MyUtility.SafeHref(_feedback.Referrer));
 					}
 				}
 				if (!string.IsNullOrEmpty(_feedback.CustomData))
