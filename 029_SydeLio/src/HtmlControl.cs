@@ -102,6 +102,7 @@ namespace SydeLio
 				{
 					System.Diagnostics.Process p = new System.Diagnostics.Process();
 					p.StartInfo.FileName = u.ToString();
+					p.StartInfo.UseShellExecute = true;
 					p.Start();
 				}
 				
@@ -412,7 +413,7 @@ namespace SydeLio
 				style2.direction = (RightToLeft == RightToLeft.Yes) ? "rtl" : "";
 				style.fontFamily = this.Font.FontFamily.Name;
 				// A 9-point font gives "9pt"; SizeInPoints keeps pixel-sized fonts right too.
-				style.fontSize = this.Font.SizeInPoints +"pt";
+				style.fontSize = this.Font.SizeInPoints.ToString(System.Globalization.CultureInfo.InvariantCulture) + "pt";
 				style.fontWeight = this.Font.Bold ? "bold" : "";
 				style.fontStyle = this.Font.Italic ? "italic" : "";
 				// Both flags give "underline line-through "; the engine reads the space-separated
