@@ -140,7 +140,7 @@ namespace SydeLio
 							this._loaded = ipinfo._loaded;
 							
 							this._position = ipinfo._position;
-							this._hostname = ipinfo._hostname;
+							this._hostname = (ipinfo._ip == this._ip) ? ipinfo._hostname : "";
 
 							// 这里需要直接调用OnUpdate方法，ipinfo.Update
 							// 中并没有注册这个IPInfo， 而ipinfo.OnUpdate不能
