@@ -407,8 +407,8 @@ namespace SydeLio
 					{
 						// Saved credentials are cleared only if they belong to the same user who
 						// just logged in without Remember checked. The comparison is against the
-						// stored, encrypted UserName.
-						if ((string)Microsoft.Win32.Registry.GetValue(regkey, "UserName", "") == textBox1.Text)
+						// stored UserName after it is decrypted.
+						if (Decrypt((string)Microsoft.Win32.Registry.GetValue(regkey, "UserName", "")) == textBox1.Text)
 						{
 							ClearAccount();
 						}
