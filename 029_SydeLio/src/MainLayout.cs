@@ -86,6 +86,7 @@ namespace SydeLio
 				splitContainer3.SplitterDistance = _lastdist;
 			} else {
 				_lastdist = splitContainer3.SplitterDistance;
+				splitContainer3.Panel1MinSize = splitContainer3.Panel1.Padding.Top;
 				splitContainer3.SplitterDistance = splitContainer3.Panel1.Padding.Top;
 			}
 		}
