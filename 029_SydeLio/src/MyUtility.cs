@@ -257,7 +257,21 @@ namespace SydeLio
 								{
 									using (WebResponse res = WebRequest.Create(url).GetResponse())
 									{
-										img = Image.FromStream(res.GetResponseStream());
+										// 图片在使用期间需要保持数据流可用，所以先复制到内存流中
+										MemoryStream ms = new MemoryStream();
+										using (Stream rs = res.GetResponseStream())
+										{
+											byte[] buffer = new byte[64 * 1024];
+											while (true)
+											{
+												int n = rs.Read(buffer, 0, buffer.Length);
+												if (n == 0) { break; }
+
+												ms.Write(buffer, 0, n);
+											}
+										}
+										ms.Position = 0;
+										img = Image.FromStream(ms);
 									}
 
 									if (cahceit)
@@ -296,9 +310,12 @@ namespace SydeLio
 				{
 					if(img == null){ return; }
 
-					thb = img.GetThumbnailImage(16, 16, GetThumbnailImageAbort, IntPtr.Zero);
-					menuThumbnails[url] = thb;
-					item.Image = thb;
+					Image small = img.GetThumbnailImage(16, 16, GetThumbnailImageAbort, IntPtr.Zero);
+					AsyncManager.AddCallback(delegate()
+					{
+						menuThumbnails[url] = small;
+						item.Image = small;
+					});
 				}
 				);
 		}
