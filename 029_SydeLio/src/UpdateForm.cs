@@ -278,7 +278,7 @@ namespace SydeLio {
                     }
                     catch(Exception) {
                         if(Directory.Exists(destdir)) {
-                            Directory.Delete(destdir);
+                            Directory.Delete(destdir, true);
                         }
                         Directory.Move(tmpdir, destdir);
                         throw;
