@@ -137,7 +137,17 @@ namespace SydeLio {
         public override object GetValue(object component) {
             WrappedObject w = (WrappedObject)component;
             Array arr = w.Target as Array;
-            return WrappedObject.Wrap(arr.GetValue(_index));
+            if(arr.Rank == 1) {
+                return WrappedObject.Wrap(arr.GetValue(_index));
+            }
+            int[] idx = new int[arr.Rank];
+            int rem = _index;
+            for(int d = arr.Rank - 1; d >= 0; d--) {
+                int len = arr.GetLength(d);
+                idx[d] = arr.GetLowerBound(d) + rem % len;
+                rem /= len;
+            }
+            return WrappedObject.Wrap(arr.GetValue(idx));
         }
 
         public override void SetValue(object component, object value) {
