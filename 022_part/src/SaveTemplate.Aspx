@@ -13,24 +13,24 @@
 <body>
 	<div id="chat_messagelist" style="padding: 8px">
 	</div>
-	<form id="form1" method="post" action="<%=Request.RawUrl%>">
+	<form id="form1" method="post" action="<%=HttpUtility.HtmlAttributeEncode(Request.RawUrl)%>">
 		<input name="input1" type="hidden">
 	</form>
 </body>
 <% } else { %>
 <body>
-	<form id="form1" method="post" action="<%=Request.RawUrl%>">
+	<form id="form1" method="post" action="<%=HttpUtility.HtmlAttributeEncode(Request.RawUrl)%>">
 		<input id='input1' name="input1" type="hidden">
 		<input name="saveas" value="yes" type="hidden">
 	</form>
 	<div id="chat_messagelist" style="padding: 8px">
-		<%=postedhtml%>
+		<%=HttpUtility.HtmlEncode(postedhtml)%>
 	</div>
 
 	<script>
 		setTimeout(function()
 		{
-			document.getElementById("input1").value=document.getElementById("chat_messagelist").innerHTML;
+			document.getElementById("input1").value=document.getElementById("chat_messagelist").textContent;
 			document.getElementById("form1").submit();
 		},100);
 	</script>
