@@ -93,11 +93,8 @@ partial class webconsole_uploader_aspx : SubsitePageBase, System.Web.SessionStat
 					  ChatWebUtility.LoginUrl));
             }
         }
-        else
-        {
-            placename=Request.QueryString["PlaceName"];
-            myguid=Request.QueryString["MyGuid"];
-        }
+        placename=Request.QueryString["PlaceName"];
+        myguid=Request.QueryString["MyGuid"];
 
         portal=SydeLio.ChatSystem.Instance.GetCurrentPortal();
 
