@@ -2358,7 +2358,7 @@ namespace ASP {
                     #line hidden
                     
                     #line 1189 "D:\\cloud\\talvabex\\include\\livechat2\\livechat2.aspx"
-                    sb.Append(name);
+                    sb.Append(ChatWebUtility.EncodeJScriptString(name));
                     
                     #line default
                     #line hidden
