@@ -283,9 +283,9 @@ public class livechat2_livechat2 : System.Web.UI.Page
 
 
 		if(!string.IsNullOrEmpty(userkey)) {
-			var usermode=this.GetSetting("UserKeyEncryptMode");
+			var usermode=this._portal.GetProperty("UserKeyEncryptMode");
 			if(usermode=="Basic") {
-				userkey=Utility.BasicDecrypt(userkey, this.GetSetting("UserKeyEncryptBasicKey"));
+				userkey=Utility.BasicDecrypt(userkey, this._portal.GetProperty("UserKeyEncryptBasicKey"));
 			}
 			if(userkey.Length<40) {// GUID
 				cid="Guest:@"+userkey;

@@ -967,7 +967,7 @@ namespace ASP {
                 #line hidden
                 
                 #line 482 "D:\\cloud\\talvabex\\include\\livechat2\\livechat2.aspx"
-                string basedkmode = GetSetting("UserKeyEncryptMode");
+                string basedkmode = _portal.GetProperty("UserKeyEncryptMode");
                 
                 #line default
                 #line hidden
@@ -979,7 +979,7 @@ namespace ASP {
                     #line hidden
                     
                     #line 484 "D:\\cloud\\talvabex\\include\\livechat2\\livechat2.aspx"
-                    userkey = Utility.BasicDecrypt(userkey, GetSetting("UserKeyEncryptBasicKey"));
+                    userkey = Utility.BasicDecrypt(userkey, _portal.GetProperty("UserKeyEncryptBasicKey"));
                     
                     #line default
                     #line hidden
