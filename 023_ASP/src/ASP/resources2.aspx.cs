@@ -12,6 +12,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using SydeLio;
 using System.Collections.Generic;
+using System.Linq;
 
 
 #pragma warning disable 1591
@@ -105,6 +106,11 @@ namespace ASP
             if (string.Equals(culture, "zh-tw", StringComparison.OrdinalIgnoreCase))
                 culture = "zh-cht";
 
+            // A culture given in the query string is only kept in the map when it is a known
+            // culture name, so the number of entries stays bounded.
+            if (!string.IsNullOrEmpty(Request.QueryString["Culture"]) && !IsKnownCulture(culture))
+                return GetLangJsonCore(culture);
+
             string result = null;
 
             JsonItem item = this.Context.Cache[key] as JsonItem;
@@ -141,6 +147,13 @@ namespace ASP
 
             return result;
 
+        }
+
+        private static readonly HashSet<string> __knownCultures = new HashSet<string>(System.Globalization.CultureInfo.GetCultures(System.Globalization.CultureTypes.AllCultures).Select(c => c.Name), StringComparer.Ordinal);
+
+        private static bool IsKnownCulture(string culture)
+        {
+            return culture == "zh-chs" || culture == "zh-cht" || __knownCultures.Contains(culture);
         }
 
         private string GetLangJsonCore(string culture)
