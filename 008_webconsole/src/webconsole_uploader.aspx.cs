@@ -122,7 +122,6 @@ public partial class webconsole_uploader : SubsitePageBase
 			
 			this.setting_maxfilesize = ChatWebUtility.SupportSendFileSize;
 			this.setting_filetype = ChatWebUtility.SupportSendFileType;
-			this.setting_maxfilesize = 20971520;
 		}
 		catch (Exception)
 		{

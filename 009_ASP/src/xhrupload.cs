@@ -62,8 +62,6 @@ public class xhrupload : IHttpHandler
 
 		setting_maxfilesize = ChatWebUtility.SupportSendFileSize;
 		setting_filetype = ChatWebUtility.SupportSendFileType;
-		// This overrides the configured size limit: 20*1024*1024 = 20971520 bytes always applies.
-		setting_maxfilesize = 20*1024*1024;
 			
 		string filename = context.Request.Form["name"];
 		HttpPostedFile uploadedFile = context.Request.Files["file"];
