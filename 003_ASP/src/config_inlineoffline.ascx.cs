@@ -84,7 +84,7 @@ public class dashboard_config_inlineoffline : SydeLioController
 				return ret;
 			}
 			foreach (string mail in param.FeedbackMailAddress.Split(','))
-				if (!regexEmail.IsMatch(mail))
+				if (!regexEmail.IsMatch(mail.Trim()))
 				{
 					ret.Field = "FeedbackMailAddress";
 					ret.ErrCode = "InvalidEmail";
