@@ -543,7 +543,7 @@ namespace SydeLio.Controls
 
 				if (!string.IsNullOrEmpty(_cust.Referrer))
 				{
-					style += string.Format("<tr><td>REF</td><td>:</td><td><a style='color:black;text-decoration:none;background-repeat:no-repeat;background-position:0% 50% ;background-image:url(" + linkimageurl + ");padding-left:16px;' title='View this link' href='{0}' target=_blank>{1}</a></nobr></td></tr>", MyUtility.HtmlEncode(_cust.Referrer), MyUtility.HtmlEncode(_cust.CalcReferrerHostname()));
+					style += string.Format("<tr><td>REF</td><td>:</td><td><a style='color:black;text-decoration:none;background-repeat:no-repeat;background-position:0% 50% ;background-image:url(" + linkimageurl + ");padding-left:16px;' title='View this link' href='{0}' target=_blank>{1}</a></nobr></td></tr>", MyUtility.SafeHref(_cust.Referrer), MyUtility.HtmlEncode(_cust.CalcReferrerHostname()));
 				}
 
 				if (!string.IsNullOrEmpty(_cust.CustomData))

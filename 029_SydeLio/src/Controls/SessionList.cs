@@ -353,7 +353,7 @@ namespace SydeLio.Controls
 					string part3 = "";
 					if (!string.IsNullOrEmpty(this.Session.OAuthHomePage))
 					{
-						part3 = "<a href='" + MyUtility.HtmlEncode(this.Session.OAuthHomePage) + "' target='_blank'><img src='" + MyApp.GetMainSiteUrlBase() + "/images/link.gif' style='vertical-align:baseline;padding-left:2px;padding-bottom:2px' /></a>";
+						part3 = "<a href='" + MyUtility.SafeHref(this.Session.OAuthHomePage) + "' target='_blank'><img src='" + MyApp.GetMainSiteUrlBase() + "/images/link.gif' style='vertical-align:baseline;padding-left:2px;padding-bottom:2px' /></a>";
 					}
 					
 					string part4 = "<span style='display:inline-block;vertical-align:top;line-height:17px;'>" + MyUtility.HtmlEncode(this.Session.DisplayName) + "</span>";
