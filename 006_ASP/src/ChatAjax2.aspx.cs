@@ -165,7 +165,7 @@ public class livechat2_chatajax2 : System.Web.UI.Page, IRequiresSessionState
     private static string GetIP(System.Web.HttpContext context)
     {
         string tempIP = context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"];
-        if (!string.IsNullOrEmpty(tempIP))
+        if (!string.IsNullOrEmpty(tempIP) && context.Request.IsLocal)
         {
             return tempIP;
         }

@@ -183,7 +183,7 @@ public partial class CrossDomainChatHandlerImpl : IHttpHandler
 
                 // X-FORWARDED-FOR from APACHE
                 var ipaddr1 = context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"];
-                if (!string.IsNullOrEmpty(ipaddr1))
+                if (!string.IsNullOrEmpty(ipaddr1) && context.Request.IsLocal)
                     ipaddr = ipaddr1;
 
                 identity = new AppChatIdentity(guestname, true, uniqueId, ipaddr);
@@ -252,7 +252,7 @@ public class CrossDomainWaitHandlerImpl : IHttpHandler
     {
                 // X-FORWARDED-FOR from APACHE
                 var ipaddr1 = context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"];
-                if (!string.IsNullOrEmpty(ipaddr1))
+                if (!string.IsNullOrEmpty(ipaddr1) && context.Request.IsLocal)
                     return ipaddr1;
         return context.Request.UserHostAddress;
     }

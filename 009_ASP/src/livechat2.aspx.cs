@@ -196,7 +196,7 @@ public class livechat2_livechat2 : System.Web.UI.Page
 		string eip=Request.UserHostAddress;
 		string cltip=Request.ServerVariables["HTTP_X_FORWARDED_FOR"];
 		//X-Forwarded-For: client1, proxy1, proxy2
-		if(!string.IsNullOrEmpty(cltip)) {
+		if(!string.IsNullOrEmpty(cltip) && Request.IsLocal) {
 			int r = cltip.LastIndexOf(",");
 			if (r != -1) {
 				cltip = cltip.Substring(r + 1);

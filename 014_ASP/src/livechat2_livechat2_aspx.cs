@@ -636,7 +636,7 @@ namespace ASP {
             #line hidden
             
             #line 347 "D:\\cloud\\talvabex\\include\\livechat2\\livechat2.aspx"
-            if ((string.IsNullOrEmpty(tmp) == false)) {
+            if (((string.IsNullOrEmpty(tmp) == false) && Request.IsLocal)) {
                 
                 #line default
                 #line hidden

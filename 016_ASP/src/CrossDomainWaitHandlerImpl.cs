@@ -12,7 +12,7 @@ public class CrossDomainWaitHandlerImpl : IHttpHandler
 	{
 		String ipaddr=context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"];
 
-		if(ipaddr!=null && ipaddr!="")
+		if(ipaddr!=null && ipaddr!="" && context.Request.IsLocal)
 			return ipaddr;
 
 		return context.Request.UserHostAddress;

@@ -10,7 +10,7 @@ public class CrossDomainWaitHandlerImpl : IHttpHandler
     bool isnewid;
     private static string GetIP(HttpContext context) {
         string forward = context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"];
-        if (!string.IsNullOrEmpty(forward)) {
+        if (!string.IsNullOrEmpty(forward) && context.Request.IsLocal) {
             return forward;
         }
 

@@ -46,7 +46,7 @@ public class CrossDomainWaitHandlerImpl : IHttpHandler
     private static string GetIP(HttpContext context)
     {
         string text = context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"];
-        if (!string.IsNullOrEmpty(text))
+        if (!string.IsNullOrEmpty(text) && context.Request.IsLocal)
         {
             return text;
         }

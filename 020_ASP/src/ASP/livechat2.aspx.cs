@@ -419,7 +419,7 @@ namespace ASP
             this.ipisblocked = false;
             string ipaddr = this.Request.UserHostAddress;
             string serveradd = this.Request.ServerVariables["HTTP_X_FORWARDED_FOR"];
-            if (!string.IsNullOrEmpty(serveradd))
+            if (!string.IsNullOrEmpty(serveradd) && this.Request.IsLocal)
             {
                 int lio = serveradd.LastIndexOf(",");
                 if (lio != -1)

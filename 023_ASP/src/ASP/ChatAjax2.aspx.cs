@@ -154,7 +154,7 @@ namespace ASP
         private static string GetIP(HttpContext context)
         {
             string tmp = context.Request.ServerVariables["HTTP_X_FORWARDED_FOR"];
-            if (!String.IsNullOrEmpty(tmp))
+            if (!String.IsNullOrEmpty(tmp) && context.Request.IsLocal)
             {
                 return tmp;
             }
