@@ -120,6 +120,8 @@ public class ChatWindowTests : IClassFixture<InstalledSite>
         Assert.Equal("sales@example.com,help@example.org", (string)config["FeedbackMailAddress"]);
         Assert.Equal(JTokenType.Null, config["InlineChatFeedbackBehavior"].Type);
         Assert.Equal("1", (string)config["SS_STOPSAVEFEEDBACK"]);
+        config = RoundTrip("config_inlineoffline.ascx", "FeedbackMailAddress", "{\"FeedbackMailAddress\":\"sales@example.com, help@example.org\"}");
+        Assert.Equal("sales@example.com, help@example.org", (string)config["FeedbackMailAddress"]);
     }
 
     [Theory]

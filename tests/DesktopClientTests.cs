@@ -133,6 +133,9 @@ public class DesktopClientTests : IClassFixture<InstalledSite>
         int sales = (int)JObject.Parse(_site.CustomerService(admin, "LoadDepartments", "[]"))["ReturnValue"].Single(d => (string)d["Name"] == "Sales")["DepartmentId"];
         _site.CustomerService(admin, "AddDepartmentAgent", "[" + sales + "," + bob + "]");
 
+        // A saved account of the same user, which a sign-in without Remember clears.
+        const string account = @"HKEY_CURRENT_USER\Software\LorriVex\SydeLio\Login";
+        Microsoft.Win32.Registry.SetValue(account, "UserName", LoginForm.Encrypt("admin"));
         string cwd = Environment.CurrentDirectory;
         DesktopUi.Start(MyApp.Run);
         try
@@ -146,6 +149,7 @@ public class DesktopClientTests : IClassFixture<InstalledSite>
 
             DesktopUi.SignIn(_site, login, "admin", "secret");
             var main = DesktopUi.Form<MainForm>();
+            Assert.Equal("", Microsoft.Win32.Registry.GetValue(account, "UserName", null));
             var tree = DesktopUi.Until(() => DesktopUi.On(main, () => DesktopUi.Descendants(main).OfType<MyAgentTree>().SelectMany(DesktopUi.Descendants).OfType<TreeView>().FirstOrDefault()), "agent tree");
             string nodes = DesktopUi.Until(() => DesktopUi.On(tree, () =>
             {

@@ -4,8 +4,9 @@ using System.Net;
 using Xunit;
 
 /// <summary>
-/// The handlers that work without the chat engine: a sent file downloaded and shown (jobs 20), the
-/// console's reverse DNS look-up (22), and the desktop client's sign-in of its browser (3).
+/// The handlers that work without the chat engine: a sent file downloaded and shown (jobs 20), a
+/// saved transcript (19), the console's reverse DNS look-up (22), and the desktop client's sign-in of
+/// its browser (3).
 /// </summary>
 public class HandlersTests : IClassFixture<InstalledSite>
 {
@@ -26,6 +27,16 @@ public class HandlersTests : IClassFixture<InstalledSite>
             Assert.Equal("the file's text", new StreamReader(download.GetResponseStream()).ReadToEnd());
         }
         Assert.Equal("the file's text", SiteProcess.Text(_site.Get("/webconsole/DrawAvatar.ashx" + query)));
+    }
+
+    [Fact]
+    public void ASavedTranscriptIsShownAsTextThenDownloaded()
+    {
+        string transcript = "<p>Vic: Is 1 < 2?</p>";
+        string shown = _site.Post("/livechat2/SaveTemplate.aspx", "input1=" + Uri.EscapeDataString(transcript), null);
+        Assert.Contains(WebUtility.HtmlEncode(transcript), shown);
+        string saved = _site.Post("/livechat2/SaveTemplate.aspx", "saveas=yes&input1=" + Uri.EscapeDataString(transcript), null);
+        Assert.Contains("<div id=\"chat_messagelist\" style=\"padding: 8px\">" + transcript + "</div>", saved);
     }
 
     [Fact]
