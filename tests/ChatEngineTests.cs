@@ -4,7 +4,7 @@ using System.Linq;
 using System.Net;
 using Xunit;
 
-/// <summary>The chat engine through /livechat2/ChatAjax.ashx and the wait handler, as the clients call them (issue 8).</summary>
+/// <summary>The chat engine through /livechat2/ChatAjax.ashx and the wait handler, as the clients call them.</summary>
 public class ChatEngineTests : IClassFixture<InstalledSite>
 {
     readonly InstalledSite _site;

@@ -7,7 +7,7 @@ using OpenQA.Selenium;
 using Xunit;
 
 /// <summary>
-/// Job 9, the chat window's look and behaviour: window mode, mobile chat, embedded chat layout, CSS,
+/// The chat window's look and behaviour: window mode, mobile chat, embedded chat layout, CSS,
 /// messages, texts, invitation, triggers, pre-chat form, post-chat survey and offline messages; each
 /// through its page's own LoadConfig and SaveConfig.
 /// </summary>

@@ -7,7 +7,7 @@ using OpenQA.Selenium;
 using OpenQA.Selenium.Support.UI;
 using Xunit;
 
-/// <summary>Jobs 3 to 6: sign in and out, the dashboard and its home, agents and departments.</summary>
+/// <summary>Sign in and out, the dashboard and its home, agents and departments.</summary>
 public class DashboardTests : IClassFixture<InstalledSite>
 {
     readonly InstalledSite _site;

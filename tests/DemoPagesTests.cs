@@ -1,7 +1,7 @@
 using System.Net;
 using Xunit;
 
-/// <summary>Job 8's embedded chat, test and chat API demo pages: each shows the code for this site (customer 1).</summary>
+/// <summary>The embedded chat, test and chat API demo pages: each shows the code for this site (customer 1).</summary>
 public class DemoPagesTests : IClassFixture<InstalledSite>
 {
     readonly InstalledSite _site;

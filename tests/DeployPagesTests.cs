@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Job 8's other code pages: parallel loading and the agent console.</summary>
+/// <summary>The other code pages of the dashboard: parallel loading and the agent console.</summary>
 public class DeployPagesTests : IClassFixture<InstalledSite>
 {
     readonly InstalledSite _site;

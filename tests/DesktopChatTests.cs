@@ -11,7 +11,7 @@ using SydeLio;
 using SydeLio.Controls;
 using Xunit;
 
-/// <summary>Jobs 27-28 (issue 12): in the desktop client, an agent takes a waiting visitor from the queue and chats, invites a browsing visitor, transfers a chat.</summary>
+/// <summary>In the desktop client, an agent takes a waiting visitor from the queue and chats, invites a browsing visitor, transfers a chat.</summary>
 [Collection("Desktop")]
 public class DesktopChatTests : IClassFixture<InstalledSite>
 {

@@ -117,7 +117,7 @@ public static class DesktopUi
     }
 }
 
-/// <summary>Job 26 (issue 11): the desktop client's start (MyApp.Run) signs in to the site; its main window; ChatClient.</summary>
+/// <summary>The desktop client's start (MyApp.Run) signs in to the site; its main window; ChatClient.</summary>
 [Collection("Desktop")]
 public class DesktopClientTests : IClassFixture<InstalledSite>
 {
@@ -170,7 +170,7 @@ public class DesktopClientTests : IClassFixture<InstalledSite>
         }
     }
 
-    /// <summary>Job 30 (issue 12): the update check at sign-in, Options, the language menu and About.</summary>
+    /// <summary>The update check at sign-in, Options, the language menu and About.</summary>
     [Fact]
     public void TheUpdateCheckFindsANewReleaseThenOptionsLanguageAndAbout()
     {

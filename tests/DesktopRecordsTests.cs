@@ -46,7 +46,7 @@ public class SignedInClient : InstalledSite, IDisposable
     }
 }
 
-/// <summary>Jobs 29 (issue 12): the desktop client's chat records (SessionsForm, SessionList) and offline messages (FeedbacksForm).</summary>
+/// <summary>The desktop client's chat records (SessionsForm, SessionList) and offline messages (FeedbacksForm).</summary>
 [Collection("Desktop")]
 public class DesktopRecordsTests : IClassFixture<SignedInClient>
 {

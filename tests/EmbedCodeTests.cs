@@ -5,7 +5,7 @@ using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
 using Xunit;
 
-/// <summary>Job 8: the embed codes of the dashboard, each the site's template pointed at a visitor page, and their settings.</summary>
+/// <summary>The embed codes of the dashboard, each the site's template pointed at a visitor page, and their settings.</summary>
 public class EmbedCodeTests : IClassFixture<InstalledSite>
 {
     readonly InstalledSite _site;

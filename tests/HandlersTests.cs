@@ -4,9 +4,8 @@ using System.Net;
 using Xunit;
 
 /// <summary>
-/// The handlers that work without the chat engine: a sent file downloaded and shown (jobs 20), a
-/// saved transcript (19), the console's reverse DNS look-up (22), and the desktop client's sign-in of
-/// its browser (3).
+/// The handlers that work without the chat engine: a sent file downloaded and shown, a saved
+/// transcript, the console's reverse DNS look-up, and the desktop client's sign-in of its browser.
 /// </summary>
 public class HandlersTests : IClassFixture<InstalledSite>
 {

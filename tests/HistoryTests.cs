@@ -3,7 +3,7 @@ using System.IO;
 using System.Net;
 using Xunit;
 
-/// <summary>Jobs 14 (chat history: list, export, delete, transcript, transcript by mail) and 23 (licence status).</summary>
+/// <summary>The chat history (list, export, delete, transcript, transcript by mail) and the licence status.</summary>
 public class HistoryTests : IClassFixture<InstalledSite>
 {
     const string List = "/dashboard/sessionlist.ascx";

@@ -4,7 +4,7 @@ using OpenQA.Selenium;
 using OpenQA.Selenium.Support.UI;
 using Xunit;
 
-/// <summary>Job 1: install the site from /install/init.aspx into the SQL Server stand-in.</summary>
+/// <summary>Install the site from /install/init.aspx into the SQL Server stand-in.</summary>
 public class InstallTests : IClassFixture<SiteProcess>
 {
     readonly SiteProcess _site;

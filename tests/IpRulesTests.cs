@@ -7,7 +7,7 @@ using OpenQA.Selenium;
 using OpenQA.Selenium.Support.UI;
 using Xunit;
 
-/// <summary>Job 13: the IP access rules of the dashboard and the agents' block dialog.</summary>
+/// <summary>The IP access rules of the dashboard and the agents' block dialog.</summary>
 public class IpRulesTests : IClassFixture<InstalledSite>
 {
     readonly InstalledSite _site;

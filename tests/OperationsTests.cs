@@ -5,8 +5,8 @@ using OpenQA.Selenium;
 using Xunit;
 
 /// <summary>
-/// Job 11, operations: operating hours, auto distribution, idle agent policy, sounds and the chat API
-/// settings; job 9's custom fields and white label; each through its page's own LoadConfig and SaveConfig.
+/// Operations: operating hours, auto distribution, idle agent policy, sounds and the chat API
+/// settings; the chat window's custom fields and white label; each through its page's own LoadConfig and SaveConfig.
 /// </summary>
 public class OperationsTests : IClassFixture<InstalledSite>
 {

@@ -9,7 +9,7 @@ using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
 using Xunit;
 
-/// <summary>Jobs 15 and 16: missed chats (search, export, delete) and the reports. Each test has days of its own.</summary>
+/// <summary>Missed chats (search, export, delete) and the reports. Each test has days of its own.</summary>
 public class ReportsTests : IClassFixture<InstalledSite>
 {
     readonly InstalledSite _site;

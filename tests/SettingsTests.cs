@@ -9,7 +9,7 @@ using Newtonsoft.Json.Linq;
 using OpenQA.Selenium;
 using Xunit;
 
-/// <summary>Jobs 11 (notifications) and 12: the SMTP settings with their test mail, the notification switches.</summary>
+/// <summary>The SMTP settings with their test mail, and the notification switches.</summary>
 public class SettingsTests : IClassFixture<InstalledSite>
 {
     readonly InstalledSite _site;

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using Xunit;
 
-/// <summary>Job 31 (issue 13): TestSpeed's Form1 runs guest clients in a Lobby place of the site.</summary>
+/// <summary>TestSpeed's Form1 runs guest clients in a Lobby place of the site.</summary>
 [Collection("Desktop")]
 public class TestSpeedTests
 {

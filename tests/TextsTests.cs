@@ -8,7 +8,7 @@ using OpenQA.Selenium;
 using OpenQA.Selenium.Support.UI;
 using Xunit;
 
-/// <summary>Jobs 7 (canned messages and snippets) and 10 (languages and texts).</summary>
+/// <summary>Canned messages and snippets, languages and texts.</summary>
 public class TextsTests : IClassFixture<InstalledSite>
 {
     readonly InstalledSite _site;

@@ -9,7 +9,7 @@ using OpenQA.Selenium.Support.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 17-21, the visitor side: a plain page carrying the site's embed code shows the chat button; its
+/// The visitor side: a plain page carrying the site's embed code shows the chat button; its
 /// chat window chats with an agent (who speaks ChatAjax.ashx as the desktop client does), rates the chat,
 /// leaves an offline message when no agent is online, and sends a file.
 /// </summary>

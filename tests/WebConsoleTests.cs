@@ -6,7 +6,7 @@ using OpenQA.Selenium;
 using OpenQA.Selenium.Support.UI;
 using Xunit;
 
-/// <summary>Job 22 (the operator web console and its ConsoleService) and where sign-in and sign-out land (job 3).</summary>
+/// <summary>The operator web console and its ConsoleService, and where sign-in and sign-out land.</summary>
 public class WebConsoleTests : IClassFixture<InstalledSite>
 {
     readonly InstalledSite _site;

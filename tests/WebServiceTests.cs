@@ -6,7 +6,7 @@ using System.Xml;
 using System.Xml.Linq;
 using Xunit;
 
-/// <summary>Jobs 2 and 25: the web services of the desktop client, called as its SOAP proxies call them.</summary>
+/// <summary>The update service and the web services of the desktop client, called as its SOAP proxies call them.</summary>
 public class WebServiceTests : IClassFixture<InstalledSite>
 {
     static readonly XNamespace Soap = "http://schemas.xmlsoap.org/soap/envelope/", Tns = "http://tempuri.org/";
