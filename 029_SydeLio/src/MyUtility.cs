@@ -261,14 +261,7 @@ namespace SydeLio
 										MemoryStream ms = new MemoryStream();
 										using (Stream rs = res.GetResponseStream())
 										{
-											byte[] buffer = new byte[64 * 1024];
-											while (true)
-											{
-												int n = rs.Read(buffer, 0, buffer.Length);
-												if (n == 0) { break; }
-
-												ms.Write(buffer, 0, n);
-											}
+											rs.CopyTo(ms);
 										}
 										ms.Position = 0;
 										img = Image.FromStream(ms);
