@@ -705,13 +705,13 @@ namespace SydeLio
 
         private string FormatMessage(ChatMessage msg)
         {
-            string text = msg.Html;
+            string text = new Ganss.Xss.HtmlSanitizer().Sanitize(msg.Html ?? "");
 
             if (string.IsNullOrEmpty(text))
             {
                 text = msg.Text ?? "";
-                text = reUrl.Replace(text, "<a target='_blank' href='$1'>$1</a>");
                 text = MyUtility.HtmlEncode(text);
+                text = reUrl.Replace(text, "<a target='_blank' href='$1'>$1</a>");
             }
 
             text = reMsnimg.Replace(text, "<img src='images/msn/$1' />");

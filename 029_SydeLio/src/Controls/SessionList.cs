@@ -486,7 +486,7 @@ namespace SydeLio.Controls
 					
 					
 					HTMLTableCell cellmsgs = (HTMLTableCell)rowmsg.insertCell();
-					cellmsgs.innerHTML = msg.Html;
+					cellmsgs.innerHTML = new Ganss.Xss.HtmlSanitizer().Sanitize(msg.Html ?? "");
 					cellmsgs.style.padding = "2px";
 				}
 				
