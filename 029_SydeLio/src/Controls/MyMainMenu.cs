@@ -29,8 +29,6 @@ namespace SydeLio.Controls
         public string LanguageChangedMessage = "Display language is changed. You need to restart the application to have the new language take effect.";
         #endregion  Localization
 
-        private string descKey = "CHANGEME";
-
         public MyMainMenu()
         {
             Dock = DockStyle.Top;
@@ -512,23 +510,8 @@ namespace SydeLio.Controls
         /// <param name="pToEncrypt">the string need to encrypt</param>
         private string Encrypt(string pToEncrypt)
         {
-            string sKey = this.descKey;
-            using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
-            {
-                byte[] inputByteArray = Encoding.UTF8.GetBytes(pToEncrypt);
-                des.Key = ASCIIEncoding.ASCII.GetBytes(sKey);
-                des.IV = ASCIIEncoding.ASCII.GetBytes(sKey);
-                MemoryStream ms = new MemoryStream();
-                using (CryptoStream cs = new CryptoStream(ms, des.CreateEncryptor(), CryptoStreamMode.Write))
-                {
-                    cs.Write(inputByteArray, 0, inputByteArray.Length);
-                    cs.FlushFinalBlock();
-                    cs.Close();
-                }
-                string str = Convert.ToBase64String(ms.ToArray());
-                ms.Close();
-                return str;
-            }
+            byte[] inputByteArray = Encoding.UTF8.GetBytes(pToEncrypt);
+            return Convert.ToBase64String(ProtectedData.Protect(inputByteArray, null, DataProtectionScope.CurrentUser));
         }
 
         /// <summary>
@@ -538,23 +521,8 @@ namespace SydeLio.Controls
         /// <returns>result</returns>
         private string Decrypt(string pToDecrypt)
         {
-            string sKey = this.descKey;
             byte[] inputByteArray = Convert.FromBase64String(pToDecrypt);
-            using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
-            {
-                des.Key = ASCIIEncoding.ASCII.GetBytes(sKey);
-                des.IV = ASCIIEncoding.ASCII.GetBytes(sKey);
-                MemoryStream ms = new MemoryStream();
-                using (CryptoStream cs = new CryptoStream(ms, des.CreateDecryptor(), CryptoStreamMode.Write))
-                {
-                    cs.Write(inputByteArray, 0, inputByteArray.Length);
-                    cs.FlushFinalBlock();
-                    cs.Close();
-                }
-                string str = Encoding.UTF8.GetString(ms.ToArray());
-                ms.Close();
-                return str;
-            }
+            return Encoding.UTF8.GetString(ProtectedData.Unprotect(inputByteArray, null, DataProtectionScope.CurrentUser));
         }
 
         private void btnConnect_Click(object sender, EventArgs e)
